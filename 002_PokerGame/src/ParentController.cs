@@ -1,0 +1,360 @@
+using System;
+using System.Collections.Generic;
+using CommonLibrary;
+using DG.Tweening;
+using CommonMessage;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopupLayer : MonoBehaviour
+{
+    // reference to the prefab which is actually shown for showing popup
+    [SerializeField]
+    private GameObject _layer1;
+
+    [SerializeField]
+    private GameObject _layer2;
+
+    [SerializeField]
+    private GameObject _layer3;
+
+    [SerializeField]
+    private Image _busyCursorLayer;
+
+    public Image _assetLoadingLayer;
+
+    [SerializeField]
+    private Canvas canvas;
+
+    public GameObject switchGameObj;
+
+    [SerializeField]
+    // reference to the text fild for displaying any busy message
+    private Text _busyText;
+
+    private static PopupLayer instance;
+
+    public string BusyMessage
+    {
+        get
+        {
+            return _busyText.text;
+        }
+        set
+        {
+            _busyText.text = value;
+        }
+    }
+
+    /// <summary>
+    /// The layer outlives scene loads and registers itself as the static instance; a second copy
+    /// created later would replace the reference.
+    /// </summary>
+    void Awake()
+    {
+        instance = this;
+        DontDestroyOnLoad(this);
+        // Sizes the blocking overlay so it covers the screen and catches input while busy.
+        _busyCursorLayer.rectTransform.sizeDelta = new Vector2(1500, 1000);
+    }
+
+    /// <summary>
+    /// A null camera falls back to overlay rendering; either way sorting order 2 keeps popups above
+    /// scene canvases of lower order.
+    /// </summary>
+    public void setCamera(Camera camera)
+    {
+        if (camera == null)
+        {
+            canvas.renderMode = RenderMode.ScreenSpaceOverlay;
+            canvas.sortingOrder = 2;
+        }
+        else
+        {
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.sortingOrder = 2;
+            canvas.worldCamera = camera;
+        }
+    }
+
+    public static PopupLayer Instance
+    {
+        get
+        {
+            return instance;
+        }
+    }
+
+    void OnDestroy()
+    {
+        instance = null;
+    }
+
+    public Transform layer1
+    {
+        get
+        {
+            return _layer1.transform;
+        }
+    }
+
+    public Transform layer2
+    {
+        get
+        {
+            return _layer2.transform;
+        }
+    }
+
+    public Transform layer3
+    {
+        get
+        {
+            return _layer3.transform;
+        }
+    }
+
+    /// <summary>
+    /// Turning it on or off always clears the busy text first, so a message has to be set after
+    /// enabling the cursor.
+    /// </summary>
+    public bool enableBusyCursor
+    {
+        set
+        {
+            _busyText.text = string.Empty;
+            _busyText.gameObject.SetActive(value);
+            _busyCursorLayer.gameObject.SetActive(value);
+        }
+    }
+
+	public bool enableAssetLoading
+	{
+		set
+		{
+			_assetLoadingLayer.gameObject.SetActive(value);
+		}
+	}
+
+    public bool hasBusyCursor
+    {
+        get
+        {
+            return _busyCursorLayer.gameObject.activeSelf;
+        }
+    }
+}
+public class SigninController : ParentController
+{
+    public GameObject multiplelogin;
+    [SerializeField]
+    GameObject guestLoginBtn;
+    [SerializeField]
+    GameObject facebookLoginBtn;
+
+    const string BUT_TYPE_FB = "butTypeFb";
+    const string BUT_TYPE_GUEST = "butTypeGuest";
+
+    public static SigninController Instance
+    {
+        get
+        {
+            return (SigninController)instance;
+        }
+    }
+    void Start()
+    {
+        // The socket is closed when sign-in opens, so every login starts on a fresh connection.
+        MessageHandler.Instance.closeSocket();
+        trackingSignInLoaded();
+        enableButton(BUT_TYPE_FB, true);
+        enableButton(BUT_TYPE_GUEST, true);
+    }
+    void Update()
+    {
+        base.Update();
+    }
+
+
+    public override void onSceneLoad(Dictionary<string, object> loadData)
+    {
+        base.onSceneLoad(loadData);
+        MessageHandler.Instance.loginFlow = false;
+        LoginFlowUtil.Instance.clearData();
+        ImageDownloader.Instance.hasDownloadedMyPic = false;
+        // A multiple-login flag takes priority; the error-detail entry is checked only when that
+        // flag is absent.
+        if (sceneLoadData != null)
+        {
+            if (sceneLoadData.ContainsKey(GamePlayConstants.ISMULTIPLELOGIN))
+            {
+                multiplelogin.SetActive (true);
+            }
+            else if (sceneLoadData.ContainsKey(("" + 2097379)))
+            {
+                ErrorDet errorDetInfo = (ErrorDet)sceneLoadData[("" + 2097379)];
+                // Any failure while parsing the error details or reading the NFB id and name is
+                // swallowed, and the screen stays on plain sign-in.
+                try
+                {
+                    LimitFBDetails limitFBInfo = MessageHandler.getMessage<LimitFBDetails>(errorDetInfo.errorInfo);
+                    handleNfbLogin(limitFBInfo, (long)sceneLoadData[GamePlayConstants.NFBID], (string) sceneLoadData[GamePlayConstants.NFBNAME]);
+                }
+                catch (Exception e)
+                { }
+            }
+        }
+
+
+        // The permission prompt appears only when no device id is known and the previous scene was
+        // 1.
+        if (string.IsNullOrEmpty(DeviceData.Instance.deviceID) && (short)loadData["PrevSceneIndex"] == 1)
+        {
+            showIMEIPermissionPopUp();
+        }
+			
+        tracksigninLoad();
+    }
+
+     public override void relaunchApp(long pauseTime)
+    {}
+
+    public void clickOnFaceBookButton()
+    {
+        GamePlayUtils.playButtonClickSound();
+        // The button is disabled before the login is invoked 0.5 s later, so repeated taps cannot
+        // start several Facebook logins.
+        enableButton(BUT_TYPE_FB, false);
+        PopupLayer.Instance.enableBusyCursor = true;
+        trackingSignInClicked();
+        trackingSignInClicked_2("Facebook");
+        Invoke("fbLogin", 0.5f);
+
+    }
+
+
+    public void clickOnGuestButton()
+    {
+        GamePlayUtils.playButtonClickSound();
+        // Guest login needs a device id; without one the player is sent toward Facebook instead.
+        if (string.IsNullOrEmpty(DeviceData.Instance.deviceID))
+        {
+            showNoGuestPopUp();
+            return;
+        }
+        enableButton(BUT_TYPE_GUEST, false);
+        PopupLayer.Instance.enableBusyCursor = true;
+        LoginHandler.Instance.guestLogin();
+        trackingSignInClicked_2("Guest");
+    }
+
+    private void enableButton(string butId, bool isEnabled)
+    {
+        switch (butId)
+        {
+            case BUT_TYPE_FB:
+                if (facebookLoginBtn != null)
+                {
+                    Button fbButton = facebookLoginBtn.GetComponent<Button>();
+                    if (fbButton != null)
+                    {
+                        fbButton.interactable = isEnabled;
+                    }
+                }
+                break;
+            case BUT_TYPE_GUEST:
+                if (guestLoginBtn != null)
+                {
+                    Button guestButton = guestLoginBtn.GetComponent<Button>();
+                    if (guestButton != null)
+                    {
+                        guestButton.interactable = isEnabled;
+                    }
+                }
+                break;
+        }
+    }
+
+    void trackingSignInLoaded()
+    {
+        TrackingData tData = TrackingData.Instance;
+        tData.setSt3("" + DeviceData.Instance.deviceID);
+        tData.setName("SignInLoaded");
+        // Time.time is seconds since startup, so this logs how many milliseconds it took to reach
+        // sign-in; 1.234 s becomes 1234.
+        float timeDiff = Time.time;
+        int convertedMilliSecs = Mathf.RoundToInt(timeDiff * 1000f);
+        tData.setValue("" + convertedMilliSecs);
+
+        TrackingUtility.getInstance().trackAction(tData);
+    }
+
+    void trackingSignInClicked()
+    {
+        TrackingData tData = TrackingData.Instance;
+        tData.setSt1("");
+        tData.setSt3("SignInScreen");
+        tData.setName("ClickedFconnect");
+        tData.setValue("");
+        TrackingUtility.getInstance().trackAction(tData);
+    }
+
+    void trackingSignInClicked_2(string btnName)
+    {
+        TrackingData tData = TrackingData.Instance;
+        tData.setSt1(btnName);
+        tData.setSt3("" + DeviceData.Instance.deviceID);
+        tData.setName("SignInClicked");
+        TrackingUtility.getInstance().trackAction(tData);
+    }
+
+    void tracksigninLoad()
+    {
+        TrackingData tData = TrackingData.Instance;
+        tData.setSt1("" + DeviceData.Instance.deviceID);
+        tData.setSt2("");
+        tData.setSt3("" + 0);
+
+        tData.setName("AppOpened");         
+        TrackingUtility.getInstance().trackAction(tData);
+    }
+
+    void fbLogin()
+    {
+        Debug.Log("=============>fbLogin");
+        LoginHandler.Instance.fbLogin();
+    }
+
+    void showNoGuestPopUp()
+    {
+        InformationPopup popupInstance = PrefabInstantiator.Instance.getLoadedPrefab<InformationPopup>(PopupLayer.Instance.layer3);
+        popupInstance.setHeaderText = "Login with Facebook";
+        string messageStr = "We're unable to fetch your Android Id from this device for guest login. Please sign-in through Facebook to proceed.";
+        string leftBtn = "Okay";
+        popupInstance.popupCloseCallback = null;
+        popupInstance.initNormalPopup(messageStr, null, leftBtn);
+        popupInstance.showPopup();
+    }
+    void showIMEIPermissionPopUp()
+    {
+        showLog("==============> showIMEIPermissionPopUp");
+        // After the user picks "never ask", the stored flag suppresses this popup for good.
+        if (!LocalStorageUtility.getBooleanValue("READ_PHONE_STATE_NEVER_ASK"))
+        {
+            InformationPopup permissionPopup = PrefabInstantiator.Instance.getLoadedPrefab<InformationPopup>(PopupLayer.Instance.layer3);
+            permissionPopup.setHeaderText = "Device info permission needed!";
+            string messageStr = "We need your device details to save guest account information.Denying this permission might reset your guest chips.\nPlease accept the next permission to store device details.";
+            string leftBtn = "Okay";
+            // The native permission request is made only after the player closes the explanation
+            // popup, so the explanation always comes first.
+            permissionPopup.popupCloseCallback = new CommonData.GenericCallback(() =>
+            {
+                permissionPopup.hidePopup();
+                permissionPopup.popupCloseCallback = null;
+                NativeCall.Instance.askSingleAndroidPermission("deviceid");
+            });
+            permissionPopup.initNormalPopup(messageStr, null, leftBtn);
+            permissionPopup.showPopup();
+        }
+    }
+}
