@@ -188,6 +188,8 @@ namespace CommonLibrary {
 						payload = inflatePayload(compressedBytes, payloadLength);
 					} else {
 						payload = readBytes(payloadLength);
+						if (BitConverter.IsLittleEndian)
+							Array.Reverse(payload);
 					}
 					
 					messageReceived(classID, receiverID, payload);
