@@ -18,6 +18,11 @@ namespace CommonLibrary {
 			CLOSED_MANUALLY = 2,
 			CHECK_CONNECTION = 3,
 			NONE = 4,
+			// the names MessageHandler reads the same states by
+			NIL = NONE,
+			OPEN = CONNECTED,
+			CLOSED = CONNECTION_LOST,
+			ERROR = CHECK_CONNECTION,
 		}
 		
 		public const int SHORT_SIZE = 2;

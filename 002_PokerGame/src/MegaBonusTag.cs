@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using CommonLibrary;
 
 /// <summary>
 /// Lobby tag showing games left and a countdown; tapping opens the info popup or claims a completed

@@ -358,3 +358,169 @@ public class SigninController : ParentController
         }
     }
 }
+
+/// <summary>
+/// Base of every scene controller: the one controller of the showing scene is the static instance.
+/// </summary>
+public class ParentController : MonoBehaviour
+{
+    protected static ParentController instance;
+
+    protected Dictionary<string, object> sceneLoadData;
+
+    public string connectingMsgToDisplay;
+
+    public static ParentController Instance
+    {
+        get
+        {
+            return instance;
+        }
+    }
+
+    public static void showLog(string msg)
+    {
+        Debug.Log(msg);
+    }
+
+    /// <summary>The scene's controller is the one every other script reaches through Instance.</summary>
+    protected void Awake()
+    {
+        instance = this;
+    }
+
+    /// <summary>Server messages and the login flow are processed once a frame.</summary>
+    protected void Update()
+    {
+        MessageHandler.Instance.Update();
+        LoginHandler.Instance.Update();
+    }
+
+    public virtual void onSceneLoad(Dictionary<string, object> loadData)
+    {
+        sceneLoadData = loadData;
+    }
+
+    /// <summary>Starts the app again from the splash screen.</summary>
+    public virtual void relaunchApp(long pauseTime)
+    {
+        showLog("relaunchApp after a pause of " + pauseTime + " ms");
+        BaseController.SwitchScene(1);
+    }
+
+    public virtual void playNowButtonClicked(string btnName)
+    {
+    }
+
+    public virtual void handleAccDetResponce(AccountDetailResponse acr)
+    {
+    }
+
+    public virtual void handleAdhocRes()
+    {
+    }
+
+    public virtual void onPaymentCompleteResponse(PaymentCompleteResponse response)
+    {
+    }
+
+    public virtual void onPaymentInitResponse(PaymentInitResponse pir)
+    {
+    }
+
+    protected void handleNfbLogin(LimitFBDetails limitFBInfo, long nfbId, string nfbName)
+    {
+    }
+
+    public void clearPredefinedChatData()
+    {
+    }
+
+    public void showStorePopup(bool a, bool b)
+    {
+    }
+
+    public void showSettingsPopup()
+    {
+    }
+
+    public void showInfoPopup()
+    {
+    }
+
+    public void sendSwitchHandlerReq(int tempID, int targetGID, int targetTempID)
+    {
+    }
+
+    public void megaBonusDetailsHandler(MegaBonusDetails details)
+    {
+    }
+
+    public void setMegaBonusNotifications(MegaBonusNotifDetails details)
+    {
+    }
+
+    public void megaBonusClaimResponseHandler(MegaBonusClaimResponse response)
+    {
+    }
+
+    public void VersionUpdate(VersionUpdateResponse response)
+    {
+    }
+
+    public void Downtime(DownTimePage page)
+    {
+    }
+
+    public void onABFeatures(ABFeatures features)
+    {
+    }
+
+    public void onPaymentShopResponse(PaymentShopResponse response)
+    {
+    }
+
+    public void onEarnChipsResponse(EarnChipsResponse response)
+    {
+    }
+
+    public void onVerifyCodeResponse(VerifyCodeResponse response)
+    {
+    }
+
+    public void ShowToastOfSuccessfulInvite(InviteBounsResponse response)
+    {
+    }
+
+    public void onPromoStrMsg(PromotionalStoreMessage msg)
+    {
+    }
+
+    public void onLobbyList(LobbyItemList list)
+    {
+    }
+
+    public void handleContextualdeal(DealContextConfig config)
+    {
+    }
+
+    public void onContextualDealList(DealList list)
+    {
+    }
+
+    public void handleTargetDeal()
+    {
+    }
+
+    public void handleClaimNoLimitBonusResponse()
+    {
+    }
+
+    public void handleNLBootRes(NLBootResponse response)
+    {
+    }
+
+    public void onTournamentResponse(TournamentResponse response)
+    {
+    }
+}

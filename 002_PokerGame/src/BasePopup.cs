@@ -1,0 +1,124 @@
+using CommonLibrary;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Base of every popup: opening, closing and the reason a popup was closed. A popup closed by its
+/// close button, the back key, a tap outside or its auto-close time reports popupClosed, then runs
+/// popupCloseCallback when one is set, else hides.
+/// </summary>
+public class BasePopup : MonoBehaviour
+{
+    public enum CloseType
+    {
+        BYUSER,
+        Timeout,
+        CloseButton,
+        OutsidePress,
+        BackKey,
+        CLOSE_BUTTON = CloseButton
+    }
+
+    [SerializeField]
+    protected Text headerText;
+
+    [SerializeField]
+    protected Button closeButton;
+
+    public CommonData.GenericCallback popupCloseCallback;
+
+    public GameObject openClosePoint;
+
+    public string setHeaderText
+    {
+        set
+        {
+            headerText.text = value;
+        }
+    }
+
+    public Vector2 resizePopup
+    {
+        set
+        {
+        }
+    }
+
+    public PopupPrefab.CloseButtonPlace setCloseBtnPlace
+    {
+        set
+        {
+        }
+    }
+
+    public PopupPrefab.PopupPlace setPopupPlace
+    {
+        set
+        {
+        }
+    }
+
+    private bool closeButtonWired;
+
+    public virtual void showPopup(float autoCloseInSeconds = 0)
+    {
+        if (!closeButtonWired)
+        {
+            closeButtonWired = true;
+            closeButton.onClick.AddListener(() => closePopup(CloseType.CloseButton));
+        }
+        gameObject.SetActive(true);
+        transform.SetAsLastSibling();
+        setPopupView();
+        startPopupOpen();
+        if (autoCloseInSeconds > 0)
+        {
+            Invoke("closeOnTimeout", autoCloseInSeconds);
+        }
+    }
+
+    public virtual void hidePopup()
+    {
+        CancelInvoke("closeOnTimeout");
+        transform.DOScale(Vector3.zero, 0.2f).OnComplete(HidePopupWithoutAnim);
+    }
+
+    public void HidePopupWithoutAnim()
+    {
+        Destroy(gameObject);
+    }
+
+    protected void closePopup(CloseType closeType)
+    {
+        popupClosed(closeType);
+        if (popupCloseCallback != null)
+        {
+            popupCloseCallback();
+        }
+        else
+        {
+            hidePopup();
+        }
+    }
+
+    void closeOnTimeout()
+    {
+        closePopup(CloseType.Timeout);
+    }
+
+    protected virtual void popupClosed(CloseType closeType)
+    {
+        ParentController.showLog(GetType().Name + " : closed by " + closeType);
+    }
+
+    protected virtual void startPopupOpen()
+    {
+        transform.localScale = Vector3.zero;
+        transform.DOScale(Vector3.one, 0.2f);
+    }
+
+    protected virtual void setPopupView()
+    {
+    }
+}

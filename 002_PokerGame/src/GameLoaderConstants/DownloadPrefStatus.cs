@@ -1,0 +1,8 @@
+namespace GameLoaderConstants
+{
+    public enum DownloadPrefStatus
+    {
+        k_eNotAttempted,
+        k_eDownloadAttempted
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLoaderConstants
+{
+    public enum GameAssetCategory
+    {
+        k_eCommonAssets,
+        k_eTeenpattiAssets,
+        k_eRummyAssets,
+        k_ePokerAssets
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameLoaderConstants
+{
+    public enum LoadStatus
+    {
+        k_eLoaded
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameLoaderConstants
+{
+    public enum ProgressActionType
+    {
+        k_eLoading,
+        k_eDownloading
+    }
+}

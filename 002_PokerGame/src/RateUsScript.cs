@@ -1,0 +1,6 @@
+/// <summary>
+/// The rate-us popup.
+/// </summary>
+public class RateUsScript : BasePopup
+{
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using CommonLibrary;
+
+/// <summary>
+/// Handles the frames of the rummy lobby and table scenes.
+/// </summary>
+public static class RummyMessageHandler
+{
+    public static void clearQueue(bool b)
+    {
+    }
+
+    public static void handleGamePause(Frame frame, List<Frame> pauseMessageList)
+    {
+    }
+
+    public static void processGameMessages(Frame frame)
+    {
+    }
+
+    public static void processLobbyMessages(Frame frame)
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+
+namespace TeenpattiMessage
+{
+	/// <summary>
+	/// The player's action at a teen patti table (receiverID = table).
+	/// </summary>
+	[JsonConverter (typeof(JavaWrapper))]
+	public class GamePlayMessage : AbstractMessage
+	{
+		[JsonProperty (PropertyName = "actionType", Required = Required.Default)]
+		public int actionType { get; set; }
+		[JsonProperty (PropertyName = "betAmount", Required = Required.Default)]
+		public long betAmount { get; set; }
+
+		public GamePlayMessage () : base (MessageServices.CMD_TP_GAME_PLAY, 0, 0)
+		{
+		}
+	}
+}

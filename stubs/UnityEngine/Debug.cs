@@ -1,0 +1,54 @@
+// Plain stand-in of Unity's Debug (one line each on standard output), Time (the player's frame clock) and Input (no keys).
+using System;
+using System.Diagnostics;
+
+namespace UnityEngine {
+	public static class Debug {
+		private static string text(object message) { return message == null ? "Null" : message.ToString(); }
+
+		public static void Log(object message) { Console.WriteLine(text(message)); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + text(message)); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + text(message)); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+	}
+
+	public static class Time {
+		private static readonly Stopwatch clock = Stopwatch.StartNew();
+
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static int frameCount { get; private set; }
+		public static float unscaledTime { get { return time; } }
+		public static float unscaledDeltaTime { get { return deltaTime; } }
+		public static float timeScale { get; set; } = 1;
+		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+
+		internal static void advance(float dt) {
+			frameCount++;
+			deltaTime = dt;
+			time += dt;
+		}
+
+		internal static void reset() {
+			time = 0;
+			deltaTime = 0;
+			frameCount = 0;
+			timeScale = 1;
+		}
+	}
+
+	public enum KeyCode {
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+	}
+
+	public static class Input {
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKey(KeyCode key) { return false; }
+	}
+}
