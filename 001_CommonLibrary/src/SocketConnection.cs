@@ -67,7 +67,8 @@ namespace CommonLibrary {
 				SocketAsyncEventArgs connectEvent = new SocketAsyncEventArgs();
 				connectEvent.RemoteEndPoint = new IPEndPoint(ipAddress, SocketData.Port);
 				connectEvent.Completed += socketConnectComplete;
-				socket.ConnectAsync(connectEvent);
+				if (!socket.ConnectAsync(connectEvent))
+					socketConnectComplete(socket, connectEvent);
 			} catch (SocketException e) {
 				CommonUtility.errorLog = GetType().Name + " : Connection Error in connectSocket() : " + e.Message;
 				connectionLost();

@@ -51,7 +51,11 @@ namespace UnityEngine.SceneManagement {
 			foreach (GameObject root in roots)
 				if (!root.destroyed) EngineRuntime.wake(root);
 			UnityAction<Scene, LoadSceneMode> handlers = sceneLoaded;
-			if (handlers != null) handlers(GetActiveScene(), LoadSceneMode.Single);
+			try {
+				if (handlers != null) handlers(GetActiveScene(), LoadSceneMode.Single);
+			} catch (Exception e) {
+				Debug.LogException(e);
+			}
 		}
 
 		internal static void clear() {
