@@ -98,7 +98,9 @@ public class GameData
 
     public UCMainLobbyRequest getUcMainLobbyRequest(int type)
     {
-        return null;
+        UCMainLobbyRequest request = new UCMainLobbyRequest();
+        request.gid = type;
+        return request;
     }
 
     public void setUrlQueries(string queries)

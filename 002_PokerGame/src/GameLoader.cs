@@ -17,6 +17,7 @@ public class GameLoader
         { GameAssetCategory.k_eCommonAssets, new string[] {
             "Prefabs/Common/Popups/InformationPopup",
             "Prefabs/Common/Popups/DisconnectionPopup",
+            "Prefabs/Common/Popups/NfbloginScript",
             "Prefabs/Common/Lobby/PlayButton",
         } },
         { GameAssetCategory.k_eTeenpattiAssets, new string[] {

@@ -7,8 +7,8 @@ public static class GamePlayConstants
     public const string ISMULTIPLELOGIN = "ISMULTIPLELOGIN";
     public const string NFBID = "NFBID";
     public const string NFBNAME = "NFBNAME";
-    public const string CONNECTING_TO_SERVER_MESSAGE = "";
-    public const string VALIDATING_YOUR_LOGIN = "";
+    public const string CONNECTING_TO_SERVER_MESSAGE = "Connecting to server...";
+    public const string VALIDATING_YOUR_LOGIN = "Validating your login...";
     public const string SEND_SETUP = "SEND_SETUP";
     public const string PRODUCT_ID = "PRODUCT_ID";
     public const string RETURNING_BONUS_POPUP_SHOWN = "returningBonusPopupShown";

@@ -34,10 +34,22 @@ public class GamePlayUtils
 
     public void sendAccountDetails(short gameId)
     {
+        CommonMessage.AccountDetailRequest request = new CommonMessage.AccountDetailRequest();
+        request.gid = gameId;
+        MessageHandler.Instance.sendMessage(request);
     }
 
+    /// <summary>Closes every popup of the popup layers at once.</summary>
     public void removeAllPopups()
     {
+        PopupLayer layer = PopupLayer.Instance;
+        foreach (Transform popupLayer in new Transform[] { layer.layer1, layer.layer2, layer.layer3 })
+        {
+            foreach (BasePopup popup in popupLayer.GetComponentsInChildren<BasePopup>(true))
+            {
+                popup.HidePopupWithoutAnim();
+            }
+        }
     }
 
     public void executeAfterTime(float seconds, Action action)

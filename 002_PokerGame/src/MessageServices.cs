@@ -39,6 +39,7 @@ public static class MessageServices
 	public const int CMD_INVITE_TO_EARN_BONUS_RES = 2097184;                // InviteBounsResponse
 	public const int CMD_PROMO_STR_MSG = 2097185;                           // PromotionalStoreMessage
 	public const int CMD_ACCOUNT_DETAILS_RES = 2097186;                     // AccountDetailResponse
+	public const int CMD_ACCOUNT_DETAILS_REQ = 2097221;                     // AccountDetailRequest
 	public const int CMD_LOBBY_LIST_RES = 2097187;                          // LobbyItemList
 	public const int CMD_GET_ALL_TEMPLATE_RES = 2097188;                    // GetAllTemplateResponse
 	public const int CMD_TEMPLATE_DETAIL_RES = 2097189;                     // TemplateDetailResponse

@@ -428,12 +428,17 @@ public class ParentController : MonoBehaviour
     {
     }
 
+    /// <summary>The limited-Facebook popup: the server's text and the Facebook name.</summary>
     protected void handleNfbLogin(LimitFBDetails limitFBInfo, long nfbId, string nfbName)
     {
+        NfbloginScript popup = PrefabInstantiator.Instance.getLoadedPrefab<NfbloginScript>(PopupLayer.Instance.layer3);
+        popup.setData(limitFBInfo, nfbId, nfbName);
+        popup.showPopup();
     }
 
     public void clearPredefinedChatData()
     {
+        GameData.Instance.removeSocketMessage<PredefinedMsgResponse>();
     }
 
     public void showStorePopup(bool a, bool b)
@@ -466,10 +471,20 @@ public class ParentController : MonoBehaviour
 
     public void VersionUpdate(VersionUpdateResponse response)
     {
+        showInformation("Update available", "A new version of the game is available. Please update to keep playing.");
     }
 
     public void Downtime(DownTimePage page)
     {
+        showInformation("Under maintenance", "Our servers are down for maintenance. Please try again later.");
+    }
+
+    private void showInformation(string header, string message)
+    {
+        InformationPopup popup = PrefabInstantiator.Instance.getLoadedPrefab<InformationPopup>(PopupLayer.Instance.layer3);
+        popup.setHeaderText = header;
+        popup.initNormalPopup(message, null, "Okay");
+        popup.showPopup();
     }
 
     public void onABFeatures(ABFeatures features)

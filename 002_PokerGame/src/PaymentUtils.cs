@@ -1,11 +1,30 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 /// <summary>
-/// In-app purchases.
+/// In-app purchases. The store is initialised at login with every product asked for so far, and
+/// again for a single product when a deal shows it. The store answers through the IStoreListener
+/// callbacks, which keep whether it is initialised.
 /// </summary>
-public class PaymentUtils
+public class PaymentUtils : IStoreListener
 {
     private static readonly PaymentUtils instance = new PaymentUtils();
+
+    private readonly string CLASSNAME = "PaymentUtils";
+
+    /// <summary>
+    /// The object UtilLayer hands over; it lives across scenes, so work that needs frames can run on it.
+    /// </summary>
+    private GameObject paymentObject;
+
+    private bool isInitialized;
+    private StoreController storeController;
+
+    /// <summary>
+    /// Every product id asked for so far, in the order first asked.
+    /// </summary>
+    private readonly List<int> storeProductIds = new List<int>();
 
     public static PaymentUtils Instance
     {
@@ -17,21 +36,108 @@ public class PaymentUtils
 
     public void initStorePayments(GameObject go)
     {
+        paymentObject = go;
+        showLog("initStorePayments : go = " + (go != null ? go.name : "null"));
     }
 
     public void onTryAgainClick()
     {
     }
 
+    /// <summary>
+    /// Initialises the store with every product asked for so far. It is skipped when the store is
+    /// already initialised with all of them. With none known the store answers that it has nothing to sell.
+    /// </summary>
     public void InitPurchasing()
     {
+        showLog("InitPurchasing : products = " + string.Join(",", storeProductIds));
+        if (isInitialized && hasAllProducts(storeProductIds))
+        {
+            showLog("InitPurchasing : already initialised");
+            return;
+        }
+        initializePurchasing(storeProductIds);
     }
 
+    /// <summary>
+    /// Initialises the store with this one product, unless it already holds it.
+    /// </summary>
     public void initializeStorePurchasingSingle(int prodId)
     {
+        showLog("initializeStorePurchasingSingle : prodId = " + prodId);
+        if (!storeProductIds.Contains(prodId))
+        {
+            storeProductIds.Add(prodId);
+        }
+        List<int> productIds = new List<int>();
+        productIds.Add(prodId);
+        if (isInitialized && hasAllProducts(productIds))
+        {
+            showLog("initializeStorePurchasingSingle : already initialised with " + prodId);
+            return;
+        }
+        initializePurchasing(productIds);
     }
 
     public void sendPaymentInitRequest(int prodId, bool b)
     {
+    }
+
+    private void initializePurchasing(List<int> productIds)
+    {
+        List<string> storeIds = new List<string>();
+        foreach (int productId in productIds)
+        {
+            storeIds.Add(productId + string.Empty);
+        }
+        UnityPurchasing.Initialize(this, storeIds);
+    }
+
+    private bool hasAllProducts(List<int> productIds)
+    {
+        foreach (int productId in productIds)
+        {
+            if (storeController.WithID(productId + string.Empty) == null)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    #region IStoreListener
+    void IStoreListener.OnInitialized(StoreController controller)
+    {
+        storeController = controller;
+        isInitialized = true;
+        List<string> ids = new List<string>();
+        foreach (Product product in controller.products)
+        {
+            ids.Add(product.id);
+        }
+        showLog("OnInitialized : products = " + string.Join(",", ids));
+    }
+
+    void IStoreListener.OnInitializeFailed(string error)
+    {
+        storeController = null;
+        isInitialized = false;
+        showLog("OnInitializeFailed : error = " + error);
+    }
+
+    void IStoreListener.OnPurchaseSucceeded(Product product)
+    {
+        showLog("OnPurchaseSucceeded : product = " + product.id + " : transactionID = " + product.transactionID);
+    }
+
+    void IStoreListener.OnPurchaseFailed(Product product, string reason)
+    {
+        showLog("OnPurchaseFailed : product = " + product.id + " : reason = " + reason);
+    }
+    #endregion
+
+    private void showLog(string msg)
+    {
+        ParentController.showLog(CLASSNAME + " : " + msg);
     }
 }

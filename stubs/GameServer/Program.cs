@@ -1,5 +1,6 @@
-// The game-server stand-in's console: `dotnet run --project stubs/GameServer [-- PORT]`.
-// Each input line `CLASSID JSON` is sent to the connected client as a frame; `sleep S` pauses.
+// The console of the plain stand-in of the game's server: `dotnet run --project stubs/GameServer [-- PORT]`.
+// It answers the login by itself and serves the tracking address of the settings. Each input line
+// `CLASSID JSON` is sent to the connected client as a frame; `sleep S` pauses.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +15,7 @@ namespace GameServerStub {
 			GameServer server = new GameServer();
 			server.start(port);
 			Console.WriteLine("GameServer listening on localhost:" + port);
+			server.startTracking(setting("tracking"));
 			string line;
 			while ((line = Console.ReadLine()) != null) {
 				line = line.Trim();

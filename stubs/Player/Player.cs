@@ -31,7 +31,7 @@ namespace PlayerStub {
 
 		// The objects that live across scenes.
 		private static readonly Type[] persistentObjects = {
-			typeof(BaseController), typeof(PopupLayer), typeof(UtilLayer), typeof(TrackingUtility), typeof(AudioPlayer),
+			typeof(BaseController), typeof(PopupLayer), typeof(UtilLayer), typeof(TrackingUtility), typeof(AudioPlayer), typeof(AppsFlyer_init),
 		};
 
 		private readonly Stopwatch clock = Stopwatch.StartNew();

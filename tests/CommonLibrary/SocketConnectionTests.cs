@@ -20,10 +20,10 @@ namespace Tests {
 		public void framesTravelBothWaysIntact() {
 			using (ServerConnection connection = new ServerConnection()) {
 				byte[] sent = SocketUtil.stringToByteArray("{\"name\":\"qa.tester\"}");
-				SocketConnection.Instance.sendMessage(new Frame(2097153, 42, "GetUserIDRequest", sent));
+				SocketConnection.Instance.sendMessage(new Frame(2097155, 42, "HandShake", sent));
 				Assert.True(TestSupport.waitFor(() => connection.serverFrames.Count == 1));
 				Frame received = connection.serverFrames.Single();
-				Assert.Equal(2097153, received.classID);
+				Assert.Equal(2097155, received.classID);
 				Assert.Equal(42, received.receiverID);
 				Assert.Equal(sent, received.payload);
 

@@ -23,12 +23,19 @@ namespace Tests {
 		private readonly object player;
 		private readonly MethodInfo execute;
 
-		public PlayerSession(short firstScene = 1) {
+		// settings, if given, replace some of the game's settings before it starts.
+		public PlayerSession(short firstScene = 1, System.Collections.Generic.Dictionary<string, string> settings = null) {
 			TestSupport.useCleanDataFolder();
 			Console.SetOut(TextWriter.Synchronized(new StringWriter(logText)));
 			Type playerType = type("PlayerStub.Player");
 			player = Activator.CreateInstance(playerType);
 			execute = playerType.GetMethod("execute");
+			if (settings != null) {
+				call("GameData.Instance", "getCurrentConfig", "port");
+				System.Collections.Generic.Dictionary<string, string> config = (System.Collections.Generic.Dictionary<string, string>) get("GameData.Instance.config");
+				foreach (var setting in settings)
+					config[setting.Key] = setting.Value;
+			}
 			playerType.GetMethod("start").Invoke(player, new object[] { firstScene });
 		}
 

@@ -9,11 +9,14 @@ namespace Tests {
 			using (PlayerSession game = new PlayerSession()) {
 				string screen = game.run("wait 3", "dump");
 
-				string[] steps = Regex.Matches(game.log, @"percentVal = ([\d.]+) : percent = [\d.]+ : msgToShow = (.*)").Select(m => m.Groups[1].Value + " " + m.Groups[2].Value.Trim()).ToArray();
-				Assert.Equal(new[] {
-					"0.16666667 Preparing your tables", "0.33333334 Stacking Chips", "0.5 Stacking Chips",
-					"0.75 Adding Awesomeness", "1 Bringing the dealer",
-				}, steps);
+				// two equal steps (common assets, then teen patti assets), each filling half of the bar
+				var steps = Regex.Matches(game.log, @"percentVal = ([\d.]+) : percent = [\d.]+ : msgToShow = (.*)").Select(m => (percent: float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), message: m.Groups[2].Value.Trim())).ToArray();
+				Assert.True(steps.Length > 4);
+				Assert.Equal(steps.Select(s => s.percent).OrderBy(p => p), steps.Select(s => s.percent));
+				Assert.Contains(0.5f, steps.Select(s => s.percent));
+				Assert.Equal(1f, steps.Last().percent);
+				Assert.Equal(new[] { "Preparing your tables", "Stacking Chips", "Adding Awesomeness", "Bringing the dealer" }, steps.Select(s => s.message).Distinct());
+				Assert.All(steps, s => Assert.Equal(s.message, s.percent <= 0.25f ? "Preparing your tables" : s.percent <= 0.5f ? "Stacking Chips" : s.percent <= 0.75f ? "Adding Awesomeness" : "Bringing the dealer"));
 				Assert.Matches(@"/a\?st1=&st2=&st3=\w{20}&n=AppLaunch&v=&sid=\w+&uid=0", game.log);
 				Assert.True(game.log.IndexOf("percentVal = 1 ") < game.log.IndexOf("SwitchScene 1 -> 2"));
 

@@ -1,15 +1,12 @@
 // Plain stand-ins of the outside packages the scripts import: Fabric Crashlytics (logs), and the namespaces
-// Facebook.Unity, SimpleJSON and UnityEngine.SocialPlatforms.Impl, which are imported but unused.
+// SimpleJSON and UnityEngine.SocialPlatforms.Impl, which are imported but unused. Facebook.Unity is in Facebook.cs,
+// UnityEngine.Purchasing in Purchasing.cs, AppsFlyer in AppsFlyer.cs.
 namespace Fabric.Crashlytics {
 	public static class Crashlytics {
 		public static void RecordCustomException(string name, string reason, string stackTrace) {
 			UnityEngine.Debug.Log("Crashlytics: " + name + ": " + reason);
 		}
 	}
-}
-
-namespace Facebook.Unity {
-	public static class FB { }
 }
 
 namespace SimpleJSON {
