@@ -16,7 +16,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace PlayerStub {
-	public class Player {
+	public partial class Player {
 		public const float FRAME_TIME = 1f / 30;
 
 		// Each scene's root is the controller the code gives it.
@@ -61,6 +61,15 @@ namespace PlayerStub {
 				button(root, "guestLoginBtn").onClick.AddListener(signin.clickOnGuestButton);
 				button(root, "facebookLoginBtn").onClick.AddListener(signin.clickOnFaceBookButton);
 				hide(root, "multiplelogin");
+				break;
+			case "TeenpattiGameController":
+				furnishTeenpattiTable(root);
+				break;
+			case "RummyGameController":
+				furnishRummyTable(root);
+				break;
+			case "PokerGameController":
+				furnishPokerTable(root);
 				break;
 			}
 			return root;
