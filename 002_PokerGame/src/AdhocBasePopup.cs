@@ -5,5 +5,6 @@ public class AdhocBasePopup : BasePopup
 {
     public void openAnimation()
     {
+        showPopup();
     }
 }

@@ -1,4 +1,3 @@
-using CommonLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -33,8 +32,7 @@ public class AudioPlayer : MonoBehaviour
 
     public void playSound(AudioClip clip, int channel = 0)
     {
-        // Sound is on until the player turns it off.
-        if (LocalStorageUtility.hasEntry(LocalStorageUtility.SOUND_PREF_VALUE) && !LocalStorageUtility.getBooleanValue(LocalStorageUtility.SOUND_PREF_VALUE))
+        if (!SettingsPopup.isSoundOn)
         {
             return;
         }

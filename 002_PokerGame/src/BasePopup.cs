@@ -6,7 +6,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Base of every popup: opening, closing and the reason a popup was closed. A popup closed by its
 /// close button, the back key, a tap outside or its auto-close time reports popupClosed, then runs
-/// popupCloseCallback when one is set, else hides.
+/// popupCloseCallback when one is set, else hides. Hiding shrinks it (into openClosePoint when one
+/// is set) and deactivates it, so it can be shown again.
 /// </summary>
 public class BasePopup : MonoBehaviour
 {
@@ -61,6 +62,9 @@ public class BasePopup : MonoBehaviour
 
     private bool closeButtonWired;
 
+    /// <summary>Where the popup stands when open, kept while it is minimised into openClosePoint.</summary>
+    private Vector3? openPosition;
+
     public virtual void showPopup(float autoCloseInSeconds = 0)
     {
         if (!closeButtonWired)
@@ -68,6 +72,11 @@ public class BasePopup : MonoBehaviour
             closeButtonWired = true;
             closeButton.onClick.AddListener(() => closePopup(CloseType.CloseButton));
         }
+        if (openPosition.HasValue)
+        {
+            transform.localPosition = openPosition.Value;
+        }
+        openPosition = transform.localPosition;
         gameObject.SetActive(true);
         transform.SetAsLastSibling();
         setPopupView();
@@ -82,11 +91,15 @@ public class BasePopup : MonoBehaviour
     {
         CancelInvoke("closeOnTimeout");
         transform.DOScale(Vector3.zero, 0.2f).OnComplete(HidePopupWithoutAnim);
+        if (openClosePoint != null)
+        {
+            transform.DOMove(openClosePoint.transform.position, 0.2f);
+        }
     }
 
     public void HidePopupWithoutAnim()
     {
-        Destroy(gameObject);
+        gameObject.SetActive(false);
     }
 
     protected void closePopup(CloseType closeType)

@@ -3,10 +3,10 @@
 /// </summary>
 public static class GameConstants
 {
-    public const string TERMS_AND_CONDITIONS_URL = "";
-    public const string UR_TERMS_AND_CONDITIONS_URL = "";
-    public const string PRIVACY_POLICY_URL = "";
-    public const string UR_PRIVACY_POLICY_URL = "";
+    public const string TERMS_AND_CONDITIONS_URL = "https://www.cardgame.example/terms";
+    public const string UR_TERMS_AND_CONDITIONS_URL = TERMS_AND_CONDITIONS_URL;
+    public const string PRIVACY_POLICY_URL = "https://www.cardgame.example/privacy";
+    public const string UR_PRIVACY_POLICY_URL = PRIVACY_POLICY_URL;
     // Both apps send analytics to the tracking address of the settings.
     public static readonly string WEBCOLLECTOR_URL = GameData.Instance.getCurrentConfig("tracking");
     public static readonly string UR_WEBCOLLECTOR_URL = WEBCOLLECTOR_URL;

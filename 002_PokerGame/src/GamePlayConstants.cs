@@ -3,7 +3,7 @@
 /// </summary>
 public static class GamePlayConstants
 {
-    public const string CONTEXTUALDEAL_IMAGE_URL = "";
+    public const string CONTEXTUALDEAL_IMAGE_URL = "http://assets.cardgame.example/images/deals/";
     public const string ISMULTIPLELOGIN = "ISMULTIPLELOGIN";
     public const string NFBID = "NFBID";
     public const string NFBNAME = "NFBNAME";

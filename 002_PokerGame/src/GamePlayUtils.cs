@@ -29,7 +29,7 @@ public class GamePlayUtils
 
     public bool hasChildren(GameObject go)
     {
-        return false;
+        return go.transform.childCount > 0;
     }
 
     public void sendAccountDetails(short gameId)

@@ -78,7 +78,7 @@ public class MainLobbyController : LobbyParentController
             CommonMessage.CommonAccountUxRequest conRequest = new CommonMessage.CommonAccountUxRequest();
             conRequest.type = 0;
             MessageHandler.Instance.sendMessage(conRequest);
-            LocalStorageUtility.storeLocally("conversionUserId", UserData.Instance.playerID);
+            LocalStorageUtility.storeLocally("conversionUserId", (int)UserData.Instance.playerID);
             LocalStorageUtility.storeLocally("IsConversionNUJShown", true);
         }
         if(fromScene == 2 || fromScene == 1)

@@ -89,4 +89,10 @@ public static class MessageServices
 	public const int CMD_POKER_GAME_PLAY_NOTIF = 2097218;                   // PokerMessage.GamePlayNotif
 	public const int CMD_POKER_GAME_PLAY_TURN = 2097219;                    // PokerMessage.GamePlayTurn
 	public const int CMD_POKER_SWITCH_POPUP_RES = 2097220;                  // PokerMessage.SwitchPopUpResponse
+	public const int CMD_POKER_BOARD_CARDS = 2097222;                       // PokerMessage.BoardCards
+	public const int CMD_POKER_SHOW_DOWN = 2097223;                         // PokerMessage.ShowDown
+	public const int CMD_PAYMENT_INIT_REQ = 2097224;                        // PaymentInitRequest
+	public const int CMD_PAYMENT_COMPLETE_REQ = 2097225;                    // PaymentCompleteRequest
+	public const int CMD_GET_ALL_TEMPLATE_REQ = 2097226;                    // GetAllTemplateRequest
+	public const int CMD_JOIN_TABLE_REQ = 2097227;                          // JoinTableRequest
 }

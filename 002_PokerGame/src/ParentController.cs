@@ -412,20 +412,31 @@ public class ParentController : MonoBehaviour
     {
     }
 
+    /// <summary>The lobby's profile counts up to the new balance.</summary>
     public virtual void handleAccDetResponce(AccountDetailResponse acr)
     {
+        if (LobbyPlayerProfile.Instance != null)
+        {
+            LobbyPlayerProfile.Instance.updateChipsBonus();
+        }
     }
 
     public virtual void handleAdhocRes()
     {
     }
 
+    /// <summary>The purchase is paid: the chips and the offer chips credited.</summary>
     public virtual void onPaymentCompleteResponse(PaymentCompleteResponse response)
     {
+        PaymentSuccessPopupScript popup = PrefabInstantiator.Instance.getLoadedPrefab<PaymentSuccessPopupScript>(PopupLayer.Instance.layer3);
+        popup.setChipValue(response.chips, response.offerChips);
+        popup.showPopup();
     }
 
+    /// <summary>The server agreed to the purchase: the store takes the payment.</summary>
     public virtual void onPaymentInitResponse(PaymentInitResponse pir)
     {
+        PaymentUtils.Instance.purchase(pir.prodId);
     }
 
     /// <summary>The limited-Facebook popup: the server's text and the Facebook name.</summary>
@@ -441,16 +452,22 @@ public class ParentController : MonoBehaviour
         GameData.Instance.removeSocketMessage<PredefinedMsgResponse>();
     }
 
+    /// <summary>The store with the products of the last shop list (what the two flags meant is not implied).</summary>
     public void showStorePopup(bool a, bool b)
     {
+        StorePopup popup = PrefabInstantiator.Instance.getLoadedPrefab<StorePopup>(PopupLayer.Instance.layer3);
+        popup.setItems(GameData.Instance.getSocketMessage<PaymentShopResponse>());
+        popup.showPopup();
     }
 
     public void showSettingsPopup()
     {
+        PrefabInstantiator.Instance.getLoadedPrefab<SettingsPopup>(PopupLayer.Instance.layer3).showPopup();
     }
 
     public void showInfoPopup()
     {
+        PrefabInstantiator.Instance.getLoadedPrefab<AboutScript>(PopupLayer.Instance.layer3).showPopup();
     }
 
     public void sendSwitchHandlerReq(int tempID, int targetGID, int targetTempID)
@@ -489,53 +506,80 @@ public class ParentController : MonoBehaviour
 
     public void onABFeatures(ABFeatures features)
     {
+        showLog("onABFeatures : forceTokenSale = " + features.forceTokenSale + " : exchangeRate = " + features.exchangeRate);
     }
 
     public void onPaymentShopResponse(PaymentShopResponse response)
     {
+        GameData.Instance.setSocketMessage(response);
     }
 
     public void onEarnChipsResponse(EarnChipsResponse response)
     {
+        showToast(response, "Your free chips have been added.");
     }
 
     public void onVerifyCodeResponse(VerifyCodeResponse response)
     {
+        showToast(response, "Your code has been verified.");
     }
 
     public void ShowToastOfSuccessfulInvite(InviteBounsResponse response)
     {
+        showToast(response, "Your friend joined! Invite bonus added.");
     }
 
     public void onPromoStrMsg(PromotionalStoreMessage msg)
     {
+        showToast(msg, "A new offer is waiting in the store.");
     }
 
     public void onLobbyList(LobbyItemList list)
     {
+        showLog("onLobbyList : " + list.toJSON());
     }
 
+    /// <summary>Keeps the message, as the handlers around it do, and tells the player.</summary>
+    private void showToast(AbstractMessage message, string text)
+    {
+        GameData.Instance.setSocketMessage(message);
+        BaseController.Instance.showToast(text);
+    }
+
+    /// <summary>The deal offer, kept in the scene with its deal button to reopen it.</summary>
     public void handleContextualdeal(DealContextConfig config)
     {
+        GameData.Instance.setSocketMessage(config);
+        ContextualDealScript deal = FindObjectOfType<ContextualDealScript>();
+        if (deal == null)
+        {
+            deal = PrefabInstantiator.Instance.getLoadedPrefab<ContextualDealScript>(PopupLayer.Instance.layer2);
+        }
+        deal.setData(config);
     }
 
     public void onContextualDealList(DealList list)
     {
+        showToast(list, "New deals are waiting for you in the store.");
     }
 
     public void handleTargetDeal()
     {
+        long minutesLeft = (GameData.Instance.getSocketMessage<TargetDealConfigResponse>().dealExpiryTime - System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMillisecond) / 60000;
+        BaseController.Instance.showToast("Your special deal ends in " + minutesLeft + " minutes.");
     }
 
-    public void handleClaimNoLimitBonusResponse()
+    public virtual void handleClaimNoLimitBonusResponse()
     {
     }
 
     public void handleNLBootRes(NLBootResponse response)
     {
+        GameData.Instance.setSocketMessage(response);
     }
 
     public void onTournamentResponse(TournamentResponse response)
     {
+        showToast(response, "A tournament is starting. Join from the lobby!");
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using CommonLibrary;
+using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -13,11 +15,6 @@ public class PaymentUtils : IStoreListener
 
     private readonly string CLASSNAME = "PaymentUtils";
 
-    /// <summary>
-    /// The object UtilLayer hands over; it lives across scenes, so work that needs frames can run on it.
-    /// </summary>
-    private GameObject paymentObject;
-
     private bool isInitialized;
     private StoreController storeController;
 
@@ -25,6 +22,9 @@ public class PaymentUtils : IStoreListener
     /// Every product id asked for so far, in the order first asked.
     /// </summary>
     private readonly List<int> storeProductIds = new List<int>();
+
+    /// <summary>The product being bought, kept for Try Again.</summary>
+    private int purchaseProductId;
 
     public static PaymentUtils Instance
     {
@@ -36,12 +36,12 @@ public class PaymentUtils : IStoreListener
 
     public void initStorePayments(GameObject go)
     {
-        paymentObject = go;
         showLog("initStorePayments : go = " + (go != null ? go.name : "null"));
     }
 
     public void onTryAgainClick()
     {
+        purchase(purchaseProductId);
     }
 
     /// <summary>
@@ -79,8 +79,36 @@ public class PaymentUtils : IStoreListener
         initializePurchasing(productIds);
     }
 
-    public void sendPaymentInitRequest(int prodId, bool b)
+    /// <summary>
+    /// Asks the server to start buying the product; its PaymentInitResponse starts the purchase. The
+    /// product is kept per player until it is paid, so the next login sets the store up for it.
+    /// </summary>
+    public void sendPaymentInitRequest(int prodId, bool fromStore)
     {
+        showLog("sendPaymentInitRequest : prodId = " + prodId + " : fromStore = " + fromStore);
+        LocalStorageUtility.storeLocally(GamePlayConstants.PRODUCT_ID + UserData.Instance.playerID, prodId + string.Empty);
+        PopupLayer.Instance.enableBusyCursor = true;
+        CommonMessage.PaymentInitRequest request = new CommonMessage.PaymentInitRequest();
+        request.prodId = prodId;
+        MessageHandler.Instance.sendMessage(request);
+    }
+
+    /// <summary>Buys the product from the store; the store answers through the listener below.</summary>
+    public void purchase(int prodId)
+    {
+        purchaseProductId = prodId;
+        initializeStorePurchasingSingle(prodId);
+        if (storeController == null)
+        {
+            showFailure();
+            return;
+        }
+        storeController.InitiatePurchase(prodId + string.Empty);
+    }
+
+    private void showFailure()
+    {
+        PrefabInstantiator.Instance.getLoadedPrefab<PaymentFailurePopupScript>(PopupLayer.Instance.layer3).showPopup();
     }
 
     private void initializePurchasing(List<int> productIds)
@@ -125,14 +153,25 @@ public class PaymentUtils : IStoreListener
         showLog("OnInitializeFailed : error = " + error);
     }
 
+    /// <summary>The receipt goes to the server, which credits the chips with PaymentCompleteResponse.</summary>
     void IStoreListener.OnPurchaseSucceeded(Product product)
     {
         showLog("OnPurchaseSucceeded : product = " + product.id + " : transactionID = " + product.transactionID);
+        GPPaymentResultObj result = JsonConvert.DeserializeObject<GPPaymentResultObj>(product.receipt);
+        GPPaymentResultPayload payload = JsonConvert.DeserializeObject<GPPaymentResultPayload>(result.Payload);
+        GPPayloadJson purchase = JsonConvert.DeserializeObject<GPPayloadJson>(payload.json);
+        CommonMessage.PaymentCompleteRequest request = new CommonMessage.PaymentCompleteRequest();
+        request.prodId = int.Parse(purchase.productId);
+        request.orderId = purchase.orderId;
+        request.purchaseToken = purchase.purchaseToken;
+        MessageHandler.Instance.sendMessage(request);
+        LocalStorageUtility.clearData(GamePlayConstants.PRODUCT_ID + UserData.Instance.playerID);
     }
 
     void IStoreListener.OnPurchaseFailed(Product product, string reason)
     {
         showLog("OnPurchaseFailed : product = " + product.id + " : reason = " + reason);
+        showFailure();
     }
     #endregion
 

@@ -1,3 +1,6 @@
+using System;
+using CommonBridge;
+
 /// <summary>
 /// State and helpers of the poker table.
 /// </summary>
@@ -18,6 +21,9 @@ public class PokerGameData
         e_StateCheckOrFoldCheckCallAny
     }
 
+    /// <summary>The bar's action buttons, each at the index of the ActionType it sends.</summary>
+    private static readonly string[] ACTION_BUTTONS = { "fold", "check", "call", "bet", "raise", "allIn" };
+
     private static readonly PokerGameData instance = new PokerGameData();
 
     public int TemplateId;
@@ -35,13 +41,41 @@ public class PokerGameData
         return null;
     }
 
+    /// <summary>
+    /// The action a button sends; a pre-selection sends the action it stands for ("checkFold" folds,
+    /// "checkChk" checks, "checkCall" and "callAny" call). -1 for any other name: "checkOrFold" is
+    /// decided from the bet when the turn comes.
+    /// </summary>
     public int getActionTypeFromButton(string buttonId)
     {
-        return 0;
+        switch (buttonId)
+        {
+            case "checkFold":
+                return (int)ActionType.FOLD;
+            case "checkChk":
+                return (int)ActionType.CHECK;
+            case "checkCall":
+            case "callAny":
+                return (int)ActionType.CALL;
+            case "allInRaise":
+                return (int)ActionType.ALLIN;
+        }
+        return Array.IndexOf(ACTION_BUTTONS, buttonId);
     }
 
+    /// <summary>
+    /// The bar's button of an action the server answered, for the bar to stop that button's wait.
+    /// </summary>
+    public string getButtonFromActionType(int actionType)
+    {
+        return ACTION_BUTTONS[actionType];
+    }
+
+    /// <summary>
+    /// Amounts above threshold in the short form ("1.2K"), others as whole numbers ("50", "1,000").
+    /// </summary>
     public static string getFormattedAmountString(long amount, long threshold)
     {
-        return string.Empty;
+        return (amount > threshold) ? ConversionUtility.getNormalizedNumber(amount, 2, 4) : ConversionUtility.getLocalizedNumber(amount);
     }
 }

@@ -11,10 +11,15 @@ public class RummyGameData
         EXTREME_STAKES_TABLE
     }
 
-    public const float CARD_START_X = 0;
+    /// <summary>
+    /// X of the first hand card's centre; the hand is laid out around the middle of the screen, so
+    /// it is set again with each layout.
+    /// </summary>
+    public static float CARD_START_X;
 
     private static readonly RummyGameData instance = new RummyGameData();
 
+    /// <summary>Size of a hand card, taken from the card prefab when the hand is dealt.</summary>
     public float cardWidth;
     public float cardHeight;
     public bool isTournamentStarted;
@@ -36,9 +41,19 @@ public class RummyGameData
         }
     }
 
+    /// <summary>
+    /// A printed joker ("j") and every card of the wild joker's number, whatever its suit: with the
+    /// wild joker "7h", "7s" is a joker too.
+    /// </summary>
     public bool isJokerCard(string cardValue)
     {
-        return false;
+        if ("j".Equals(cardValue))
+        {
+            return true;
+        }
+        GameSetup gameSetup = GameData.Instance.getSocketMessage<GameSetup>();
+        return gameSetup != null && gameSetup.jokerCard != null
+            && RummyGameUtils.Instance.getCardData(cardValue).cardNumber == RummyGameUtils.Instance.getCardData(gameSetup.jokerCard).cardNumber;
     }
 
     public bool isDealsRummy()

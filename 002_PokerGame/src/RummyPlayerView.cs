@@ -2,9 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A rummy seat view.
+/// A rummy seat view: the chip icon and the player's chips beside it.
 /// </summary>
 public class RummyPlayerView : MonoBehaviour
 {
     public Image chip;
+    public LabelTick chipCount;
 }

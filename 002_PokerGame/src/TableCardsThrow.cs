@@ -70,7 +70,7 @@ public class TableCardsThrow : MonoBehaviour {
         {
             for (int j = 0; j < TableCards.Length; j++)
             {
-                if (Cards[i] == TableCards[j].GetComponent<RummySingleCard>().cardValue)
+                if (Cards[i] == TableCards[j].cardValue)
                 {
                     BalckoutArray[j] = true;
                     // Only the first matched card gets the completion callback, so

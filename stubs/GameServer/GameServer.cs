@@ -111,8 +111,7 @@ namespace GameServerStub {
 				UCMainLobbyResponse response = new UCMainLobbyResponse();
 				response.mainLobbyItemList = new List<int> { 1, 2, 3 };
 				response.tokens = 50;
-				// ms to the next timed bonus: an hour, so the lobby does not claim it at once
-				response.lastbonustime = 3600000;
+				// lastbonustime (ms to the next timed bonus) stays 0: the bonus is due
 				send(stream, response.classID, response.toJSON());
 			}
 		}

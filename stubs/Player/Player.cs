@@ -24,14 +24,18 @@ namespace PlayerStub {
 			{ 1, typeof(SplashController) },
 			{ 2, typeof(SigninController) },
 			{ 3, typeof(MainLobbyController) },
+			{ 4, typeof(LobbyParentController) },
+			{ 6, typeof(LobbyParentController) },
+			{ 8, typeof(LobbyParentController) },
 			{ 5, typeof(TeenpattiGameController) },
 			{ 7, typeof(RummyGameController) },
 			{ 9, typeof(PokerGameController) },
+			{ 12, typeof(GamePlayScene) },
 		};
 
 		// The objects that live across scenes.
 		private static readonly Type[] persistentObjects = {
-			typeof(BaseController), typeof(PopupLayer), typeof(UtilLayer), typeof(TrackingUtility), typeof(AudioPlayer), typeof(AppsFlyer_init),
+			typeof(BaseController), typeof(PopupLayer), typeof(UtilLayer), typeof(TrackingUtility), typeof(AudioPlayer), typeof(AppsFlyer_init), typeof(VideoAdHandler),
 		};
 
 		private readonly Stopwatch clock = Stopwatch.StartNew();
@@ -43,8 +47,14 @@ namespace PlayerStub {
 				Type controller = scene.Value;
 				SceneManager.sceneBuilders[index] = () => furnish(EngineRuntime.createSceneObject(controller.Name, controller));
 			}
+			// Teen patti's test scene has no scene controller: it opens alone, as Unity opens a scene from the editor.
+			if (sceneTable.GetValueOrDefault(firstScene) == typeof(GamePlayScene)) {
+				SceneManager.LoadScene(firstScene);
+				return;
+			}
 			foreach (Type type in persistentObjects)
 				UnityEngine.Object.DontDestroyOnLoad(furnish(EngineRuntime.createSceneObject(type.Name, type)));
+			furnishPrefabs();
 			frame();
 			BaseController.SwitchScene(firstScene);
 		}
@@ -56,14 +66,25 @@ namespace PlayerStub {
 			case "PopupLayer":
 				hide(root, "_busyCursorLayer", "_busyText", "_assetLoadingLayer", "switchGameObj");
 				break;
+			case "SplashController":
+				// the canvas the scenes are laid out on
+				((RectTransform) root.GetComponent<SplashController>().panel.transform).sizeDelta = new Vector2(1920, 1080);
+				break;
 			case "SigninController":
 				SigninController signin = root.GetComponent<SigninController>();
 				button(root, "guestLoginBtn").onClick.AddListener(signin.clickOnGuestButton);
 				button(root, "facebookLoginBtn").onClick.AddListener(signin.clickOnFaceBookButton);
 				hide(root, "multiplelogin");
 				break;
+			case "MainLobbyController":
+			case "LobbyParentController":
+				furnishLobby(root);
+				break;
 			case "TeenpattiGameController":
 				furnishTeenpattiTable(root);
+				break;
+			case "GamePlayScene":
+				furnishGamePlayScene(root);
 				break;
 			case "RummyGameController":
 				furnishRummyTable(root);
@@ -80,8 +101,16 @@ namespace PlayerStub {
 				root.transform.Find(child).gameObject.SetActive(false);
 		}
 
+		// The button on that child, as the scene or prefab wires it.
 		private static Button button(GameObject root, string child) {
-			return root.transform.Find(child).gameObject.AddComponent<Button>();
+			GameObject target = root.transform.Find(child).gameObject;
+			return target.GetComponent<Button>() ?? target.AddComponent<Button>();
+		}
+
+		private static GameObject child(GameObject root, string name) {
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(root.transform, false);
+			return child;
 		}
 
 		// One frame, then a pause to keep about 30 frames a second.

@@ -81,7 +81,9 @@ namespace UnityEngine {
 			GameObject go = new GameObject(name, false);
 			go.template = true;
 			go.dormant = true;
-			Type script = scriptNamed(name);
+			// The script of the prefab X is X, or XPrefab where the game has one: the prefab RummyGroupHolder
+			// is a bar carrying RummyGroupHolderPrefab, its name being that of the script laying the bars out.
+			Type script = scriptNamed(name + "Prefab") ?? scriptNamed(name);
 			if (script != null) {
 				Component c = go.addRaw(script);
 				if (c != null) EngineRuntime.fill(c);

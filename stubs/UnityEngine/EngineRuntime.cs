@@ -326,7 +326,7 @@ namespace UnityEngine {
 			return go;
 		}
 
-		// References into the copied tree point at the copies; lists and arrays are new; event listeners are not copied.
+		// References into the copied tree point at the copies; lists and arrays are new; event listeners are copied the same way.
 		private static object remap(object value, Dictionary<Object, Object> map) {
 			if (value == null) return null;
 			Object o = value as Object;
@@ -334,7 +334,7 @@ namespace UnityEngine {
 				Object copy;
 				return map.TryGetValue(o, out copy) ? copy : o;
 			}
-			if (value is UnityEventBase) return Activator.CreateInstance(value.GetType());
+			if (value is UnityEventBase) return ((UnityEventBase)value).copy(target => target is Object ? remap(target, map) : target);
 			Array array = value as Array;
 			if (array != null && array.Rank == 1) {
 				Array result = Array.CreateInstance(array.GetType().GetElementType(), array.Length);

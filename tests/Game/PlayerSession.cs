@@ -91,9 +91,11 @@ namespace Tests {
 			throw new ArgumentException("no game member " + path);
 		}
 
+		// A method of the object at path, or a static method when path names a type.
 		public object call(string path, string method, params object[] args) {
-			object owner = get(path);
-			return owner.GetType().GetMethod(method).Invoke(owner, args);
+			Type owner = gameAssemblies.Select(a => context.LoadFromAssemblyName(new AssemblyName(a)).GetType(path)).FirstOrDefault(t => t != null);
+			object target = owner == null ? get(path) : null;
+			return (owner ?? target.GetType()).GetMethod(method).Invoke(target, args);
 		}
 
 		public void Dispose() {

@@ -40,11 +40,11 @@ namespace Tests {
 			return received.Where(f => GameServer.messageName(f.classID) == messageName).ToArray();
 		}
 
-		// The guest sign-in, from the start to the main lobby.
+		// The guest sign-in, from the start to the main lobby once it has started.
 		public string signInAsGuest() {
-			string screen = game.run("wait 2", "call SigninController.clickOnGuestButton");
+			game.run("wait 2", "call SigninController.clickOnGuestButton");
 			Assert.True(waitForScene(3, 10), game.log);
-			return screen;
+			return game.run("wait 0.5");
 		}
 
 		public bool waitForScene(int scene, float seconds) {

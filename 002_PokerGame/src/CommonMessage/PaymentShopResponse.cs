@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 namespace CommonMessage
@@ -8,6 +9,9 @@ namespace CommonMessage
 	[JsonConverter (typeof(JavaWrapper))]
 	public class PaymentShopResponse : AbstractMessage
 	{
+		[JsonProperty (PropertyName = "shopItems", Required = Required.Default)]
+		public List<ShopItem> shopItems { get; set; }
+
 		public PaymentShopResponse () : base (MessageServices.CMD_PAYMENT_SHOPLIST_RES, 0, 0)
 		{
 		}

@@ -8,6 +8,8 @@ namespace CommonMessage
 	[JsonConverter (typeof(JavaWrapper))]
 	public class TemplateDetailResponse : AbstractMessage
 	{
+		[JsonProperty (PropertyName = "templateId", Required = Required.Default)]
+		public int templateId { get; set; }
 		[JsonProperty (PropertyName = "smallBlind", Required = Required.Default)]
 		public long smallBlind { get; set; }
 		[JsonProperty (PropertyName = "minBuyin", Required = Required.Default)]

@@ -7,6 +7,8 @@ namespace RummyMessage
 	/// </summary>
 	public class TrnPlayerDet
 	{
+		[JsonProperty (PropertyName = "playerId", Required = Required.Default)]
+		public long playerId { get; set; }
 		[JsonProperty (PropertyName = "status", Required = Required.Default)]
 		public int status { get; set; }
 		[JsonProperty (PropertyName = "rank", Required = Required.Default)]

@@ -1,0 +1,150 @@
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Tests {
+	public class LobbyTests {
+		private const string PROFILE = "LobbyPlayerProfile/";
+
+		private static string screenAfter(ServedGame served, string constant, string json) {
+			served.server.send(served.id(constant), json);
+			return served.game.run("wait 1", "dump");
+		}
+
+		private static int sent(ServedGame served, string name) {
+			return served.frames(name).Length;
+		}
+
+		[Fact]
+		public void gameButtonsOpenTheGameLobbies() {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				string screen = served.game.run("wait 1.5", "dump");
+				foreach (string game in new[] { "TEEN PATTI", "RUMMY", "POKER" })
+					Assert.Contains("/scrollContent/" + game + "/playNowText text=\"" + game + "\"", screen);
+				Assert.Equal(1f, served.game.get("MainLobbyController.Instance.playNowCanvasGroup.alpha"));
+
+				screen = screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1,7,3]}");
+				Assert.Contains("/scrollContent/POKER button", screen);
+				Assert.DoesNotContain("RUMMY", screen);
+				Assert.Equal(2, screen.Split('\n').Count(line => line.EndsWith("/playNowText text=\"TEEN PATTI\"") || line.EndsWith("/playNowText text=\"POKER\"")));
+
+				served.game.run("click POKER");
+				Assert.True(served.waitForScene(8, 5));
+				Assert.Equal(3, (int) JObject.Parse(served.frames("AccountDetailRequest").Last().message)["gid"]);
+				Assert.Equal(3, served.game.get("GameData.Instance.gameId"));
+			}
+		}
+
+		[Fact]
+		public void headerButtonsOpenTheirPopups() {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				string screen = served.game.run("click settingsButton", "wait 0.5", "dump");
+				Assert.Contains("/SettingsPopup(Clone)/soundText text=\"Sound ON\"", screen);
+				Assert.Contains("/SettingsPopup(Clone)/vibrationText text=\"Vibration OFF\"", screen);
+				screen = served.game.run("click soundButton", "click vibrationButton", "wait 0.2", "dump");
+				Assert.Contains("/SettingsPopup(Clone)/soundText text=\"Sound OFF\"", screen);
+				Assert.Contains("/SettingsPopup(Clone)/vibrationText text=\"Vibration ON\"", screen);
+				Assert.False((bool) served.game.call("CommonLibrary.LocalStorageUtility", "getBooleanValue", "soundPrefValue"));
+				Assert.True((bool) served.game.call("CommonLibrary.CommonData", "getIsVibrationOn"));
+				Assert.DoesNotContain("SettingsPopup", served.game.run("click closeButton", "wait 0.5", "dump"));
+
+				screen = served.game.run("click infoButton", "wait 0.5", "dump");
+				Assert.Contains("/AboutScript(Clone)/messageOneText text=\"v1.0.0\"", screen);
+				served.game.run("click serviceButton", "click infoButton", "wait 0.5", "click policyButton");
+				Assert.Contains("OpenURL https://www.cardgame.example/terms", served.game.log);
+				Assert.Contains("OpenURL https://www.cardgame.example/privacy", served.game.log);
+
+				Assert.Contains("/RateUsScript(Clone)", served.game.run("click rateUsButton", "wait 0.5", "dump"));
+				screen = served.game.run("click closeButton", "wait 0.5", "click inboxButton", "click backMenuButton", "wait 0.5", "dump");
+				Assert.DoesNotContain("(Clone)/", screen.Replace("PlayButton(Clone)/", ""));
+			}
+		}
+
+		[Fact]
+		public void profileShowsTheNameAndCountsUpTheBalance() {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				string screen = served.game.run("wait 0.5", "dump");
+				Assert.Contains(PROFILE + "playerName text=\"qa.tester\"", screen);
+				Assert.Contains(PROFILE + "tokenCount/text text=\"50\"", screen);
+
+				served.server.send(served.id("MessageServices.CMD_ACCOUNT_DETAILS_RES"), "{\"chipsStck\":5000}");
+				string counting = served.game.run("wait 0.2", "dump");
+				Assert.DoesNotContain(PROFILE + "tokenCount/text text=\"5,000\"", counting);
+				Assert.Contains(PROFILE + "tokenCount/text text=\"5,000\"", served.game.run("wait 1", "dump"));
+
+				served.game.run("click RUMMY");
+				Assert.True(served.waitForScene(6, 5));
+				served.game.run("click backToLobby");
+				Assert.True(served.waitForScene(3, 5));
+				Assert.Equal(2, (int) JObject.Parse(served.frames("UCMainLobbyRequest").Last().message)["gid"]);
+			}
+		}
+
+		[Theory]
+		[InlineData("abcdefghijklmno", "abcdefghijklmno")]
+		[InlineData("abcdefghijklmnop", "abcdefghijklmn...")]
+		public void longNamesAreCut(string name, string shown) {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				served.game.set("CommonLibrary.UserData.Instance.firstName", name);
+				Assert.Contains(PROFILE + "playerName text=\"" + shown + "\"\n", screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1]}"));
+			}
+		}
+
+		[Fact]
+		public void entryBonusesAndTheConversionAsk() {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				served.game.run("wait 0.5");
+				Assert.Equal(1, sent(served, "Claim"));
+				Assert.Equal(1, sent(served, "CommonAccountUxRequest"));
+
+				served.server.send(served.id("MessageServices.CMD_CLAIM_DETAIL_RES"), "{}");
+				served.game.run("wait 0.5");
+				Assert.Equal(0, (int) JObject.Parse(served.frames("AccountDetailRequest").Last().message)["gid"]);
+				string screen = screenAfter(served, "MessageServices.CMD_ACCOUNT_DETAILS_RES", "{\"chipsStck\":100,\"timeduration\":60000}");
+				Assert.Matches("MainLobbyController/lobbyBonusScript/bonusTimeText text=\"00:00:(59|60)\"", screen.Replace("00:01:00", "00:00:60"));
+				Assert.Contains("/ConversionAnimPopup(Clone)", screenAfter(served, "MessageServices.CMD_ACCOUNT_CONVERSION_RES", "{}"));
+
+				screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1,2,3]}");
+				Assert.Equal(2, sent(served, "Claim"));
+				Assert.Equal(1, sent(served, "CommonAccountUxRequest"));
+
+				served.game.run("click TEEN PATTI");
+				Assert.True(served.waitForScene(4, 5));
+				served.game.run("click backToLobby");
+				Assert.True(served.waitForScene(3, 5));
+				Assert.Equal(2, sent(served, "Claim"));
+			}
+		}
+
+		[Fact]
+		public void lobbyPopupsFromTheServer() {
+			using (ServedGame served = new ServedGame()) {
+				served.signInAsGuest();
+				string days = "[{\"dayCounter\":1,\"bonusChips\":1000},{\"dayCounter\":2,\"bonusChips\":200000}]";
+				served.server.send(served.id("MessageServices.CMD_RETURNING_BONUS_RES"), "{\"returningBonusInfo\":" + days + ",\"dayCounter\":2}");
+				string screen = screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1]}");
+				Assert.Contains("/ReturningBonusPopup(Clone)/daysText text=\"Day 1: 1,000\\n> Day 2: 2,00,000\"", screen);
+				served.game.run("click closeButton", "wait 0.5");
+				screen = screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1]}");
+				Assert.DoesNotContain("ReturningBonusPopup", screen);
+
+				screen = screenAfter(served, "MessageServices.CMD_ADHOC_MSG_RES", "{}");
+				Assert.Contains("MainLobbyController/layer1/AdhocIconScript(Clone)", screen);
+				Assert.Contains("/AdhocBasePopup(Clone)", screen);
+
+				served.game.set("GameData.Instance.isSwitchGame", true);
+				Assert.DoesNotContain("RateUsScript", screenAfter(served, "MessageServices.CMD_POPUP_LIST_RES", "{}"));
+				served.game.set("GameData.Instance.isSwitchGame", false);
+				screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1],\"inviteFriendEnabled\":true}");
+				screen = screenAfter(served, "MessageServices.CMD_POPUP_LIST_RES", "{}");
+				Assert.Contains("/RateUsScript(Clone)", screen);
+				Assert.Contains("/InformationPopup(Clone)/headerText text=\"Invite friends\"", screen);
+			}
+		}
+	}
+}
