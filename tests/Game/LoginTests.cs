@@ -33,12 +33,7 @@ namespace Tests {
 		[InlineData(2, 7)]
 		public void aTableFromBeforeOpensItsGame(int gid, int scene) {
 			using (ServedGame served = new ServedGame()) {
-				served.server.frameReceived += frame => {
-					if (GameServer.messageName(frame.classID) == "HandShake")
-						served.server.send(served.id("MessageTypes.CURRENT_TABLE_INFO"), "{\"tableId\":55,\"gid\":" + gid + "}");
-				};
-				served.game.run("wait 2", "call SigninController.clickOnGuestButton");
-				Assert.True(served.waitForScene(scene, 10), served.game.log);
+				served.signInAtTable(gid, scene);
 				Assert.Equal(gid, JObject.Parse(served.frames("AccountDetailRequest").Single().message)["gid"].Value<int>());
 			}
 		}

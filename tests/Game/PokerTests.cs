@@ -15,12 +15,7 @@ namespace Tests {
 
 		private static ServedGame atTheTable(out long me) {
 			ServedGame served = new ServedGame();
-			served.server.frameReceived += frame => {
-				if (GameServer.messageName(frame.classID) == "HandShake")
-					served.server.send(served.id("MessageTypes.CURRENT_TABLE_INFO"), "{\"tableId\":55,\"gid\":3}");
-			};
-			served.game.run("wait 2", "call SigninController.clickOnGuestButton");
-			Assert.True(served.waitForScene(9, 10), served.game.log);
+			served.signInAtTable(3, 9);
 			me = (long) served.game.get("CommonLibrary.UserData.Instance.playerID");
 			send(served, "GAME_SETUP", "{\"gameId\":7,\"players\":[" + me + "," + OTHER + ",2003]}");
 			send(served, "TABLE_INFO", "{\"receiverID\":55,\"jackpotValue\":50,\"minBuyin\":1000,\"maxBuyin\":20000}");

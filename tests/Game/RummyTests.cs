@@ -15,14 +15,10 @@ namespace Tests {
 		private static ServedGame atTheTable() {
 			ServedGame served = new ServedGame();
 			served.server.frameReceived += frame => {
-				if (GameServer.messageName(frame.classID) == "HandShake")
-					served.server.send(served.id("MessageTypes.CURRENT_TABLE_INFO"), "{\"tableId\":55,\"gid\":2}");
 				if (GameServer.messageName(frame.classID) == "AccountDetailRequest")
 					served.server.send(served.id("MessageServices.CMD_ACCOUNT_DETAILS_RES"), "{\"chipsStck\":5000}");
 			};
-			Assert.True(served.waitForScene(2, 10));
-			served.game.run("wait 0.5", "call SigninController.clickOnGuestButton");
-			Assert.True(served.waitForScene(7, 10), served.game.log);
+			served.signInAtTable(2, 7);
 			return served;
 		}
 

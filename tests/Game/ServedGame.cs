@@ -47,6 +47,16 @@ namespace Tests {
 			return game.run("wait 0.5");
 		}
 
+		// The guest sign-in of a player still seated at table 55 of game gid: the login opens that table's scene.
+		public void signInAtTable(int gid, int scene) {
+			server.frameReceived += frame => {
+				if (GameServer.messageName(frame.classID) == "HandShake")
+					server.send(id("MessageTypes.CURRENT_TABLE_INFO"), "{\"tableId\":55,\"gid\":" + gid + "}");
+			};
+			game.run("wait 2", "call SigninController.clickOnGuestButton");
+			Assert.True(waitForScene(scene, 10), game.log);
+		}
+
 		public bool waitForScene(int scene, float seconds) {
 			for (float waited = 0; waited < seconds; waited += 0.5f) {
 				if (game.run("dump").StartsWith("scene " + scene + "\n"))

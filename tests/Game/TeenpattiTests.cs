@@ -14,12 +14,7 @@ namespace Tests {
 		// player at seat 3 (chair 2) with Asha at seat 0 (chair 4) and Ravi at seat 4 (chair 3), no limits.
 		private static ServedGame atTheTable(out long me) {
 			ServedGame served = new ServedGame();
-			served.server.frameReceived += frame => {
-				if (GameServer.messageName(frame.classID) == "HandShake")
-					served.server.send(served.id("MessageTypes.CURRENT_TABLE_INFO"), "{\"tableId\":55,\"gid\":1}");
-			};
-			served.game.run("wait 2", "call SigninController.clickOnGuestButton");
-			Assert.True(served.waitForScene(5, 10), served.game.log);
+			served.signInAtTable(1, 5);
 			me = (long) served.game.get("CommonLibrary.UserData.Instance.playerID");
 			send(served, "CMD_ACCOUNT_DETAILS_RES", "{'chipsStck':5000,'forceToken':7}");
 			send(served, "CMD_TP_TABLE_INFO", "{'receiverID':55,'tableID':55,'chaalLimit':0,'potLimit':0,'players':[{'seat':3,'playerID':" + me
