@@ -43,20 +43,27 @@ public class BasePopup : MonoBehaviour
     {
         set
         {
+            ((RectTransform)transform).sizeDelta = value;
         }
     }
 
+    /// <summary>The close button sits in the popup's top left or top right corner.</summary>
     public PopupPrefab.CloseButtonPlace setCloseBtnPlace
     {
         set
         {
+            RectTransform place = (RectTransform)closeButton.transform;
+            place.anchorMin = place.anchorMax = new Vector2(value == PopupPrefab.CloseButtonPlace.LEFT ? 0 : 1, 1);
         }
     }
 
+    /// <summary>The popup stands against the left or the right edge of the screen.</summary>
     public PopupPrefab.PopupPlace setPopupPlace
     {
         set
         {
+            RectTransform place = (RectTransform)transform;
+            place.anchorMin = place.anchorMax = place.pivot = new Vector2(value == PopupPrefab.PopupPlace.LEFT ? 0 : 1, 0.5f);
         }
     }
 

@@ -30,6 +30,12 @@ public class GameLoader
             "Prefabs/Common/Popups/NotEnoughChipsPopup",
             "Prefabs/Common/ContextualDealScript",
             "Prefabs/Common/Lobby/PlayButton",
+            "Prefabs/Common/Popups/MegaBonusPopUp",
+            "Prefabs/Common/Popups/MegaBonusGotBonus",
+            "Prefabs/Common/ChipsFlying",
+            "Prefabs/Common/Popups/SwithLobbyPopupScript",
+            "Prefabs/Common/Popups/SwitchPopupScript",
+            "Prefabs/Common/Popups/SwitchGameGotBonusPopup",
         } },
         { GameAssetCategory.k_eTeenpattiAssets, new string[] {
             "Prefabs/TeenPatti/ForceCardUseConfirmPopup",

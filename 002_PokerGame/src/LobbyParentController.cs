@@ -126,8 +126,17 @@ public class LobbyParentController : ParentController
         PrefabInstantiator.Instance.getLoadedPrefab<RateUsScript>(PopupLayer.Instance.layer3).showPopup();
     }
 
+    /// <summary>
+    /// The mega bonus popup's Play Now in the bonus game's lobby: the first stake that counts for the bonus (small
+    /// blind at least its boot amount, as the stake buttons mark it) is chosen as if tapped, which opens this lobby's
+    /// table scene, the sceneIndex the popup passes.
+    /// </summary>
     public void switchGameTable(short sceneIndex)
     {
+        MegaBonusDetails megaBonus = GameData.Instance.getSocketMessage<MegaBonusDetails>();
+        TemplateDetailResponse template = GameData.Instance.getSocketMessage<GetAllTemplateResponse>().templateList.Find(t => t.smallBlind >= megaBonus.bootAmount);
+        AccountDetailResponse account = GameData.Instance.getSocketMessage<AccountDetailResponse>();
+        selectedNoLimitTemplate(template, account != null && account.chipsStck >= template.minBuyin);
     }
 
     /// <summary>The play buttons shrink away while the lobby waits for the server's answer.</summary>

@@ -1,3 +1,4 @@
+using System;
 using CommonLibrary;
 
 /// <summary>
@@ -21,6 +22,11 @@ public class MegaBonusNotification
     private const string ONE_HR_LEFT_NOTIF_SCHEDULED = "isMegaBonus1HrLeftNotifScheduled";
     private const string COLLECT_NOTIF_SCHEDULED = "isMegaBonusCollectNotifScheduled";
 
+    /// <summary>st2 of the one-hour-left reminder, beside the two in TrackingConstants.</summary>
+    private const string REMINDER_1HR_LEFT_MEGABONUS = "C_Reminder1HrLeftMB";
+
+    private const long ONE_HOUR = 3600000;
+
     private readonly string CLASSNAME = "MegaBonusNotification";
 
     private MegaBonusNotification()
@@ -32,6 +38,30 @@ public class MegaBonusNotification
         get
         {
             return instance;
+        }
+    }
+
+    /// <summary>
+    /// Schedules each reminder of the bonus that applies and is not scheduled yet: while no game is played, the start
+    /// reminder at half the time left; while games are left, the one-hour-left reminder an hour before the end; once
+    /// every game is played, the collect reminder an hour from now instead of the one-hour-left reminder.
+    /// </summary>
+    public void scheduleNotifs(CommonMessage.MegaBonusDetails details)
+    {
+        long timeLeft = details.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        if (details.currentGCount >= details.targetedGCount)
+        {
+            cancelNotif(MEGA_BONUS_1HR_LEFT_NOTIF_ID, ONE_HR_LEFT_NOTIF_SCHEDULED);
+            scheduleNotif("Your Mega Bonus of " + details.bonusAmount + " chips is waiting. Collect it now!", ONE_HOUR, MEGA_BONUS_COLLECT_NOTIF_ID, COLLECT_NOTIF_SCHEDULED, TrackingConstants.REMINDER_COLLECT_MEGABONUS);
+            return;
+        }
+        if (details.currentGCount == 0 && timeLeft > 0)
+        {
+            scheduleNotif("Play " + details.targetedGCount + " games of " + details.gameType + " and win " + details.bonusAmount + " chips!", timeLeft / 2, MEGA_BONUS_START_NOTIF_ID, START_NOTIF_SCHEDULED, TrackingConstants.REMINDER_NO_PLAY_MEGABONUS_2);
+        }
+        if (timeLeft > ONE_HOUR)
+        {
+            scheduleNotif("Only an hour left to complete your Mega Bonus!", timeLeft - ONE_HOUR, MEGA_BONUS_1HR_LEFT_NOTIF_ID, ONE_HR_LEFT_NOTIF_SCHEDULED, REMINDER_1HR_LEFT_MEGABONUS);
         }
     }
 
@@ -70,6 +100,21 @@ public class MegaBonusNotification
         showLog("cancelNotif : notifID = " + notifID + " : wasScheduled = " + LocalStorageUtility.getBooleanValue(scheduledFlag));
         NativeCall.Instance.CancelLocalNotifis(notifID);
         LocalStorageUtility.storeLocally(scheduledFlag, false);
+    }
+
+    /// <summary>
+    /// Shows content in inMilliSeconds from now, unless the flag says it is scheduled already. NativeCall does nothing
+    /// on desktop.
+    /// </summary>
+    private void scheduleNotif(string content, long inMilliSeconds, string notifID, string scheduledFlag, string trackingStr)
+    {
+        if (LocalStorageUtility.getBooleanValue(scheduledFlag))
+        {
+            return;
+        }
+        showLog("scheduleNotif : notifID = " + notifID + " : in ms = " + inMilliSeconds + " : " + content);
+        NativeCall.Instance.ScheduleLocalNotification("Mega Bonus", content, "" + inMilliSeconds, notifID, trackingStr);
+        LocalStorageUtility.storeLocally(scheduledFlag, true);
     }
 
     private void showLog(string msg)

@@ -95,4 +95,6 @@ public static class MessageServices
 	public const int CMD_PAYMENT_COMPLETE_REQ = 2097225;                    // PaymentCompleteRequest
 	public const int CMD_GET_ALL_TEMPLATE_REQ = 2097226;                    // GetAllTemplateRequest
 	public const int CMD_JOIN_TABLE_REQ = 2097227;                          // JoinTableRequest
+	public const int CMD_SWITCH_HANDLER_REQ = 2097228;                      // SwitchHandlerRequest
+	public const int CMD_TO_LOBBY_REQ = 2097229;                            // ToLobbyRequest
 }

@@ -408,8 +408,37 @@ public class ParentController : MonoBehaviour
         BaseController.SwitchScene(1);
     }
 
+    /// <summary>
+    /// Outside the main lobby a game's name opens that game's lobby once its assets are loaded. A switch taken on a
+    /// switch popup (GameData.isSwitchGame) shows there the bonus of the chosen option, when it has one.
+    /// </summary>
     public virtual void playNowButtonClicked(string btnName)
     {
+        string[] gameNames = { "TEEN PATTI", "RUMMY", "POKER" };
+        short[] lobbyScenes = { BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX, BaseController.GAME_POINTRUMMYLOBBY_INDEX, BaseController.GAME_POOKERLOBBY_INDEX };
+        short gameID = (short)(Array.IndexOf(gameNames, btnName) + 1);
+        GameLoader.Instance.loadGameAssetsAsync(gameID, (category, status) =>
+        {
+            if (status == GameLoaderConstants.LoadStatus.k_eLoaded)
+            {
+                BaseController.SwitchScene(lobbyScenes[gameID - 1]);
+                GamePlayUtils.Instance.sendAccountDetails(gameID);
+                PopupLayer.Instance.switchGameObj.SetActive(false);
+                if (GameData.Instance.isSwitchGame)
+                {
+                    GameData.Instance.isSwitchGame = false;
+                    long reward = SwitchPopUpResponseCommon.Instance.availableSwitchOPtion[GameData.Instance.switchGameItem].reward;
+                    if (reward > 0)
+                    {
+                        // The popup names the game switched to, which the lobby opening next frame would set too.
+                        GameData.Instance.gameId = gameID;
+                        SwitchGameGotBonusPopup popup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchGameGotBonusPopup>(PopupLayer.Instance.layer1);
+                        popup.setData(reward, SwitchPopUpResponseCommon.Instance.content);
+                        popup.showPopup();
+                    }
+                }
+            }
+        });
     }
 
     /// <summary>The lobby's profile counts up to the new balance.</summary>
@@ -470,20 +499,49 @@ public class ParentController : MonoBehaviour
         PrefabInstantiator.Instance.getLoadedPrefab<AboutScript>(PopupLayer.Instance.layer3).showPopup();
     }
 
+    /// <summary>Tells the server the player leaves the table of template tempID for game targetGID (template targetTempID, 0: its lobby).</summary>
     public void sendSwitchHandlerReq(int tempID, int targetGID, int targetTempID)
     {
+        SwitchHandlerRequest request = new SwitchHandlerRequest();
+        request.tempID = tempID;
+        request.targetGID = targetGID;
+        request.targetTempID = targetTempID;
+        MessageHandler.Instance.sendMessage(request);
     }
 
+    /// <summary>
+    /// The lobby's play buttons are set again: the bonus game's button shows the tag with the new details while the
+    /// feature is on, as MainLobbyController.addPlayNowButtons decides.
+    /// </summary>
     public void megaBonusDetailsHandler(MegaBonusDetails details)
     {
+        string[] gameNames = { "TEEN PATTI", "RUMMY", "POKER" };
+        foreach (PlayButton button in FindObjectsOfType<PlayButton>())
+        {
+            PlayButtonData data = button.getButtonData();
+            data.showMegaBonusTag = GameData.Instance.isMegaBonusEnabled && Array.IndexOf(gameNames, data.buttonName) + 1 == details.gid;
+            button.setButton(data);
+        }
     }
 
+    /// <summary>The reminders of the mega bonus, once its details have come too.</summary>
     public void setMegaBonusNotifications(MegaBonusNotifDetails details)
     {
+        MegaBonusDetails megaBonus = GameData.Instance.getSocketMessage<MegaBonusDetails>();
+        if (megaBonus != null)
+        {
+            MegaBonusNotification.Instance.scheduleNotifs(megaBonus);
+        }
     }
 
+    /// <summary>The claimed bonus: its reward shows, its reminders go and the account, now richer, is asked for again.</summary>
     public void megaBonusClaimResponseHandler(MegaBonusClaimResponse response)
     {
+        MegaBonusGotBonus popup = PrefabInstantiator.Instance.getLoadedPrefab<MegaBonusGotBonus>(PopupLayer.Instance.layer1);
+        popup.setData(response.gid, response.rewardAmt);
+        popup.showPopup();
+        MegaBonusNotification.Instance.CancelAllLocalNotifs();
+        GamePlayUtils.Instance.sendAccountDetails((short)GameData.Instance.gameId);
     }
 
     public void VersionUpdate(VersionUpdateResponse response)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using PokerGame;
 using PokerMessage;
 
@@ -56,6 +57,22 @@ public class PokerGameController : GameParentController
         potContainer.setAmount(0);
         pokerSeat.getPlayerViewFromPlayerID(showDown.winnerID).chipContainer.setAmount(showDown.winAmount);
         tableAnnouncement.show(true, "Player " + showDown.winnerID + " wins " + PokerGameData.getFormattedAmountString(showDown.winAmount, 999999), WIN_ANNOUNCEMENT_TIME);
+    }
+
+    /// <summary>A table the login opens, not the lobby, knows its game too.</summary>
+    public override void onSceneLoad(Dictionary<string, object> loadData)
+    {
+        base.onSceneLoad(loadData);
+        GameData.Instance.gameId = GameConstants.GAME_NAME_POKER;
+    }
+
+    protected override void showChatText(long playerId, string text)
+    {
+        PokerPlayerView seat = pokerSeat.getPlayerViewFromPlayerID(playerId);
+        if (seat != null)
+        {
+            seat.showChatText(text);
+        }
     }
 
     public PokerSeat GetPokerSeat()

@@ -1,5 +1,6 @@
 using System;
 using CommonBridge;
+using CommonMessage;
 
 /// <summary>
 /// State and helpers of the poker table.
@@ -36,8 +37,20 @@ public class PokerGameData
         }
     }
 
+    /// <summary>The text of the predefined chat message of that name, or null.</summary>
     public string getChatTemplateData(string msgName)
     {
+        PredefinedMsgResponse response = GameData.Instance.getSocketMessage<PredefinedMsgResponse>();
+        if (response != null && response.msgDetails != null)
+        {
+            foreach (MessageDetails details in response.msgDetails)
+            {
+                if (details.msgName == msgName)
+                {
+                    return details.msg;
+                }
+            }
+        }
         return null;
     }
 

@@ -73,6 +73,18 @@ public static class PokerMessageHandler
                 controller.showDown(showDown);
                 break;
 
+            case MessageServices.CMD_POKER_SWITCH_POPUP_RES:
+                SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+                GameData.Instance.setSocketMessage(switchPopUp);
+                SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+                if (switchPopUp.showPopUp == 1)
+                {
+                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
+                    switchPopup.setSwitchPopResData();
+                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+                }
+                break;
+
             default:
                 showLog("unprocessed " + frame.classID + " : " + frame.message);
                 return;
@@ -80,8 +92,21 @@ public static class PokerMessageHandler
         showLog(frame.messageName + " : " + frame.message);
     }
 
+    /// <summary>A switch offer (autoclosure in ms) is kept, and shown when showPopUp is 1.</summary>
     public static void processLobbyMessages(Frame frame)
     {
+        if (frame.classID == MessageServices.CMD_POKER_SWITCH_POPUP_RES)
+        {
+            SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+            GameData.Instance.setSocketMessage(switchPopUp);
+            SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+            if (switchPopUp.showPopUp == 1)
+            {
+                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
+                switchPopup.setSwitchPopResData();
+                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+            }
+        }
     }
 
     private static void showLog(string msg)

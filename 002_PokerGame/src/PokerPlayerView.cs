@@ -1,13 +1,16 @@
 using CommonLibrary;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// A poker seat view: the player sitting there, the seat's turn timer and the chips it won.
+/// A poker seat view: the player sitting there, the seat's turn timer, the chips it won and the
+/// player's chat lines.
 /// </summary>
 public class PokerPlayerView : MonoBehaviour
 {
     public TurnTimer turnTimer;
     public PokerChipContainer chipContainer;
+    public Text chatText;
     public long playerId;
 
     /// <summary>
@@ -33,5 +36,19 @@ public class PokerPlayerView : MonoBehaviour
         {
             turnTimer.killAnim();
         }
+    }
+
+    /// <summary>A chat line shows beside the seat for three seconds.</summary>
+    public void showChatText(string text)
+    {
+        chatText.text = text;
+        chatText.gameObject.SetActive(true);
+        CancelInvoke("hideChatText");
+        Invoke("hideChatText", 3f);
+    }
+
+    private void hideChatText()
+    {
+        chatText.gameObject.SetActive(false);
     }
 }

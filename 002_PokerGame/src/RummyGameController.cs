@@ -39,7 +39,17 @@ public class RummyGameController : GameParentController
     public override void onSceneLoad(Dictionary<string, object> loadData)
     {
         base.onSceneLoad(loadData);
+        GameData.Instance.gameId = GameConstants.GAME_NAME_RUMMY;
         showMyChips();
+    }
+
+    /// <summary>Only this player's seat, the first, is known at the rummy table.</summary>
+    protected override void showChatText(long playerId, string text)
+    {
+        if (playerId == UserData.Instance.playerID)
+        {
+            rummyPlayerProfiles.playerViewList[0].showChatText(text);
+        }
     }
 
     public override void handleAccDetResponce(AccountDetailResponse acr)

@@ -1,3 +1,4 @@
+using CommonMessage;
 using RummyMessage;
 
 /// <summary>
@@ -61,8 +62,20 @@ public class RummyGameData
         return false;
     }
 
+    /// <summary>The text of the predefined chat message of that name, or null.</summary>
     public string getChatTemplateData(string msgName)
     {
+        PredefinedMsgResponse response = GameData.Instance.getSocketMessage<PredefinedMsgResponse>();
+        if (response != null && response.msgDetails != null)
+        {
+            foreach (MessageDetails details in response.msgDetails)
+            {
+                if (details.msgName == msgName)
+                {
+                    return details.msg;
+                }
+            }
+        }
         return null;
     }
 }

@@ -45,6 +45,18 @@ public static class RummyMessageHandler
                 RummyGameController.Instance.onTrnPlayerList(trnPlayerList);
                 break;
 
+            case MessageServices.CMD_RUMMY_SWITCH_POPUP_RES:
+                SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+                GameData.Instance.setSocketMessage(switchPopUp);
+                SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+                if (switchPopUp.showPopUp == 1)
+                {
+                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
+                    switchPopup.setSwitchPopResData();
+                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+                }
+                break;
+
             default:
                 isProcessed = false;
                 showLog("Unprocessed Message in Rummy Game : " + frame.classID + " : " + frame.message);
@@ -56,9 +68,22 @@ public static class RummyMessageHandler
         }
     }
 
-    /// <summary>The rummy lobby has no frames of its own here: each one is only logged.</summary>
+    /// <summary>A switch offer (autoclosure in ms) is kept, and shown when showPopUp is 1; any other frame is only logged.</summary>
     public static void processLobbyMessages(Frame frame)
     {
+        if (frame.classID == MessageServices.CMD_RUMMY_SWITCH_POPUP_RES)
+        {
+            SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+            GameData.Instance.setSocketMessage(switchPopUp);
+            SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+            if (switchPopUp.showPopUp == 1)
+            {
+                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
+                switchPopup.setSwitchPopResData();
+                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+            }
+            return;
+        }
         showLog("Unprocessed Message in Rummy Lobby : " + frame.classID + " : " + frame.message);
     }
 

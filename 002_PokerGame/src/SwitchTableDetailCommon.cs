@@ -13,13 +13,25 @@ public class SwitchTableDetailCommon
 
     public SwitchTableDetailCommon(TeenpattiMessage.SwitchTableDetail d)
     {
+        targetGid = d.targetGid;
+        target = d.target;
+        targetGameLimit = d.targetGameLimit;
+        reward = d.reward;
     }
 
     public SwitchTableDetailCommon(PokerMessage.SwitchTableDetail d)
     {
+        targetGid = d.targetGid;
+        target = d.target;
+        targetGameLimit = d.targetGameLimit;
+        reward = d.reward;
     }
 
     public SwitchTableDetailCommon(RummyMessage.SwitchTableDetail d)
     {
+        targetGid = d.targetGid;
+        target = d.target;
+        targetGameLimit = d.targetGameLimit;
+        reward = d.reward;
     }
 }

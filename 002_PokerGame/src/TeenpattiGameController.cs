@@ -118,6 +118,15 @@ public class TeenpattiGameController : GameParentController
         }
     }
 
+    protected override void showChatText(long playerId, string text)
+    {
+        PlayerView seat = teenpattiPlayerViews.getPlayerView(playerId);
+        if (seat != null)
+        {
+            seat.showChatText(text);
+        }
+    }
+
     public void onGamePlayTurn(GamePlayTurn turn)
     {
         bottomBar.setTurn(turn);

@@ -34,6 +34,17 @@ public static class TeenpattiMessageHandler
             case MessageServices.CMD_TP_GAME_PLAY_TURN:
                 controller.onGamePlayTurn(MessageHandler.getMessage<GamePlayTurn>(frame));
                 break;
+            case MessageServices.CMD_TP_SWITCH_POPUP_RES:
+                SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+                GameData.Instance.setSocketMessage(switchPopUp);
+                SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+                if (switchPopUp.showPopUp == 1)
+                {
+                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
+                    switchPopup.setSwitchPopResData();
+                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+                }
+                break;
             default:
                 ParentController.showLog("TeenpattiMessageHandler : unprocessed : " + frame.classID + " : " + frame.message);
                 return;
@@ -41,13 +52,28 @@ public static class TeenpattiMessageHandler
         ParentController.showLog("TeenpattiMessageHandler : processed : " + frame.messageName + " : " + frame.message);
     }
 
-    /// <summary>The table the lobby joined opens with its players.</summary>
+    /// <summary>
+    /// The table the lobby joined opens with its players. A switch offer (autoclosure in ms) is kept, and shown when
+    /// showPopUp is 1, as at the table.
+    /// </summary>
     public static void processLobbyMessages(Frame frame)
     {
         if (frame.classID == MessageServices.CMD_TP_TABLE_INFO)
         {
             GameData.Instance.setSocketMessage(MessageHandler.getMessage<TableInfo>(frame));
             BaseController.SwitchScene(BaseController.GAME_TEENPATTI_INDEX);
+        }
+        else if (frame.classID == MessageServices.CMD_TP_SWITCH_POPUP_RES)
+        {
+            SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
+            GameData.Instance.setSocketMessage(switchPopUp);
+            SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
+            if (switchPopUp.showPopUp == 1)
+            {
+                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
+                switchPopup.setSwitchPopResData();
+                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
+            }
         }
     }
 }

@@ -171,8 +171,11 @@ namespace PlayerStub {
 				output.WriteLine("click: no active button named " + name);
 			else if (!button.interactable)
 				output.WriteLine("click: " + name + " is not interactable");
-			else
+			else {
+				// a tap selects the button in the EventSystem, then clicks it
+				button.Select();
 				button.onClick.Invoke();
+			}
 		}
 
 		public void call(string target, string[] args, TextWriter output) {

@@ -39,6 +39,7 @@ namespace PlayerStub {
 			for (int i = 0; i < POKER_SEATS; i++) {
 				PokerPlayerView seat = pokerPart<PokerPlayerView>(table.pokerSeat.transform, "seat" + i);
 				seat.chipContainer.gameObject.SetActive(false);
+				seat.chatText.gameObject.SetActive(false);
 				table.pokerSeat.playerViews.Add(seat);
 			}
 
@@ -66,6 +67,7 @@ namespace PlayerStub {
 			table.potContainer.gameObject.SetActive(false);
 			table.tableAnnouncement.announceMsg.transform.SetParent(table.tableAnnouncement.announcementsView.transform);
 			table.tableAnnouncement.announcementsView.SetActive(false);
+			tableMenus(root);
 		}
 
 		// A part of the table as its prefab gives it (the component with its blank fields), named.

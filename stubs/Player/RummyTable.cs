@@ -11,10 +11,12 @@ namespace PlayerStub {
 			// Five seats, the first one this player's.
 			RummyPlayerProfiles profiles = root.GetComponent<RummyGameController>().getRummyPlayerProfiles();
 			for (int i = 0; i < 5; i++) {
-				GameObject seat = EngineRuntime.createSceneObject("seat" + i, typeof(RummyPlayerView));
+				RummyPlayerView seat = EngineRuntime.createSceneObject("seat" + i, typeof(RummyPlayerView)).GetComponent<RummyPlayerView>();
 				seat.transform.SetParent(profiles.transform, false);
-				profiles.playerViewList.Add(seat.GetComponent<RummyPlayerView>());
+				seat.chatText.gameObject.SetActive(false);
+				profiles.playerViewList.Add(seat);
 			}
+			tableMenus(root);
 
 			// The card faces by value ("13s"), the printed joker "j", and the group bar parts.
 			RummySprites sprites = EngineRuntime.createSceneObject("RummySprites", typeof(RummySprites)).GetComponent<RummySprites>();

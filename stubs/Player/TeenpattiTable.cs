@@ -5,6 +5,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace PlayerStub {
@@ -56,6 +57,52 @@ namespace PlayerStub {
 			teenpattiSideShow(table.sideShowScript);
 			teenpattiSprites();
 			teenpattiPopups();
+			tableMenus(root);
+		}
+
+		// What every table has: the EventSystem a tap selects through, the chat button and its popup
+		// (the message list, the text field and its send button), and the back menu button and its
+		// popup (the other two games, the lobby and the switch table buttons). Both popups start hidden.
+		private static void tableMenus(GameObject root) {
+			child(root, "EventSystem").AddComponent<EventSystem>();
+
+			ChatWindowScript chat = EngineRuntime.createSceneObject("ChatWindowScript", typeof(ChatWindowScript)).GetComponent<ChatWindowScript>();
+			chat.transform.SetParent(root.transform, false);
+			// the message button is a prefab, cloned for each message; the field has the name the script reads a send from
+			UnityEngine.Object.DestroyImmediate(chat.chatCustomMsgBut);
+			chat.chatCustomMsgBut = Resources.Load<GameObject>("Prefabs/Common/ChatButScript");
+			if (chat.chatCustomMsgBut.GetComponent<Button>() == null)
+				chat.chatCustomMsgBut.AddComponent<Button>();
+			child(chat.gameObject, "chatViewportContent").tag = "chatViewportContent";
+			chat.inputTextField.name = "InputField";
+			child(chat.gameObject, "sendBut").AddComponent<Button>().onClick.AddListener(chat.onSendButClick);
+			chat.gameObject.SetActive(false);
+			Button chatButton = child(root, "chatButton").AddComponent<Button>();
+			chatButton.onClick.AddListener(() => chat.showPopup());
+			chatButton.onClick.AddListener(chat.chatWindowOpened);
+
+			BackMenu menu = EngineRuntime.createSceneObject("BackMenu", typeof(BackMenu)).GetComponent<BackMenu>();
+			menu.transform.SetParent(root.transform, false);
+			menu.gameIconSprite = Array.ConvertAll(new[] { "teenpattiIcon", "rummyIcon", "pokerIcon" }, icon => Resources.Load<Sprite>("Sprites/Common/" + icon));
+			menu.playTexts = new[] { Resources.Load<Sprite>("Sprites/Common/playText"), Resources.Load<Sprite>("Sprites/Common/playAgainText") };
+			menu.backMenuBtn = new Button[2];
+			menu.playTextImg = new Image[2];
+			UnityAction[] switchGame = { menu.onStoreClick, menu.onSettingsClick };
+			for (int i = 0; i < 2; i++) {
+				GameObject game = child(menu.gameObject, "gameButton" + i);
+				game.AddComponent<Image>();
+				menu.backMenuBtn[i] = game.AddComponent<Button>();
+				menu.backMenuBtn[i].onClick.AddListener(switchGame[i]);
+				menu.playTextImg[i] = child(game, "playText").AddComponent<Image>();
+				menu.playTextImg[i].sprite = menu.playTexts[0];
+			}
+			child(menu.gameObject, "lobbyButton").AddComponent<Button>().onClick.AddListener(menu.onExitToLobby);
+			menu.switchTableButton.gameObject.AddComponent<SwitchTableText>();
+			menu.switchTableButton.onClick.AddListener(menu.switchTable);
+			menu.txtSwitchTable.transform.SetParent(menu.switchTableButton.transform, false);
+			menu.txtSwitchTable.text = "Switch Table";
+			menu.gameObject.SetActive(false);
+			child(root, "backMenuButton").AddComponent<Button>().onClick.AddListener(() => menu.showPopup());
 		}
 
 		// The test scene: five seats in view, its dealing, side show and jackpot views.

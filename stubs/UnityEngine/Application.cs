@@ -30,7 +30,8 @@ namespace UnityEngine {
 
 		public static string identifier { get { return setting("identifier"); } }
 
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		// Reachable; stand-in only: a test may set NotReachable to play the device offline.
+		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static void OpenURL(string url) {
 			Console.WriteLine("OpenURL " + url);
