@@ -39,6 +39,30 @@ public class GamePlayUtils
         MessageHandler.Instance.sendMessage(request);
     }
 
+    /// <summary>
+    /// Shows the switch offer kept in SwitchPopUpResponseCommon when showPopUp is 1, closing by
+    /// itself after autoclosure ms: the lobby's popup in a lobby, the table's at a table.
+    /// </summary>
+    public void showSwitchOffer(bool inLobby, int showPopUp, long autoclosure)
+    {
+        if (showPopUp != 1)
+        {
+            return;
+        }
+        if (inLobby)
+        {
+            SwithLobbyPopupScript lobbyPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
+            lobbyPopup.setSwitchPopResData();
+            lobbyPopup.showPopup(autoclosure / 1000);
+        }
+        else
+        {
+            SwitchPopupScript tablePopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
+            tablePopup.setSwitchPopResData();
+            tablePopup.showPopup(autoclosure / 1000);
+        }
+    }
+
     /// <summary>Closes every popup of the popup layers at once.</summary>
     public void removeAllPopups()
     {

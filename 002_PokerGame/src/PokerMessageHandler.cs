@@ -77,12 +77,7 @@ public static class PokerMessageHandler
                 SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
                 GameData.Instance.setSocketMessage(switchPopUp);
                 SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-                if (switchPopUp.showPopUp == 1)
-                {
-                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
-                    switchPopup.setSwitchPopResData();
-                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-                }
+                GamePlayUtils.Instance.showSwitchOffer(false, switchPopUp.showPopUp, switchPopUp.autoclosure);
                 break;
 
             default:
@@ -100,12 +95,7 @@ public static class PokerMessageHandler
             SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
             GameData.Instance.setSocketMessage(switchPopUp);
             SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-            if (switchPopUp.showPopUp == 1)
-            {
-                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
-                switchPopup.setSwitchPopResData();
-                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-            }
+            GamePlayUtils.Instance.showSwitchOffer(true, switchPopUp.showPopUp, switchPopUp.autoclosure);
         }
     }
 

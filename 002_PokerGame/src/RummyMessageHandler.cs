@@ -49,12 +49,7 @@ public static class RummyMessageHandler
                 SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
                 GameData.Instance.setSocketMessage(switchPopUp);
                 SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-                if (switchPopUp.showPopUp == 1)
-                {
-                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
-                    switchPopup.setSwitchPopResData();
-                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-                }
+                GamePlayUtils.Instance.showSwitchOffer(false, switchPopUp.showPopUp, switchPopUp.autoclosure);
                 break;
 
             default:
@@ -76,12 +71,7 @@ public static class RummyMessageHandler
             SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
             GameData.Instance.setSocketMessage(switchPopUp);
             SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-            if (switchPopUp.showPopUp == 1)
-            {
-                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
-                switchPopup.setSwitchPopResData();
-                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-            }
+            GamePlayUtils.Instance.showSwitchOffer(true, switchPopUp.showPopUp, switchPopUp.autoclosure);
             return;
         }
         showLog("Unprocessed Message in Rummy Lobby : " + frame.classID + " : " + frame.message);

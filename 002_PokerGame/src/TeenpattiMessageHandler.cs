@@ -38,12 +38,7 @@ public static class TeenpattiMessageHandler
                 SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
                 GameData.Instance.setSocketMessage(switchPopUp);
                 SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-                if (switchPopUp.showPopUp == 1)
-                {
-                    SwitchPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwitchPopupScript>(PopupLayer.Instance.layer1);
-                    switchPopup.setSwitchPopResData();
-                    switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-                }
+                GamePlayUtils.Instance.showSwitchOffer(false, switchPopUp.showPopUp, switchPopUp.autoclosure);
                 break;
             default:
                 ParentController.showLog("TeenpattiMessageHandler : unprocessed : " + frame.classID + " : " + frame.message);
@@ -68,12 +63,7 @@ public static class TeenpattiMessageHandler
             SwitchPopUpResponse switchPopUp = MessageHandler.getMessage<SwitchPopUpResponse>(frame);
             GameData.Instance.setSocketMessage(switchPopUp);
             SwitchPopUpResponseCommon.Instance.SetData(switchPopUp);
-            if (switchPopUp.showPopUp == 1)
-            {
-                SwithLobbyPopupScript switchPopup = PrefabInstantiator.Instance.getLoadedPrefab<SwithLobbyPopupScript>(PopupLayer.Instance.layer1);
-                switchPopup.setSwitchPopResData();
-                switchPopup.showPopup(switchPopUp.autoclosure / 1000);
-            }
+            GamePlayUtils.Instance.showSwitchOffer(true, switchPopUp.showPopUp, switchPopUp.autoclosure);
         }
     }
 }
