@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,9 +23,10 @@ public class GamePlayUtils
         AudioPlayer.instance.playSound(AudioPlayer.instance.BUTTON_CLICK);
     }
 
+    /// <summary>The game analytics events name: 0 in the main lobby.</summary>
     public int getTrackGameID()
     {
-        return 0;
+        return GameData.Instance.gameId;
     }
 
     public bool hasChildren(GameObject go)
@@ -76,11 +78,22 @@ public class GamePlayUtils
         }
     }
 
+    /// <summary>Runs action after seconds on the frame clock.</summary>
     public void executeAfterTime(float seconds, Action action)
     {
+        BaseController.Instance.StartCoroutine(runAfter(seconds, action));
+    }
+
+    private IEnumerator runAfter(float seconds, Action action)
+    {
+        yield return new WaitForSeconds(seconds);
+        action();
     }
 
     public void setAlpha(Image image, float alpha)
     {
+        Color color = image.color;
+        color.a = alpha;
+        image.color = color;
     }
 }
