@@ -41,17 +41,7 @@ public class PokerGameData
     public string getChatTemplateData(string msgName)
     {
         PredefinedMsgResponse response = GameData.Instance.getSocketMessage<PredefinedMsgResponse>();
-        if (response != null && response.msgDetails != null)
-        {
-            foreach (MessageDetails details in response.msgDetails)
-            {
-                if (details.msgName == msgName)
-                {
-                    return details.msg;
-                }
-            }
-        }
-        return null;
+        return response != null ? response.getText(msgName) : null;
     }
 
     /// <summary>

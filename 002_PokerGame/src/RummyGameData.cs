@@ -66,16 +66,6 @@ public class RummyGameData
     public string getChatTemplateData(string msgName)
     {
         PredefinedMsgResponse response = GameData.Instance.getSocketMessage<PredefinedMsgResponse>();
-        if (response != null && response.msgDetails != null)
-        {
-            foreach (MessageDetails details in response.msgDetails)
-            {
-                if (details.msgName == msgName)
-                {
-                    return details.msg;
-                }
-            }
-        }
-        return null;
+        return response != null ? response.getText(msgName) : null;
     }
 }

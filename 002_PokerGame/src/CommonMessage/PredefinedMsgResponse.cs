@@ -15,5 +15,18 @@ namespace CommonMessage
 		public PredefinedMsgResponse () : base (MessageServices.CMD_PRE_DEFINED_MSG_REQ, 0, 0)
 		{
 		}
+
+		/// <summary>The text of the predefined message of that name, or null.</summary>
+		public string getText (string msgName)
+		{
+			if (msgDetails != null) {
+				foreach (MessageDetails details in msgDetails) {
+					if (details.msgName == msgName) {
+						return details.msg;
+					}
+				}
+			}
+			return null;
+		}
 	}
 }
