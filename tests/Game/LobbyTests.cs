@@ -140,7 +140,7 @@ namespace Tests {
 				served.game.set("GameData.Instance.isSwitchGame", true);
 				Assert.DoesNotContain("RateUsScript", screenAfter(served, "MessageServices.CMD_POPUP_LIST_RES", "{}"));
 				served.game.set("GameData.Instance.isSwitchGame", false);
-				screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1],\"inviteFriendEnabled\":true}");
+				served.server.send(served.id("MessageServices.CMD_MAIN_LOBBY_RES"), "{\"mainLobbyItemList\":[1],\"inviteFriendEnabled\":true}");
 				screen = screenAfter(served, "MessageServices.CMD_POPUP_LIST_RES", "{}");
 				Assert.Contains("/RateUsScript(Clone)", screen);
 				Assert.Contains("/InformationPopup(Clone)/headerText text=\"Invite friends\"", screen);
