@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using CommonLibrary;
 using CommonMessage;
 using DG.Tweening;
 using UnityEngine;
@@ -15,6 +16,9 @@ public class LobbyParentController : ParentController
 
     /// <summary>The table scene of each game.</summary>
     private static readonly Dictionary<int, short> TABLE_SCENES = new Dictionary<int, short> { { 1, BaseController.GAME_TEENPATTI_INDEX }, { 2, BaseController.GAME_RUMMY_INDEX }, { 3, BaseController.GAME_POKER_INDEX } };
+
+    /// <summary>The play button of the teen patti and rummy lobbies, named as LobbySprites names it.</summary>
+    private static readonly Dictionary<int, string> PLAY_BUTTONS = new Dictionary<int, string> { { 1, "PLAY NOW" }, { 2, "Rummy:PLAY NOW" } };
 
     /// <summary>The templates the stake buttons show, once they have arrived.</summary>
     private GetAllTemplateResponse shownTemplates;
@@ -56,9 +60,22 @@ public class LobbyParentController : ParentController
         }
     }
 
-    /// <summary>The poker lobby shows a stake button for each template, affordable ones unlocked.</summary>
+    /// <summary>
+    /// The teen patti and rummy play button steps among the templates of one table size, starting at the ante last
+    /// played there (else the first template's); the poker lobby shows a stake button for each template, affordable
+    /// ones unlocked.
+    /// </summary>
     private void showStakes(GetAllTemplateResponse templates)
     {
+        string buttonName;
+        if (PLAY_BUTTONS.TryGetValue(GameData.Instance.gameId, out buttonName))
+        {
+            int lastPlayedAnte = LocalStorageUtility.getIntValue(buttonName + "lastPlayedAnte");
+            TemplateDetailResponse defaultStake = templates.templateList.Find(t => t.ante == lastPlayedAnte) ?? templates.templateList[0];
+            LocalStorageUtility.storeLocally("numberOfPlayers", defaultStake.maxPlayer);
+            playNowButtons.addMultipleStakes(buttonName, templates.templateList, defaultStake.ante);
+            return;
+        }
         if (GameData.Instance.gameId != GameConstants.GAME_NAME_POKER)
         {
             return;
@@ -95,8 +112,40 @@ public class LobbyParentController : ParentController
         MessageHandler.Instance.sendMessage(request);
     }
 
+    /// <summary>The teen patti and rummy lobbies show their game's play button, with the mega bonus tag for its game.</summary>
     protected virtual void addPlayNowButtons()
     {
+        string buttonName;
+        if (!PLAY_BUTTONS.TryGetValue(GameData.Instance.gameId, out buttonName))
+        {
+            return;
+        }
+        MegaBonusDetails megaBonusInfo = GameData.Instance.getSocketMessage<MegaBonusDetails>();
+        PlayButtonData pbd = new PlayButtonData();
+        pbd.fontSize = 40;
+        pbd.buttonName = buttonName;
+        pbd.showMegaBonusTag = megaBonusInfo != null && GameData.Instance.isMegaBonusEnabled && megaBonusInfo.gid == GameData.Instance.gameId;
+        playNowButtons.setButtons(new List<PlayButtonData> { pbd });
+    }
+
+    /// <summary>The lobby's play button plays the stake it shows; a game's name opens that game's lobby.</summary>
+    public override void playNowButtonClicked(string btnName)
+    {
+        if (btnName != PLAY_BUTTONS.GetValueOrDefault(GameData.Instance.gameId))
+        {
+            base.playNowButtonClicked(btnName);
+            return;
+        }
+        int ante = LocalStorageUtility.getIntValue(btnName + "lastPlayedAnte");
+        int numberOfPlayers = LocalStorageUtility.getIntValue("numberOfPlayers");
+        playTemplate(shownTemplates.templateList.Find(t => t.ante == ante && t.maxPlayer == numberOfPlayers));
+    }
+
+    /// <summary>Joins a table of the template when the chips cover its minimum buy-in.</summary>
+    private void playTemplate(TemplateDetailResponse template)
+    {
+        AccountDetailResponse account = GameData.Instance.getSocketMessage<AccountDetailResponse>();
+        selectedNoLimitTemplate(template, account != null && account.chipsStck >= template.minBuyin);
     }
 
     /// <summary>
@@ -134,9 +183,7 @@ public class LobbyParentController : ParentController
     public void switchGameTable(short sceneIndex)
     {
         MegaBonusDetails megaBonus = GameData.Instance.getSocketMessage<MegaBonusDetails>();
-        TemplateDetailResponse template = GameData.Instance.getSocketMessage<GetAllTemplateResponse>().templateList.Find(t => t.smallBlind >= megaBonus.bootAmount);
-        AccountDetailResponse account = GameData.Instance.getSocketMessage<AccountDetailResponse>();
-        selectedNoLimitTemplate(template, account != null && account.chipsStck >= template.minBuyin);
+        playTemplate(GameData.Instance.getSocketMessage<GetAllTemplateResponse>().templateList.Find(t => t.smallBlind >= megaBonus.bootAmount));
     }
 
     /// <summary>The play buttons shrink away while the lobby waits for the server's answer.</summary>

@@ -40,15 +40,22 @@ public class RummyCardsMovement : MonoBehaviour, RummySingleCard.CardTouchListen
     }
 
     /// <summary>
-    /// The card moves with the touch; where it is when released is all the drop reads.
+    /// The picked card moves with the touch; where it is when released is all the drop reads.
     /// </summary>
     public void onMouseDrag()
     {
+        if (pickedCard == null)
+        {
+            return;
+        }
+        Vector2 pointer;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)pickedCard.transform.parent, Input.mousePosition, null, out pointer);
+        pickedCard.setPosition(pointer);
     }
 
     /// <summary>
-    /// Drops the picked card at the hand slot nearest to it, into that slot's group, and lays the
-    /// hand out again.
+    /// Drops the picked card where it is: at the hand slot nearest to it, into that slot's group,
+    /// and lays the hand out again.
     /// </summary>
     public void onMouseUp(RummySingleCard card)
     {

@@ -25,8 +25,8 @@ public static class RummyMessageHandler
     }
 
     /// <summary>
-    /// The setup deals this player's hand; the tournament's player list shows this player's
-    /// result. Both are kept in GameData.
+    /// The setup names the table (its receiverID) and deals this player's hand; the tournament's
+    /// player list shows this player's result. Both are kept in GameData.
     /// </summary>
     public static void processGameMessages(Frame frame)
     {
@@ -36,6 +36,7 @@ public static class RummyMessageHandler
             case MessageServices.CMD_RUMMY_GAME_SETUP:
                 GameSetup gameSetup = MessageHandler.getMessage<GameSetup>(frame);
                 GameData.Instance.setSocketMessage(gameSetup);
+                GameData.Instance.currTableID = gameSetup.receiverID;
                 RummyGameController.Instance.onGameSetup(gameSetup);
                 break;
 

@@ -39,6 +39,7 @@ namespace PlayerStub {
 			GameObject playButton = Resources.Load<GameObject>("Prefabs/Common/Lobby/PlayButton");
 			playButton.AddComponent<Button>().onClick.AddListener(playButton.GetComponent<PlayButton>().onButtonClick);
 			playButtonTag(playButton.GetComponent<PlayButton>());
+			playButtonStakeBar(playButton.GetComponent<PlayButton>());
 
 			AboutScript about = Resources.Load<AboutScript>("Prefabs/Common/Popups/AboutScript");
 			child(about.gameObject, "serviceButton").AddComponent<Button>().onClick.AddListener(about.onServiceBtnclick);
@@ -95,6 +96,15 @@ namespace PlayerStub {
 			bottomTag.playButton = play;
 			setField(megaBonusTag, "controller", Enumerable.Range(0, 3).Select(i => Resources.Load<RuntimeAnimatorController>("Animations/MegaBonusTag" + i)).ToArray());
 			megaBonusTag.bottomTagBtn.onClick.AddListener(bottomTag.OnBtnClicked);
+		}
+
+		// The stake bar holds the chip, the stake and its arrows, which step the stake.
+		private static void playButtonStakeBar(PlayButton play) {
+			Transform stakeBar = ((GameObject) field(play, "stakeBar")).transform;
+			foreach (string part in new[] { "stakeChipIcon", "stakeValue", "leftArrow", "rightArrow" })
+				((Component) field(play, part)).transform.SetParent(stakeBar, false);
+			((Button) field(play, "leftArrow")).onClick.AddListener(play.leftArrowClicked);
+			((Button) field(play, "rightArrow")).onClick.AddListener(play.rightArrowClicked);
 		}
 
 		// The switch popups' three rows, each a button named switch0..2 that takes its offer; the limit and the bonus

@@ -1,6 +1,6 @@
 // The start: does the Unity player's part. It creates the objects that live across scenes, loads
 // the first scene and runs about 30 frames a second in real time, taking one command a line:
-// wait S, click NAME, call TYPE.METHOD [ARG...], dump, quit.
+// wait S, click NAME, drag NAME[#N] X Y, call TYPE.METHOD [ARG...], dump, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -12,12 +12,14 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace PlayerStub {
 	public partial class Player {
 		public const float FRAME_TIME = 1f / 30;
+		private const int DRAG_STEPS = 10;
 
 		// Each scene's root is the controller the code gives it.
 		public static readonly Dictionary<int, Type> sceneTable = new Dictionary<int, Type> {
@@ -145,6 +147,9 @@ namespace PlayerStub {
 				case "click":
 					click(line.Trim().Substring(6).Trim(), output);
 					break;
+				case "drag":
+					drag(string.Join(" ", words.Skip(1).SkipLast(2)), new Vector2(float.Parse(words[^2], CultureInfo.InvariantCulture), float.Parse(words[^1], CultureInfo.InvariantCulture)), output);
+					break;
 				case "call":
 					call(words[1], words.Skip(2).ToArray(), output);
 					break;
@@ -176,6 +181,36 @@ namespace PlayerStub {
 				button.Select();
 				button.onClick.Invoke();
 			}
+		}
+
+		// A finger on the active object NAME that takes touches (NAME#N: the Nth of that name on the screen, from 0): pressed
+		// where it is, moved to the screen point (pixels from the bottom left) a step a frame, released there.
+		public void drag(string target, Vector2 to, TextWriter output) {
+			string[] name = target.Split('#');
+			EventTrigger trigger = active.Where(o => o.transform.parent == null).SelectMany(o => shown(o.transform)).Where(t => t.name == name[0])
+				.Select(t => t.GetComponent<EventTrigger>()).Where(t => t != null).ElementAtOrDefault(name.Length > 1 ? int.Parse(name[1]) : 0);
+			if (trigger == null) {
+				output.WriteLine("drag: no active object named " + target + " that takes touches");
+				return;
+			}
+			Vector2 from = (Vector2) trigger.transform.position + new Vector2(Screen.width, Screen.height) / 2;
+			Input.mousePosition = from;
+			trigger.pointerDown.Invoke();
+			for (int step = 1; step <= DRAG_STEPS; step++) {
+				frame();
+				Input.mousePosition = Vector2.Lerp(from, to, (float) step / DRAG_STEPS);
+				trigger.drag.Invoke();
+			}
+			trigger.pointerUp.Invoke();
+		}
+
+		// An object and its active children, in the order of the screen (dump).
+		private static IEnumerable<Transform> shown(Transform node) {
+			yield return node;
+			foreach (Transform child in node)
+				if (child.gameObject.activeSelf)
+					foreach (Transform t in shown(child))
+						yield return t;
 		}
 
 		public void call(string target, string[] args, TextWriter output) {

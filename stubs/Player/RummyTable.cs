@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace PlayerStub {
 	public partial class Player {
@@ -41,6 +42,12 @@ namespace PlayerStub {
 			// The prefabs of the rummy assets: the parts that start hidden, and the popup buttons.
 			GameObject card = Resources.Load<GameObject>("Prefabs/Rummy/RummySingleCard");
 			hide(card, "GreyoutImage", "jokerView");
+			// a finger on a card: pointer down, drag and pointer up
+			RummySingleCard touches = card.GetComponent<RummySingleCard>();
+			EventTrigger trigger = card.AddComponent<EventTrigger>();
+			trigger.pointerDown.AddListener(touches.mouseDown);
+			trigger.drag.AddListener(touches.mouseDrag);
+			trigger.pointerUp.AddListener(touches.mouseUp);
 			DealsRummyTournamentResultPopup result = Resources.Load<DealsRummyTournamentResultPopup>("Prefabs/Rummy/DealsRummyTournamentResultPopup");
 			hide(result.gameObject, "rank1", "rank2", "rank3", "chipFlyAnim");
 			furnishDealsPopupButtons(result.gameObject, result.onOkayBtnClick, result.onContinueClick, result.onLobbyBtnClick);

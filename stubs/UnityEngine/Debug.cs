@@ -47,8 +47,16 @@ namespace UnityEngine {
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 	}
 
+	// The pointer in screen pixels (from the bottom left), where the player puts the finger.
 	public static class Input {
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }
+		public static Vector3 mousePosition { get; set; }
+	}
+
+	// The player's screen, the size of the canvas the scenes are laid out on.
+	public static class Screen {
+		public static int width { get; set; } = 1920;
+		public static int height { get; set; } = 1080;
 	}
 }

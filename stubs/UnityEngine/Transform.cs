@@ -141,4 +141,12 @@ namespace UnityEngine {
 			pivotPoint = r.pivotPoint;
 		}
 	}
+
+	// A screen point in a rectangle's space: the scene canvas is centred on the screen, as an overlay canvas is.
+	public static class RectTransformUtility {
+		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint) {
+			localPoint = rect.InverseTransformPoint(screenPoint - new Vector2(Screen.width, Screen.height) / 2);
+			return true;
+		}
+	}
 }

@@ -22,13 +22,13 @@ namespace Tests {
 		}
 
 		// The frames of a table that seat the player, and its game numbered as the table: teen
-		// patti's table info and game, rummy's game (a hand dealt), poker's table info and game.
+		// patti's table info and game, rummy's game (a hand dealt, from the table), poker's table info and game.
 		private static void seat(ServedGame served, int gid, long table, long me) {
 			if (gid == 1) {
 				send(served, "CMD_TP_TABLE_INFO", "{'tableID':" + table + ",'players':[{'seat':3,'playerID':" + me + ",'name':'me','chips':5000},{'seat':0,'playerID':" + OTHER + ",'name':'Asha','chips':800}]}");
 				send(served, "CMD_TP_GAME_SETUP", "{'gameId':" + table + ",'dealerID':" + OTHER + ",'jokers':[]}");
 			} else if (gid == 2)
-				send(served, "CMD_RUMMY_GAME_SETUP", "{'gameId':" + table + ",'jokerCard':'7h','handCards':[['9d','1h']]}");
+				send(served, "CMD_RUMMY_GAME_SETUP", "{'receiverID':" + table + ",'gameId':" + table + ",'jokerCard':'7h','handCards':[['9d','1h']]}");
 			else {
 				send(served, "CMD_POKER_TABLE_INFO", "{'receiverID':" + table + "}");
 				send(served, "CMD_POKER_GAME_SETUP", "{'gameId':" + table + ",'players':[" + me + "," + OTHER + "]}");
@@ -67,7 +67,7 @@ namespace Tests {
 				served.game.run("click customChatMsgBut_1", "wait 0.5", "click chatButton", "wait 0.5", "call InputField.set_text hello", "click sendBut", "wait 0.5");
 				Assert.DoesNotContain("ChatWindowScript", served.game.run("click chatButton", "wait 0.5", "click sendBut", "wait 0.5", "dump"));
 				Assert.True(TestSupport.waitFor(() => served.frames("Chat").Length >= 2));
-				Assert.Equal(new[] { "/2/gl/" + gid, "hello/0//" + gid }, sent(served, "Chat").Select(c => c["chatText"] + "/" + c["messageId"] + "/" + c["messageName"] + "/" + c["gameId"]));
+				Assert.Equal(new[] { "/2/gl/" + gid + "/55", "hello/0//" + gid + "/55" }, sent(served, "Chat").Select(c => c["chatText"] + "/" + c["messageId"] + "/" + c["messageName"] + "/" + c["gameId"] + "/" + c["receiverID"]));
 
 				send(served, "CMD_CHAT_RES", "{'senderId':" + me + ",'messageId':1,'messageName':'wp','chatText':''}");
 				Assert.Contains(myChat(gid) + " text=\"Well played!\"", served.game.run("wait 0.5", "dump"));
@@ -109,11 +109,11 @@ namespace Tests {
 				send(served, "CMD_CHAT_RES", "{'senderId':" + me + ",'chatText':'moved'}");
 				string moved = served.game.run("wait 1", "dump");
 				Assert.Contains(myChat(gid) + " text=\"moved\"", moved);
-				Assert.Equal(gid == 2 ? 0 : 77, (long) served.game.get("GameData.Instance.currTableID"));
+				Assert.Equal(77, (long) served.game.get("GameData.Instance.currTableID"));
 
 				served.game.run("click backMenuButton", "wait 0.5", "click lobbyButton");
 				Assert.True(served.waitForScene(scene - 1, 5), served.game.log);
-				Assert.Equal(gid == 2 ? 0 : 77, (long) JObject.Parse(served.frames("ToLobbyRequest").Single().message)["receiverID"]);
+				Assert.Equal(77, (long) JObject.Parse(served.frames("ToLobbyRequest").Single().message)["receiverID"]);
 			}
 		}
 

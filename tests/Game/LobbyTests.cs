@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -144,6 +145,62 @@ namespace Tests {
 				screen = screenAfter(served, "MessageServices.CMD_POPUP_LIST_RES", "{}");
 				Assert.Contains("/RateUsScript(Clone)", screen);
 				Assert.Contains("/InformationPopup(Clone)/headerText text=\"Invite friends\"", screen);
+			}
+		}
+
+		// Antes 100, 500 and 2000 at tables of five; 300 at a table of two, which the arrows skip.
+		private const string TEMPLATES = "{\"templateList\":[{\"templateId\":11,\"ante\":100,\"minBuyin\":1000,\"maxPlayer\":5},"
+			+ "{\"templateId\":14,\"ante\":300,\"minBuyin\":3000,\"maxPlayer\":2},{\"templateId\":12,\"ante\":500,\"minBuyin\":5000,\"maxPlayer\":5},"
+			+ "{\"templateId\":13,\"ante\":2000,\"minBuyin\":20000,\"maxPlayer\":5}]}";
+
+		// The game lobby's play button with the templates and the chips given; returns its name.
+		private static string playButtonWithStakes(ServedGame served, string game, int lobby, long chips) {
+			served.signInAsGuest();
+			served.game.run("click " + game);
+			Assert.True(served.waitForScene(lobby, 5));
+			served.server.send(served.id("MessageServices.CMD_ACCOUNT_DETAILS_RES"), "{\"chipsStck\":" + chips + "}");
+			served.server.send(served.id("MessageServices.CMD_GET_ALL_TEMPLATE_RES"), TEMPLATES);
+			served.game.run("wait 1");
+			return lobby == 4 ? "PLAY NOW" : "Rummy:PLAY NOW";
+		}
+
+		private static string stake(string screen, string button) {
+			return Regex.Match(screen, "/" + Regex.Escape(button) + "/stakeBar/stakeValue/text text=\"(\\d+)\"").Groups[1].Value;
+		}
+
+		[Theory]
+		[InlineData("TEEN PATTI", 4, 5)]
+		[InlineData("RUMMY", 6, 7)]
+		public void thePlayButtonStepsTheStakesAndPlaysTheOneShown(string game, int lobby, int table) {
+			using (ServedGame served = new ServedGame()) {
+				string button = playButtonWithStakes(served, game, lobby, 5000);
+				string screen = served.game.run("dump");
+				Assert.Equal("100", stake(screen, button));
+				Assert.Contains(button + "/stakeBar/rightArrow fill=1 button\n", screen);
+				Assert.Contains(button + "/stakeBar/leftArrow fill=1 button(off)\n", screen);
+
+				Assert.Equal("500", stake(served.game.run("click rightArrow", "wait 0.5", "dump"), button));
+				Assert.True(TestSupport.waitFor(() => served.tracked.Any(t => t.Contains("n=TableIncrease&v=100"))));
+				Assert.Equal("100", stake(served.game.run("click leftArrow", "wait 0.5", "dump"), button));
+
+				served.game.run("click " + button);
+				Assert.True(served.waitForScene(table, 5));
+				Assert.Equal(11, (int) JObject.Parse(served.frames("JoinTableRequest").Single().message)["templateId"]);
+			}
+		}
+
+		[Fact]
+		public void aStakeAboveTheChipsSendsNothingAndTheLastPlayedStakeComesBack() {
+			using (ServedGame served = new ServedGame()) {
+				string button = playButtonWithStakes(served, "TEEN PATTI", 4, 300);
+				served.game.run("click rightArrow", "wait 0.5");
+				served.server.send(served.id("MessageServices.CMD_GET_ALL_TEMPLATE_RES"), TEMPLATES);
+				Assert.Equal("500", stake(served.game.run("wait 1", "dump"), button));
+
+				string screen = served.game.run("click " + button, "wait 1", "dump");
+				Assert.Contains("/NotEnoughChipsPopup(Clone)/minimumNeededLabel/text text=\"5,000\"", screen);
+				Assert.StartsWith("scene 4\n", screen);
+				Assert.Empty(served.frames("JoinTableRequest"));
 			}
 		}
 	}

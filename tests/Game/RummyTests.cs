@@ -61,19 +61,32 @@ namespace Tests {
 			}
 		}
 
+		// The player's finger on the Nth card of the hand, dragged to the screen point (pixels from the bottom left) of
+		// hand slot k.
+		private static string drag(ServedGame served, int card, int slot) {
+			float x = (int) served.game.get("UnityEngine.Screen.width") / 2f + (float) served.game.get("RummyHandCards.Instance.transform.position.x")
+				+ (float) served.game.get("RummyGameData.CARD_START_X") + slot * (float) served.game.call("RummyHandCardsModel.Instance", "getCardGap");
+			return "drag RummySingleCard(Clone)#" + card + " " + x.ToString(CultureInfo.InvariantCulture) + " 100";
+		}
+
 		[Fact]
-		public void aCardDroppedOverAnotherGroupJoinsIt() {
+		public void aCardDraggedOverAnotherGroupJoinsIt() {
 			using (ServedGame served = atTheTable()) {
-				deal(served, HAND);
-				// The first card, 9d, carried over the first of the nines (slot 7) and released.
-				float x = (float) served.game.get("RummyGameData.CARD_START_X") + 7 * (float) served.game.call("RummyHandCardsModel.Instance", "getCardGap");
-				served.game.run("call RummySingleCard.mouseDown", "call RummySingleCard.setPosition " + x.ToString(CultureInfo.InvariantCulture) + " 0", "call RummySingleCard.mouseUp");
+				deal(served, "[[\"9d\"],[\"1h\",\"2h\",\"3h\"],[\"5s\",\"6s\",\"j\"],[\"9c\",\"9h\"]]");
+				// 9d, alone in its group, over 9c (slot 7): it joins the nines and its group goes.
+				served.game.run(drag(served, 0, 7));
 				Assert.False(touchesOn(served));
 				// A press while the hand is laid out again does nothing.
-				string screen = served.game.run("call RummySingleCard.mouseDown", "call RummySingleCard.setPosition -1000 0", "call RummySingleCard.mouseUp", "wait 2.5", "dump");
-				Assert.Equal("1h 2h 3h 5s 6s j 9d 9c 9h 4d 7c 11s 13d".Split(' '), matches(screen, @"RummySingleCard\(Clone\)/cardView fill=1 sprite=(\w+)"));
-				Assert.Equal(new[] { "green", "green", "green", "red" }, bars(screen));
+				string screen = served.game.run(drag(served, 0, 8), "wait 2.5", "dump");
+				string[] hand = "1h 2h 3h 5s 6s j 9d 9c 9h".Split(' ');
+				Assert.Equal(hand, matches(screen, @"RummySingleCard\(Clone\)/cardView fill=1 sprite=(\w+)"));
+				Assert.Equal(new[] { "green", "green", "green" }, bars(screen));
 				Assert.True(touchesOn(served));
+
+				// 2h released over its own place: nothing changes.
+				screen = served.game.run(drag(served, 1, 1), "wait 2.5", "dump");
+				Assert.Equal(hand, matches(screen, @"RummySingleCard\(Clone\)/cardView fill=1 sprite=(\w+)"));
+				Assert.Equal(new[] { "green", "green", "green" }, bars(screen));
 			}
 		}
 
