@@ -6,7 +6,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The teen patti table's bottom bar of play buttons: pack, blind (chaal once the cards are seen),
 /// show and sideshow. On the local player's turn a tap sends that action with the turn's amount and
-/// the bar waits for the server; off the turn a tap only ticks the button's box.
+/// the bar waits for the server; off the turn a tap ticks the button's box (one at a time), and the
+/// ticked action is sent when the turn comes.
 /// </summary>
 public class BottomBarGamePlayButtons : MonoBehaviour
 {
@@ -25,6 +26,9 @@ public class BottomBarGamePlayButtons : MonoBehaviour
     private long bettedAmount;
 
     private bool isSeen;
+
+    /// <summary>The action of the box ticked off turn, or empty.</summary>
+    private string preSelectedButtonId = string.Empty;
 
     void OnEnable()
     {
@@ -58,12 +62,24 @@ public class BottomBarGamePlayButtons : MonoBehaviour
         showTurn(true);
         showButton.GetComponent<Button>().interactable = turn.show;
         sideShowButton.GetComponent<Button>().interactable = turn.sideShow;
+        // The ticked action is taken at once, unless this turn does not allow it; the box is cleared either way.
+        string preSelected = preSelectedButtonId;
+        preSelectedButtonId = string.Empty;
+        foreach (GamePlayButtonScript button in getButtons())
+        {
+            button.selectCheckBox(false);
+        }
+        if (preSelected != string.Empty && (preSelected != "show" || turn.show) && (preSelected != "sideshow" || turn.sideShow))
+        {
+            playAction(preSelected);
+        }
     }
 
     /// <summary>The server has taken the local player's action: the turn is over.</summary>
     public void endTurn()
     {
         gamePlayTurn = null;
+        preSelectedButtonId = string.Empty;
         setBlindLabel();
         showTurn(false);
     }
@@ -87,12 +103,26 @@ public class BottomBarGamePlayButtons : MonoBehaviour
         MessageHandler.Instance.sendMessage(message);
     }
 
+    /// <summary>Off turn a tick pre-selects that action and unticks the other boxes; an untick drops it.</summary>
     private void onPlayButClicked(string buttonId, string buttonName, bool isCheckBoxSelected)
     {
         if (gamePlayTurn == null)
         {
+            preSelectedButtonId = isCheckBoxSelected ? buttonId : string.Empty;
+            foreach (GamePlayButtonScript button in getButtons())
+            {
+                if (isCheckBoxSelected && button.name != buttonName)
+                {
+                    button.selectCheckBox(false);
+                }
+            }
             return;
         }
+        playAction(buttonId);
+    }
+
+    private void playAction(string buttonId)
+    {
         int actionType = TeenPattiGameData.ACTION_SIDESHOW;
         long amount = gamePlayTurn.betAmounts[0];
         switch (buttonId)

@@ -16,4 +16,11 @@ public class ContextualDealPopup : BasePopup
     public Text totalchipstext;
 
     public Text amounttext;
+
+    /// <summary>The deal's script reports how its popup was closed.</summary>
+    protected override void popupClosed(CloseType closeType)
+    {
+        base.popupClosed(closeType);
+        GetComponentInParent<ContextualDealScript>().closeTracking(closeType.ToString());
+    }
 }

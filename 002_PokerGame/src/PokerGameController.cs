@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CommonLibrary;
 using PokerGame;
 using PokerMessage;
 
@@ -32,6 +33,10 @@ public class PokerGameController : GameParentController
     /// </summary>
     public void startGame(GameSetup gameSetup)
     {
+        if (gameSetup.players.Contains(UserData.Instance.playerID))
+        {
+            LocalStorageUtility.storeLocally("isPokerPlayed", true);
+        }
         pokerSeat.setPlayers(gameSetup.players);
         tableCards.ResetCommunityCards();
         potContainer.setAmount(0);

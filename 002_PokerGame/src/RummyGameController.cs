@@ -70,6 +70,7 @@ public class RummyGameController : GameParentController
     /// <summary>Deals the hand of the setup, its jokers by the setup's wild joker.</summary>
     public void onGameSetup(GameSetup gameSetup)
     {
+        LocalStorageUtility.storeLocally("isRummyPlayed", true);
         rummyHandCards.showHand(gameSetup.handCards);
     }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CommonLibrary;
 using CommonMessage;
 using TeenpattiMessage;
 
@@ -68,6 +69,7 @@ public class TeenpattiGameController : GameParentController
         List<PlayerView> sequence = teenpattiPlayerViews.startHand(gameSetup.dealerID);
         if (teenpattiPlayerViews.playerviews[GamePlayConstants.MY_SEAT_POS].getState() == PlayerView.PlayerStates.DEALME)
         {
+            LocalStorageUtility.storeLocally("isTeenpattiPlayed", true);
             bottomBar.startHand();
         }
         else

@@ -117,6 +117,23 @@ namespace Tests {
 			}
 		}
 
+		// Dealt in at the poker table, then at the teen patti table (through its lobby's play button): the menu says
+		// play again for poker, and play for rummy.
+		[Fact]
+		public void theBackMenuMarksTheGamesPlayed() {
+			using (ServedGame served = atTheTable(3, 9, out long me)) {
+				served.game.run("click backMenuButton", "wait 0.5", "click gameButton0");
+				Assert.True(served.waitForScene(4, 5), served.game.log);
+				send(served, "CMD_ACCOUNT_DETAILS_RES", "{'chipsStck':5000}");
+				send(served, "CMD_GET_ALL_TEMPLATE_RES", "{'templateList':[{'templateId':11,'ante':100,'minBuyin':1000,'maxPlayer':5}]}");
+				served.game.run("wait 1", "click PLAY NOW");
+				Assert.True(served.waitForScene(5, 5), served.game.log);
+				string menu = served.game.run("click backMenuButton", "wait 0.5", "dump");
+				Assert.Contains("/BackMenu/gameButton0/playText fill=1 sprite=playText\n", menu);
+				Assert.Contains("/BackMenu/gameButton1/playText fill=1 sprite=playAgainText\n", menu);
+			}
+		}
+
 		// Offline a game icon only closes the menu; online it sends the switch to that game and opens its lobby.
 		[Theory]
 		[InlineData(1, 5, 8)]

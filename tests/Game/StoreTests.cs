@@ -102,6 +102,9 @@ namespace Tests {
 				screen = served.game.run("wait 1.5", "dump");
 				Assert.DoesNotContain("/popup/", screen);
 				Assert.Contains("/ContextualDealScript(Clone)/dealBtn", screen);
+				Assert.True(TestSupport.waitFor(() => served.tracked.Any(t => t.Contains("&st3=Timeout&n=DealMinimized&v=5"))));
+				served.game.run("click dealBtn", "wait 0.5", "click closeButton", "wait 0.5");
+				Assert.True(TestSupport.waitFor(() => served.tracked.Any(t => t.Contains("&st3=CloseButton&n=DealMinimized&v=5"))));
 				screen = served.game.run("click dealBtn", "wait 0.5", "dump");
 				Assert.Contains("/ContextualDealScript(Clone)/popup/amounttext", screen);
 				served.game.run("click buyButton", "wait 0.5");

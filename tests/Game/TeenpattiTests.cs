@@ -129,6 +129,35 @@ namespace Tests {
 			}
 		}
 
+		private static bool ticked(ServedGame served, string button) {
+			return (bool) served.game.get("TeenpattiGameController.Instance.bottomBar." + button + ".isCheckBoxSelected");
+		}
+
+		// Off my turn one box at a time is ticked; my turn takes the ticked action at once, unless the turn does not allow it.
+		[Fact]
+		public void theActionTickedOffTurnIsTakenWhenMyTurnComes() {
+			using (ServedGame served = atTheTable(out long me)) {
+				deal(served);
+				served.game.run("click packButton", "wait 0.2", "click blindButton", "wait 0.2");
+				Assert.False(ticked(served, "packButton"));
+				Assert.True(ticked(served, "blindButton"));
+				Assert.Empty(sent(served, "GamePlayMessage"));
+
+				send(served, "CMD_TP_GAME_PLAY_TURN", "{'betAmounts':[100,200],'show':true,'sideShow':true}");
+				served.game.run("wait 0.3");
+				Assert.Equal(new[] { "2:100" }, sent(served, "GamePlayMessage").Select(m => m["actionType"] + ":" + m["betAmount"]));
+				Assert.False(ticked(served, "blindButton"));
+
+				send(served, "CMD_TP_GAME_PLAY", "{'playerID':" + me + ",'actionType':2,'betAmount':100}");
+				served.game.run("wait 0.3", "click showButton", "wait 0.2");
+				Assert.True(ticked(served, "showButton"));
+				send(served, "CMD_TP_GAME_PLAY_TURN", "{'betAmounts':[100,200],'show':false,'sideShow':true}");
+				served.game.run("wait 0.3");
+				Assert.Single(sent(served, "GamePlayMessage"));
+				Assert.False(ticked(served, "showButton"));
+			}
+		}
+
 		[Fact]
 		public void theNoLimitBonusButtonClaimsAndShowsTheBonusOrTheGamesLeft() {
 			using (ServedGame served = atTheTable(out long me)) {
