@@ -65,10 +65,7 @@ public class BottomBarGamePlayButtons : MonoBehaviour
         // The ticked action is taken at once, unless this turn does not allow it; the box is cleared either way.
         string preSelected = preSelectedButtonId;
         preSelectedButtonId = string.Empty;
-        foreach (GamePlayButtonScript button in getButtons())
-        {
-            button.selectCheckBox(false);
-        }
+        untickBoxes(null);
         if (preSelected != string.Empty && (preSelected != "show" || turn.show) && (preSelected != "sideshow" || turn.sideShow))
         {
             playAction(preSelected);
@@ -109,12 +106,9 @@ public class BottomBarGamePlayButtons : MonoBehaviour
         if (gamePlayTurn == null)
         {
             preSelectedButtonId = isCheckBoxSelected ? buttonId : string.Empty;
-            foreach (GamePlayButtonScript button in getButtons())
+            if (isCheckBoxSelected)
             {
-                if (isCheckBoxSelected && button.name != buttonName)
-                {
-                    button.selectCheckBox(false);
-                }
+                untickBoxes(buttonName);
             }
             return;
         }
@@ -164,6 +158,18 @@ public class BottomBarGamePlayButtons : MonoBehaviour
             label += "\n" + ConversionUtility.getNormalizedNumber(gamePlayTurn.betAmounts[0]);
         }
         blindButton.setLabel(label);
+    }
+
+    /// <summary>Unticks every box but the one on the button of that name.</summary>
+    private void untickBoxes(string keptButtonName)
+    {
+        foreach (GamePlayButtonScript button in getButtons())
+        {
+            if (button.name != keptButtonName)
+            {
+                button.selectCheckBox(false);
+            }
+        }
     }
 
     private GamePlayButtonScript[] getButtons()
