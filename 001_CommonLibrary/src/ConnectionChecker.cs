@@ -47,6 +47,7 @@ namespace CommonLibrary {
 				return;
 			}
 			this.responseCount = responseCount;
+			pingList = new bool[responseCount];
 			resetHeartbeat ();
 			checkTimer.Interval = intervalInMiliSeconds;
 			heartbeatRequest = heartBeatData;	

@@ -20,6 +20,8 @@ namespace CommonLibrary {
 		private readonly List<byte[]> sendingMessageList = new List<byte[]>();
 
 		private bool processingMessageSend = false;
+
+		private bool closedManually = false;
 		
 		private SocketConnection() {
 		}
@@ -32,6 +34,7 @@ namespace CommonLibrary {
 			
 			socketConnReceiver = connReceiver;
 			signalStrengthReceiver = strength;
+			closedManually = false;
 			try {
 				socket = new Socket(AddressFamily.InterNetworkV6,SocketType.Stream,ProtocolType.Tcp); 
 
@@ -84,7 +87,8 @@ namespace CommonLibrary {
 				CommonUtility.debugLog = GetType().Name + " : Sending " + frame.messageName + " : " + frame.message;
 			
 			byte[] encMessage = SocketUtil.encodeMessage(frame);
-			sendingMessageList.Add(encMessage);
+			lock (sendingMessageList)
+				sendingMessageList.Add(encMessage);
 			sendNextMessage();
 		}
 		
@@ -95,6 +99,7 @@ namespace CommonLibrary {
 		}
 		
 		public void closeSocket() {
+			closedManually = true;
 			try {
 				socket.Shutdown (SocketShutdown.Both);
 				socket.Disconnect (false);
@@ -128,11 +133,14 @@ namespace CommonLibrary {
 		}
 
 		private void sendNextMessage() {
-			if (!processingMessageSend && sendingMessageList.Count > 0) {
-				processingMessageSend = true;
-				byte[] encMessage = sendingMessageList[0];
-				sendingMessageList.RemoveAt(0);
-				sendMessage(encMessage);
+			// Senders and send completions on I/O threads take the next message one at a time.
+			lock (sendingMessageList) {
+				if (!processingMessageSend && sendingMessageList.Count > 0) {
+					processingMessageSend = true;
+					byte[] encMessage = sendingMessageList[0];
+					sendingMessageList.RemoveAt(0);
+					sendMessage(encMessage);
+				}
 			}
 		}
 
@@ -196,7 +204,11 @@ namespace CommonLibrary {
 					messageReceived(classID, receiverID, payload);
 				} catch (SocketException e) {
 					CommonUtility.warningLog = GetType().Name + " : startReceiver() : " + e.Message;
-					closeSocket ();
+					// A socket this side closed ends here; a dropped one is a lost connection.
+					if (closedManually)
+						closeSocket ();
+					else
+						connectionLost ();
 					return;
 				} catch (OutOfMemoryException e) {
 					CommonUtility.warningLog = GetType().Name + " : startReceiver() : " + e.Message;

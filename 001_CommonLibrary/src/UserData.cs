@@ -174,7 +174,7 @@ namespace CommonLibrary
             strBuffer.Append("link:" + link + ",");
             strBuffer.Append("locale:" + locale + ",");
             strBuffer.Append("loginChannel:" + loginChannel + ",");
-            strBuffer.Append("apprequests:" + requestedUsers.ToString());
+            strBuffer.Append("apprequests:[" + string.Join(",", requestedUsers) + "],");
             strBuffer.Append("logincong:" + loginCount + ",");
             // End
             strBuffer.Append("}");

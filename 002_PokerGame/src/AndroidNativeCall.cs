@@ -202,7 +202,7 @@ public class AndroidNativeCall : NativeCall
         {
             AndroidJavaClass nativeUtility = new AndroidJavaClass("com.evsanor.nativefeatures.utils.NativeUtility");
             // Returns the value from Java unchanged. Off Android the result is 0.
-            return nativeUtility.CallStatic<long>("getLaunchTime", null);
+            return nativeUtility.CallStatic<long>("getLaunchTime");
         }
         return 0;
     }

@@ -235,7 +235,8 @@ public class ContextualDealScript : MonoBehaviour
 			byte[] bytes = www.bytes;
 			// The pivot is at the bottom-left corner, and SetNativeSize resizes the image to the
 			// texture's pixel size.
-			Sprite sprite = Sprite.Create(www.texture, new Rect(0,0, www.texture.width, www.texture.height), new Vector2(0,0));
+			Texture2D texture = www.texture;
+			Sprite sprite = Sprite.Create(texture, new Rect(0,0, texture.width, texture.height), new Vector2(0,0));
 			image.sprite = sprite;
 			image.SetNativeSize();
 		}

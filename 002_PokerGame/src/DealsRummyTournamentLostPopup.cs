@@ -16,7 +16,7 @@ public class DealsRummyTournamentLostPopup : BasePopup
     [SerializeField]
     private Button lobbyBtn;
     private int rank;
-    private int closeType;
+    private int closeType = (int)CLOSE_TYPE.CLOSE_TAP_SCREEN;
 
 
     public void setData(int rank)
@@ -65,8 +65,7 @@ public class DealsRummyTournamentLostPopup : BasePopup
 
     private void updateInfo()
     {
-        // Only ranks 1 to 5 have an ordinal. Any other rank leaves this empty, so the text reads
-        // "You've finished in  place."
+        // Ranks 1 to 5 have their own ordinal; later ones end in "th".
         string rankText = string.Empty;
         Debug.Log("before rank rank : " + rankText);
         switch (rank)
@@ -85,6 +84,9 @@ public class DealsRummyTournamentLostPopup : BasePopup
                 break;
             case 5:
                 rankText = "5th";
+                break;
+            default:
+                rankText = rank + "th";
                 break;
         }
         Debug.Log("after rank rank : " + rankText);

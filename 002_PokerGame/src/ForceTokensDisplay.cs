@@ -132,8 +132,8 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		ForceShowPopup fShowPopup = PrefabInstantiator.Instance.getLoadedPrefab<ForceShowPopup>(PopupLayer.Instance.layer1);
 		if (fShowPopup != null) {
 			fShowPopup.setData(requiredForceTokens, availableForceTokens);
+			fShowPopup.showPopup (0);
 		}
-		fShowPopup.showPopup (0);
 	}
 
 	/// <summary>

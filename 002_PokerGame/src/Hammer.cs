@@ -90,7 +90,7 @@ public class Hammer : MonoBehaviour
 	{
 		Vector2 point = getValueOnALine(startPoint, endPoint, .5f);
 		// If the two points share a y value, the slope is 0 and this negative reciprocal becomes
-		// infinite. If they share an x value, the slope itself is infinite.
+		// infinite. If they share an x value, this slope is 0. Both are placed by hand below.
 		float slope = -(1 / getSlope(startPoint, endPoint));
 		float yIntercept = point.y - slope * point.x;
 
@@ -100,7 +100,9 @@ public class Hammer : MonoBehaviour
 			distance = 150;
 		Vector2 centerPoint = new Vector2();
 		centerPoint.y = point.y + distance * 2;
-		centerPoint.x = (centerPoint.y - yIntercept) / slope;
+		centerPoint.x = float.IsInfinity(slope) ? point.x : (centerPoint.y - yIntercept) / slope;
+		if (slope == 0)
+			centerPoint = new Vector2(point.x + distance * 2, point.y);
 
 		//get the distance between mid point and center point on new line. this distance will be the radius of the circle
 		float newDistance = getDistance(point, centerPoint);
@@ -116,9 +118,7 @@ public class Hammer : MonoBehaviour
 		Vector2 returnPoint = new Vector2();
 		float slope = getSlope(startPoint, endPoint);
 		returnPoint.x = startPoint.x + (endPoint.x - startPoint.x) * percentOnLine;
-		// The y value is rebuilt from the slope rather than interpolated, so a vertical line
-		// (equal x values) gives NaN.
-		returnPoint.y = startPoint.y + slope * (returnPoint.x - startPoint.x);
+		returnPoint.y = startPoint.y + (endPoint.y - startPoint.y) * percentOnLine;
 		return returnPoint;
 	}
 

@@ -456,6 +456,7 @@ public class HandCards : MonoBehaviour
             }
         }
         currentState = HandCardStates.CLOSED;
+        isCardsAreOpen = false;
 
     }
 

@@ -111,6 +111,7 @@ public class LabelTick : MonoBehaviour {
             else
             {
                 setMyText(end);
+                start = end;
             }
         }
     }

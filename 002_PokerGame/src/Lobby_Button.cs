@@ -19,6 +19,7 @@ public class Lobby_Button : MonoBehaviour
 		this.ButtonText.color = fontColor;
 		// Best fit lets long labels shrink below the set font size so they fit the button.
 		this.ButtonText.resizeTextForBestFit = true;
+		this.ButtonText.resizeTextMaxSize = fontSize;
 
     }
 }

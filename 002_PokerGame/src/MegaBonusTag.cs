@@ -147,6 +147,8 @@ public class MegaBonusTag : MonoBehaviour, TimeTicker.MyTimerCallback, TimeTicke
 
     public void intermediateTime(long value)
     {
-        bottomTag.megaBonusAnimator.runtimeAnimatorController = controller[1];
+        // A completed bonus keeps its completed animation.
+        if (megaBonusDetails.currentGCount < megaBonusDetails.targetedGCount)
+            bottomTag.megaBonusAnimator.runtimeAnimatorController = controller[1];
     }
 }

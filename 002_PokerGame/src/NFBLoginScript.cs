@@ -60,7 +60,8 @@ public class NfbloginScript : BasePopup
                 Byte[] myBytes = www.bytes;
                 // The sprite's pivot is the bottom-left corner, and it covers the whole downloaded
                 // texture.
-                Sprite sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+                Texture2D texture = www.texture;
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
                 Debug.Log(sprite + "++++++++++++++++++++++++++++++++++++++++++++++" + imageURL);
                 image.sprite = sprite;
             }

@@ -62,9 +62,9 @@ public class NoLimitBonusBtn : MonoBehaviour
         }
         TrackingData trackingData = TrackingData.Instance;
         trackingData.setSt1("SourceChips");
-        // The code from here on reads claimNoLimitBonusResponse and AccountDetailResponse without
-        // checking for null, unlike the checks above.
-        trackingData.setSt2(claimNoLimitBonusResponse.gcount.ToString());
+        // Without a bonus response the count is sent empty; AccountDetailResponse is read without
+        // checking for null.
+        trackingData.setSt2(claimNoLimitBonusResponse != null ? claimNoLimitBonusResponse.gcount.ToString() : string.Empty);
         string st3 = countVal.ToString();
         trackingData.setSt3(st3);
         trackingData.setName("NoLimitBonus");

@@ -128,7 +128,7 @@ public class PlayButton : MonoBehaviour
 				megaBonusTag.setMegaBonusData();
 				superBonusTag.gameObject.SetActive(false);
 				this.bottomTag.GetComponent<PlayButtonBottomTag>().tagType = BottomTagType.MegaBonus;
-		} else if (featureMessage != null && featureMessage.nlButtonLook && this.buttonData.buttonName=="NO LIMIT" ) {
+		} else if (featureMessage != null && featureMessage.nlButtonLook && response != null && this.buttonData.buttonName=="NO LIMIT" ) {
 			jackpotAnimGO.SetActive (true);
 			this.bottomTag.SetActive (true);
 			this.bottomTag.GetComponent<PlayButtonBottomTag>().tagType = BottomTagType.NoLimit;

@@ -25,6 +25,7 @@ public class PlayNowButtons : MonoBehaviour {
 	private int countVal;
 	private List<PlayButton> buttonPool = new List<PlayButton>();
 	private float sheenTime = 0.5f;
+	private Sequence sheenSequence;
 	
 	public static PlayNowButtons Instance {
 		get {
@@ -38,6 +39,7 @@ public class PlayNowButtons : MonoBehaviour {
 	
 	void OnDestroy() {
 		instance = null;
+		sheenSequence.Kill();
 	}
 	
 	void Start () {
@@ -128,7 +130,10 @@ public class PlayNowButtons : MonoBehaviour {
 		if (buttonPool.Count == 0) {
 			return;
 		}
+		// One sheen loop runs at a time: a new set of buttons replaces the last loop.
+		sheenSequence.Kill();
 		Sequence mSequence = DOTween.Sequence();
+		sheenSequence = mSequence;
 		int buttonAnim = 0;
 		// Each pass waits sheenTime and then turns on the next pooled button's shine, wrapping
 		// back to the first button.

@@ -218,8 +218,7 @@ public class RummySingleCard : MonoBehaviour
 
 	public bool hasParent
 	{
-		// This returns true when no parent is set, which is the opposite of what the name reads.
-		get{return parent == null;}
+		get{return parent != null;}
 	}
 
 	#endregion

@@ -206,9 +206,12 @@ public class SplashController : ParentController
     void playLoadingTip(string tip)
     {
         _loadingTipTxt.text = tip;
-        // Kill is called without a null check, so _loadingYoyo must already exist whenever a tip
-        // is played.
-        _loadingYoyo.Kill(true);
+        // A new tip restarts the tip blink; the progress blink is left running.
+        if (_loadingTip != null)
+        {
+            _loadingTip.Kill();
+            _loadingTip = null;
+        }
 
         if (_loadingTip == null) _loadingTip = DOTween.ToAlpha(() => _loadingTipTxt.color, y => _loadingTipTxt.color = y, 0.4f, 0.5f).SetLoops(-1, LoopType.Yoyo);
     }

@@ -66,7 +66,8 @@ public class SwitchLobbyBtnScript : MonoBehaviour {
 		switchLobbyScript.hidePopup ();
 		// Any loaded rate-us popup is hidden too, so it does not stay over the new game.
 		RateUsScript popup = PrefabInstantiator.Instance.getLoadedPrefab<RateUsScript> (PopupLayer.Instance.layer1, false);
-		popup.hidePopup ();
+		if (popup != null)
+			popup.hidePopup ();
 	}
 
 

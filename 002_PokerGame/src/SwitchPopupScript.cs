@@ -50,9 +50,8 @@ public class SwitchPopupScript : BasePopup {
 		// The x position is reset to 20 before the Teen Patti shift, so reusing a button never
 		// adds the 25 twice.
 		switchGameObj[i].buttonTextImg.transform.localPosition=new Vector2(20,switchGameObj[i].buttonTextImg.transform.localPosition.y);
-		// The 0-based targetGid is compared against a game constant here, unlike the other checks,
-		// which compare gameId.
-		if(targetGid==GameConstants.GAME_NAME_TEENPATTI){
+		// targetGid is 0-based here, so it is taken back to the 1-based game id first.
+		if(targetGid+1==GameConstants.GAME_NAME_TEENPATTI){
 			switchGameObj[i].buttonTextImg.transform.localPosition=new Vector2(switchGameObj[i].buttonTextImg.transform.localPosition.x+25,switchGameObj[i].buttonTextImg.transform.localPosition.y);
 		}
 		switchGameObj[i].tableType.text=target;

@@ -22,7 +22,8 @@ public class TableCardsThrow : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Keys A–D feed test cards through the same dealing and highlight paths.
+#if UNITY_EDITOR
+        // In the editor, keys A–D feed test cards through the same dealing and highlight paths.
         if (Input.GetKeyDown(KeyCode.A))
         {
             ThrowCards(Dummylist,false);
@@ -41,6 +42,7 @@ public class TableCardsThrow : MonoBehaviour {
         {
             HighlightCommunityCardsDummyDirect();
         }
+#endif
     }
 
     public void ThrowAllCards_Dummy(bool ShouldANimate)
@@ -55,7 +57,7 @@ public class TableCardsThrow : MonoBehaviour {
     }
     /// <summary>
     /// Moves cards whose value appears in Cards to their highlight slots and dims the rest. An
-    /// empty list skips straight to the win trigger after 0.3s.
+    /// empty list, or one that matches no table card, goes to the win trigger after 0.3s.
     /// </summary>
     public void HighlightCommunityCards(List<string> Cards,bool IsReconnected)
     {
@@ -79,13 +81,13 @@ public class TableCardsThrow : MonoBehaviour {
                     {
 
                        TableCards[j].gameObject.transform.DOMove(SecondTargets[j].transform.position, 0.5f).SetDelay(1.8f).SetEase(Ease.OutSine).OnComplete(OnCardHighLightFinish); //highlight pos
-                        TableCards[j].gameObject.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(2.5f).SetEase(Ease.OutSine);// highlight scale
+                        TableCards[j].gameObject.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(1.8f).SetEase(Ease.OutSine);// highlight scale
                         ishighlighted = true;
                     }
                     else
                     {
                        TableCards[j].gameObject.transform.DOMove(SecondTargets[j].transform.position, 0.5f).SetDelay(1.8f).SetEase(Ease.OutSine);
-                        TableCards[j].gameObject.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(2.5f).SetEase(Ease.OutSine);
+                        TableCards[j].gameObject.transform.DOScale(new Vector3(1f, 1f, 1f), 0.5f).SetDelay(1.8f).SetEase(Ease.OutSine);
 
                     }
 
@@ -98,6 +100,10 @@ public class TableCardsThrow : MonoBehaviour {
             {
                 TableCards[k].DimUndimthisCard(true);
             }
+        }
+        if (ishighlighted == false)
+        {
+            Invoke("TriggerPotWinDelay",0.3f);
         }
 
     }

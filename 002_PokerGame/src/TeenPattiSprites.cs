@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class TeenPattiSprites : MonoBehaviour {
     /// <summary>
-    /// The last instance to wake becomes the shared one. Destroying it leaves Instance null until
-    /// another wakes.
+    /// The last instance to wake becomes the shared one. Destroying that one leaves Instance null
+    /// until another wakes.
     /// </summary>
     static TeenPattiSprites instance;
     public static TeenPattiSprites Instance
@@ -22,7 +22,8 @@ public class TeenPattiSprites : MonoBehaviour {
         instance = this;
     }
     void OnDestroy() {
-        instance = null;
+        if (instance == this)
+            instance = null;
 
     }
 }

@@ -226,6 +226,8 @@ public class TurnTimer : MonoBehaviour {
 
         if (colorFill != null)
         {
+        		// The running fill tween ends with the turn, so it cannot scale the next turn's fill.
+        		DOTween.Kill(colorFill.transform);
         		Vector3 newScale  = new Vector3(colorFill.transform.localScale.x
                 , 0
                 , colorFill.transform.localScale.z);

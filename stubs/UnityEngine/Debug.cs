@@ -42,15 +42,8 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
-	}
-
 	// The pointer in screen pixels (from the bottom left), where the player puts the finger.
 	public static class Input {
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
 		public static Vector3 mousePosition { get; set; }
 	}
 

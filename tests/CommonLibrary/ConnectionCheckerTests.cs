@@ -4,15 +4,17 @@ using Xunit;
 
 namespace Tests {
 	public class ConnectionCheckerTests {
-		[Fact]
-		public void heartbeatsGoOnWhileAnsweredAndTheConnectionIsLostWhenNot() {
+		[Theory]
+		[InlineData(5)]
+		[InlineData(3)]
+		public void heartbeatsGoOnWhileAnsweredAndTheConnectionIsLostWhenNot(short responseCount) {
 			using (ServerConnection connection = new ServerConnection()) {
 				bool answer = true;
 				connection.server.frameReceived += frame => {
 					if (answer)
 						ConnectionChecker.Instance.gotResponse();
 				};
-				ConnectionChecker.Instance.initialize(40, 5, new Frame(0x100007, 0, SocketUtil.stringToByteArray("{}")));
+				ConnectionChecker.Instance.initialize(40, responseCount, new Frame(0x100007, 0, SocketUtil.stringToByteArray("{}")));
 				ConnectionChecker.Instance.startInternetChecker();
 
 				Assert.True(TestSupport.waitFor(() => connection.serverFrames.Count >= 5));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using CommonLibrary;
 using Xunit;
 
@@ -33,14 +34,31 @@ namespace Tests {
 				Assert.True(TestSupport.waitFor(() => connection.clientFrames.Count == messages.Length));
 				Assert.Equal(messages, connection.clientFrames.Select(frame => frame.message).ToArray());
 				Assert.All(connection.clientFrames, frame => Assert.Equal(2097160, frame.classID));
+
+				// frames sent from several threads at once all arrive, each once
+				Enumerable.Range(0, 4).Select(t => new Thread(() => {
+					for (int i = 0; i < 200; i++)
+						SocketConnection.Instance.sendMessage(new Frame(2097155, t * 1000 + i, "HandShake", sent));
+				})).ToList().ForEach(thread => thread.Start());
+				Assert.True(TestSupport.waitFor(() => connection.serverFrames.Count >= 801), connection.serverFrames.Count + " frames");
+				Thread.Sleep(200);
+				long[] expected = Enumerable.Range(0, 4).SelectMany(t => Enumerable.Range(0, 200).Select(i => (long) (t * 1000 + i))).ToArray();
+				Assert.Equal(expected, connection.serverFrames.Skip(1).Select(frame => frame.receiverID).OrderBy(id => id));
 			}
 		}
 
 		[Fact]
-		public void closeSocketReportsClosedManually() {
+		public void aSocketClosedHereIsClosedManuallyAndADroppedOneLost() {
 			ServerConnection connection = new ServerConnection();
 			connection.Dispose();
 			Assert.Equal(SocketData.SocketStatus.CLOSED_MANUALLY, connection.statuses.ElementAt(1));
+			Assert.DoesNotContain(SocketData.SocketStatus.CONNECTION_LOST, connection.statuses);
+
+			ServerConnection dropped = new ServerConnection();
+			dropped.server.stop();
+			Assert.True(TestSupport.waitFor(() => dropped.statuses.Contains(SocketData.SocketStatus.CONNECTION_LOST)));
+			Assert.DoesNotContain(SocketData.SocketStatus.CLOSED_MANUALLY, dropped.statuses);
+			SocketConnection.Instance.closeSocket();
 		}
 
 		[Theory]

@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -16,6 +18,12 @@ namespace Tests {
 			return served.frames(name).Length;
 		}
 
+		// The tween sequences running that never end (the play buttons' sheen).
+		private static int endlessSequences(ServedGame served) {
+			return ((IEnumerable) served.game.get("DG.Tweening.DOTween.active")).Cast<object>().Count(tween => tween.GetType().Name == "Sequence"
+				&& (int) tween.GetType().GetField("loops", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tween) < 0);
+		}
+
 		[Fact]
 		public void gameButtonsOpenTheGameLobbies() {
 			using (ServedGame served = new ServedGame()) {
@@ -25,7 +33,9 @@ namespace Tests {
 					Assert.Contains("/scrollContent/" + game + "/playNowText text=\"" + game + "\"", screen);
 				Assert.Equal(1f, served.game.get("MainLobbyController.Instance.playNowCanvasGroup.alpha"));
 
+				int sheens = endlessSequences(served);
 				screen = screenAfter(served, "MessageServices.CMD_MAIN_LOBBY_RES", "{\"mainLobbyItemList\":[1,7,3]}");
+				Assert.Equal(sheens, endlessSequences(served));
 				Assert.Contains("/scrollContent/POKER button", screen);
 				Assert.DoesNotContain("RUMMY", screen);
 				Assert.Equal(2, screen.Split('\n').Count(line => line.EndsWith("/playNowText text=\"TEEN PATTI\"") || line.EndsWith("/playNowText text=\"POKER\"")));

@@ -49,7 +49,10 @@ namespace Tests {
 
 		// A member of a seat view along a path of fields and properties: "turnTimer.colorFill".
 		private static object seat(ServedGame served, int index, string path) {
-			object value = ((IList) served.game.get("PokerGameController.Instance.pokerSeat.playerViews"))[index];
+			return member(((IList) served.game.get("PokerGameController.Instance.pokerSeat.playerViews"))[index], path);
+		}
+
+		private static object member(object value, string path) {
 			foreach (string name in path.Split('.')) {
 				const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 				PropertyInfo property = value.GetType().GetProperty(name, flags);
@@ -266,6 +269,7 @@ namespace Tests {
 				played(served, me, 0, 0);
 				Assert.DoesNotContain("seat0/turnTimer/colorFill\n", served.game.run("wait 0.3", "dump"));
 				Assert.Equal("stopAnim", seat(served, 0, "turnTimer.colorFillAnimator.lastTrigger"));
+				Assert.Equal(0f, (float) seat(served, 0, "turnTimer.colorFill.transform.localScale.y"));
 
 				// Unanswered, a turn's timer stops by itself when full.
 				notif(served, OTHER, 0, 1000);
@@ -296,6 +300,8 @@ namespace Tests {
 				screen = served.game.run("wait 3", "dump");
 				Assert.DoesNotContain("potContainer", screen);
 				Assert.DoesNotContain("dimImage", screen);
+				Assert.All(((IList) served.game.get("PokerGameController.Instance.tableCards.TableCards")).Cast<object>(),
+					card => Assert.Equal(0.705f, (float) member(card, "transform.localScale.x"), 3));
 				Assert.Contains("seat1/chipContainer/chipAmount text=\"1,200\"", screen);
 				Assert.Contains("tableAnnouncement/announcementsView/announceMsg text=\"Player 2002 wins 1,200\"", screen);
 				Assert.DoesNotContain("announcementsView", served.game.run("wait 3", "dump"));
@@ -304,6 +310,11 @@ namespace Tests {
 				screen = served.game.run("wait 0.5", "dump");
 				Assert.DoesNotMatch(BOARD + "card\\d", screen);
 				Assert.DoesNotContain("chipContainer", screen);
+
+				// A winning hand with none of the board's cards gives the pot all the same.
+				send(served, "BOARD_CARDS", "{\"cards\":[\"2h\",\"7d\",\"13s\"]}");
+				send(served, "SHOW_DOWN", "{\"winnerID\":" + me + ",\"winAmount\":800,\"winningCards\":[\"5s\",\"5d\"]}");
+				Assert.Contains("announceMsg text=\"Player " + me + " wins 800\"", served.game.run("wait 1", "dump"));
 			}
 		}
 	}

@@ -511,7 +511,7 @@ namespace PokerGame
 
 					if (_isCheckOrFoldSelected)
 					{
-						pokerGamePlayButtonScript = getGamePlayButtonScript("checkFold");
+						pokerGamePlayButtonScript = getGamePlayButtonScriptObject(checkOrFoldButton);
 						pokerGamePlayButtonScript.selectCheckBox(true);
 					}
 

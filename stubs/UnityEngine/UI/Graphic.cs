@@ -45,6 +45,7 @@ namespace UnityEngine.UI {
 		public string text { get { return value; } set { this.value = value ?? ""; } }
 		public int fontSize { get { return size; } set { size = value; } }
 		public bool resizeTextForBestFit { get; set; }
+		public int resizeTextMaxSize { get; set; } = 40;
 
 		// A plain estimate: half the font size per character.
 		public float preferredWidth { get { return value.Length * size * 0.5f; } }
