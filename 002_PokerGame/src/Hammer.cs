@@ -116,7 +116,6 @@ public class Hammer : MonoBehaviour
 	Vector2 getValueOnALine(Vector2 startPoint, Vector2 endPoint, float percentOnLine)
 	{
 		Vector2 returnPoint = new Vector2();
-		float slope = getSlope(startPoint, endPoint);
 		returnPoint.x = startPoint.x + (endPoint.x - startPoint.x) * percentOnLine;
 		returnPoint.y = startPoint.y + (endPoint.y - startPoint.y) * percentOnLine;
 		return returnPoint;

@@ -205,13 +205,9 @@ public class SplashController : ParentController
 
     void playLoadingTip(string tip)
     {
-        _loadingTipTxt.text = tip;
         // A new tip restarts the tip blink; the progress blink is left running.
-        if (_loadingTip != null)
-        {
-            _loadingTip.Kill();
-            _loadingTip = null;
-        }
+        stopLoadingTip();
+        _loadingTipTxt.text = tip;
 
         if (_loadingTip == null) _loadingTip = DOTween.ToAlpha(() => _loadingTipTxt.color, y => _loadingTipTxt.color = y, 0.4f, 0.5f).SetLoops(-1, LoopType.Yoyo);
     }
