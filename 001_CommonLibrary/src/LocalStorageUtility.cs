@@ -40,7 +40,7 @@ namespace CommonLibrary {
 		}
 
 		public static bool getBooleanValue(string name) {
-			return (PlayerPrefs.GetInt (name)==1 ? true : false);
+			return PlayerPrefs.GetInt (name)==1;
 		}
 
 		public static void clearData(string name) {
@@ -59,8 +59,7 @@ namespace CommonLibrary {
 		}
 
 		public static string getConfig(string configName){
-			string configValue=getStringValue(configName);
-			return configValue;
+			return getStringValue(configName);
 		}
 		public static void clearConfig(string configName){
 			PlayerPrefs.DeleteKey(configName);

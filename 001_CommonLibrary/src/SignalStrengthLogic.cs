@@ -51,16 +51,16 @@ namespace CommonLibrary {
 
 		public static SignalStrengthStates getSignalStrength(bool[] pingList) {
 			int signalState = 0;
-			String temp = "";
+			String pingBits = "";
 			for (int i = pingList.Length-1, power = 0; i >= 0; i --, power ++) {
 				if (pingList[i])
 					signalState += (int)Math.Pow (2, power);
-				temp += " " + Convert.ToInt32(pingList[i]);
+				pingBits += " " + Convert.ToInt32(pingList[i]);
 			}
 			if (!(signalState < STRENGTH_LOGIC.Length))
 				signalState = 0;
 			SignalStrengthStates state = STRENGTH_LOGIC [signalState];
-			if (CommonUtility.SHOW_SIGNAL_LOGS) CommonUtility.debugLog = "SignalStrengthLogic : Current State = " + state + " :" + temp;
+			if (CommonUtility.SHOW_SIGNAL_LOGS) CommonUtility.debugLog = "SignalStrengthLogic : Current State = " + state + " :" + pingBits;
 			return state;
 		}
 	}

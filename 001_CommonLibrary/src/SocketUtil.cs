@@ -7,16 +7,16 @@ namespace CommonLibrary {
 	public class SocketUtil {
 
 		public static byte[] compressBytes(byte[] data) {
-			Deflater bzip = new Deflater();
-			bzip.SetLevel (9);
-			bzip.SetInput(data);
-			bzip.Finish();
+			Deflater deflater = new Deflater();
+			deflater.SetLevel (Deflater.BEST_COMPRESSION);
+			deflater.SetInput(data);
+			deflater.Finish();
 			
 			MemoryStream mem = new MemoryStream(data.Length);
 			
 			byte[] buffer = new byte[1024];
-			while (!bzip.IsFinished) {
-				int count = bzip.Deflate(buffer);
+			while (!deflater.IsFinished) {
+				int count = deflater.Deflate(buffer);
 				mem.Write(buffer, 0, count);
 			}
 
