@@ -165,13 +165,13 @@ public class AndroidNativeCall : NativeCall
         string[] param = new string[1];
 
         // The method ID is resolved once and used for all keys.
-        IntPtr method_addItem = AndroidJNIHelper.GetMethodID(hashMap.GetRawClass(), "get", "(Ljava/lang/String;)Ljava/lang/String;");
+        IntPtr getMethodId = AndroidJNIHelper.GetMethodID(hashMap.GetRawClass(), "get", "(Ljava/lang/String;)Ljava/lang/String;");
 
         foreach (string s in keys)
         {
             param[0] = s;
             // A new JNI argument array is built on each call from the current contents of param.
-            string value = AndroidJNI.CallStringMethod(hashMap.GetRawObject(), method_addItem, AndroidJNIHelper.CreateJNIArgArray(param));
+            string value = AndroidJNI.CallStringMethod(hashMap.GetRawObject(), getMethodId, AndroidJNIHelper.CreateJNIArgArray(param));
             map.Add(s, value);
         }
         return map;

@@ -70,7 +70,7 @@ public class CardDealing : MonoBehaviour {
                         });
 
                     Vector3 rotation = new Vector3(0, 0, -360); 
-                    Tween rotationTween = cardObj.transform.DOLocalRotate(rotation, time, RotateMode.FastBeyond360).SetDelay(delay + masterDelay);
+                    cardObj.transform.DOLocalRotate(rotation, time, RotateMode.FastBeyond360).SetDelay(delay + masterDelay);
 
                     delay += time / 4;
                 }

@@ -89,7 +89,7 @@ public class ChatWindowScript : BasePopup {
 		// The content object is looked up by tag, so an object tagged chatViewportContent must be
 		// active when the window opens.
 		RectTransform contentTransform = chatViewportContent.transform as RectTransform;
-		contentTransform.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+		contentTransform.anchoredPosition = new Vector2(0f, 0f);
 	}
 
 	private void clearInputField () {

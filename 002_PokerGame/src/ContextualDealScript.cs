@@ -210,9 +210,8 @@ public class ContextualDealScript : MonoBehaviour
 	}
 	private string getImagePostFix()
 	{
-		string lang = ".png";
-		// The first assignment is overwritten, so the suffix is always "_en.png".
-		lang = "_en";
+		// The suffix is always "_en.png".
+		string lang = "_en";
 		return lang + ".png";
 	}
 
@@ -232,7 +231,6 @@ public class ContextualDealScript : MonoBehaviour
 		yield return www;
 		if (string.IsNullOrEmpty(www.error))
 		{
-			byte[] bytes = www.bytes;
 			// The pivot is at the bottom-left corner, and SetNativeSize resizes the image to the
 			// texture's pixel size.
 			Texture2D texture = www.texture;

@@ -42,7 +42,7 @@ public class ForceTokensDisplay : MonoBehaviour  {
 
 	private bool waitingSeeCardResponse = false;
 
-	private int forseShowAttempt = 0;
+	private int forceShowAttempt = 0;
 
 	private int showConfirmPopupMaxCount = 0;
 
@@ -192,8 +192,8 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		trackingObj.setName ("ForceSideshow");
 		// This is the balance after spending, not the amount spent, and it goes negative when
 		// short. For example, 2 - 5 gives -3.
-		string consumed = (availableForceTokens - requiredForceTokens).ToString ();
-		trackingObj.setValue(consumed);
+		string balanceAfterUse = (availableForceTokens - requiredForceTokens).ToString ();
+		trackingObj.setValue(balanceAfterUse);
 		TrackingUtility.getInstance().trackAction(trackingObj);
 
 		// The button is hidden after every attempt, whether or not a side show was sent.
@@ -205,7 +205,7 @@ public class ForceTokensDisplay : MonoBehaviour  {
 	/// of 0, every request is refused.
 	/// </summary>
 	public void doForceSideShow () {
-		if (getForseShowAttempt () >= maxForceShowsADay) {
+		if (getForceShowAttempt () >= maxForceShowsADay) {
 			string msg = "Cannot use more than " + maxForceShowsADay + " times today.";
 			gameObject.GetComponent<ToastMessageScript> ().showToastOnUiThread (msg); 
 		} else {
@@ -214,18 +214,17 @@ public class ForceTokensDisplay : MonoBehaviour  {
 			int actionTypeVal = 6;
 			sendGamePlayMessage(actionTypeVal);
 
-			setForseShowAttempt (getForseShowAttempt () + 1);
+			setForceShowAttempt (getForceShowAttempt () + 1);
 		}
 	}
 
-	public void sendGamePlayMessage (int actionTypeVal) {
+	public void sendGamePlayMessage (int actionType) {
 		// Without table info the message goes to receiver -1.
 		long receiverID = -1;
 		TeenpattiMessage.TableInfo table = GameData.Instance.getSocketMessage<TeenpattiMessage.TableInfo>(); 
 		if(table != null) {
 			receiverID = table.receiverID;
 		}
-		int actionType = actionTypeVal;
 		long betAmount = getBetAmount ();
 		TeenpattiMessage.GamePlayMessage message = new TeenpattiMessage.GamePlayMessage ();
 		message.receiverID = receiverID;
@@ -242,11 +241,11 @@ public class ForceTokensDisplay : MonoBehaviour  {
 	private long getBetAmount () {
 		long bettedAmount = 0;
 		if (gamePlayBottomBar != null) {
-			BottomBarGamePlayButtons bottomBarBottom = gamePlayBottomBar.GetComponent<BottomBarGamePlayButtons> ();
-			if (bottomBarBottom != null) {
-				bettedAmount = bottomBarBottom.getBettedAmount ();
+			BottomBarGamePlayButtons bottomBar = gamePlayBottomBar.GetComponent<BottomBarGamePlayButtons> ();
+			if (bottomBar != null) {
+				bettedAmount = bottomBar.getBettedAmount ();
 				if (bettedAmount == 0) {
-					TeenpattiMessage.GamePlayTurn gamePlayTurn = bottomBarBottom.getGamePlayTurn ();
+					TeenpattiMessage.GamePlayTurn gamePlayTurn = bottomBar.getGamePlayTurn ();
 					if (gamePlayTurn != null) {
 						bettedAmount = gamePlayTurn.betAmounts[0];
 					}
@@ -342,12 +341,12 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		this.gotServerResponse = gotServerResponse;
 	}
 
-	public int getForseShowAttempt () {
-		return forseShowAttempt;
+	public int getForceShowAttempt () {
+		return forceShowAttempt;
 	}
 
-	public void setForseShowAttempt (int forseShowAttempt) {
-		this.forseShowAttempt = forseShowAttempt;
+	public void setForceShowAttempt (int forceShowAttempt) {
+		this.forceShowAttempt = forceShowAttempt;
 	}
 
 	public int getShowConfirmPopupMaxCount () {
@@ -358,7 +357,7 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		this.showConfirmPopupMaxCount = showConfirmPopupMaxCount;
 	}
 
-	public int getShowConfirmPopupAttempts () {
+	public int getShowConfirmPopupMaxAttempts () {
 		return showConfirmPopupMaxAttempts;
 	}
 
@@ -382,8 +381,8 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		this.hammerMissCount = hammerMissCount;
 	}
 
-	public void setTurnFlag (bool imt) {
-		isMyTurn = imt;
+	public void setTurnFlag (bool myTurn) {
+		isMyTurn = myTurn;
 	}
 		
 	private void showLog (string msg) {

@@ -102,10 +102,10 @@ public class GamePlayButtonScript : MonoBehaviour {
     /// </summary>
     public static event GamePlayButClick OnPlayButClicked;
 
-    private void onUserAction (string buttonId) {
-		showLog("onUserAction : buttonId = " + buttonId);
+    private void onUserAction (string buttonName) {
+		showLog("onUserAction : buttonId = " + buttonName);
 		GamePlayUtils.playButtonClickSound();
-		string actionType = getButtonId(buttonId);
+		string actionType = getButtonId(buttonName);
 		if (isMyTurn) {
 			waitingForServerResponse = true;
 			// The spinner appears only if no server response cleared the wait within 2 seconds.
@@ -114,7 +114,7 @@ public class GamePlayButtonScript : MonoBehaviour {
 		if (!isMyTurn) {
 			handleCheckBoxSelection();
 		}
-		OnPlayButClicked (actionType, buttonId, isCheckBoxSelected);
+		OnPlayButClicked (actionType, buttonName, isCheckBoxSelected);
 	}
 
 	private void showLoadingAnimationAfterDelay ()
@@ -142,11 +142,11 @@ public class GamePlayButtonScript : MonoBehaviour {
 	/// Showing the checkbox means it is not the player's turn. That clears any pre-selection and
 	/// shifts the label right to make room.
 	/// </summary>
-	public void showCheckBox (bool isVisisble) {
+	public void showCheckBox (bool isVisible) {
         if (checkBox != null) {
-			checkBox.SetActive (isVisisble);
+			checkBox.SetActive (isVisible);
 		}
-		isMyTurn = !isVisisble;
+		isMyTurn = !isVisible;
 		if (!isMyTurn) {
 			resetCheckBoxes();
 		}
@@ -185,14 +185,14 @@ public class GamePlayButtonScript : MonoBehaviour {
 	/// </summary>
 	private void setSideShowButTextStyle (Text butLabel, bool isMyTurn) {
 		Vector3 currentLocalPosition = butLabel.transform.localPosition;
-		Vector3 newPositionSpaceFound = new Vector3(28, currentLocalPosition.y, currentLocalPosition.z);
-		Vector3 newPositionSpaceNotFound = new Vector3(newPositionSpaceFound.x - 15, currentLocalPosition.y, currentLocalPosition.z);
+		Vector3 positionOffTurn = new Vector3(28, currentLocalPosition.y, currentLocalPosition.z);
+		Vector3 positionOnTurn = new Vector3(positionOffTurn.x - 15, currentLocalPosition.y, currentLocalPosition.z);
 		if (isMyTurn) {
-			butLabel.transform.localPosition = newPositionSpaceNotFound; 
+			butLabel.transform.localPosition = positionOnTurn; 
 			butLabel.fontSize = 28;
 			butLabel.text = "Sideshow";
 		} else {
-			butLabel.transform.localPosition = newPositionSpaceFound; 
+			butLabel.transform.localPosition = positionOffTurn; 
 			butLabel.fontSize = 25;
 			butLabel.text = "Side\nShow";
 		}

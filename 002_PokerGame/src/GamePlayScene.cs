@@ -133,7 +133,7 @@ public class GamePlayScene : MonoBehaviour
 		for (int i = 0; i < statesArray.Length; i++)
 		{
 			yield return new WaitForSeconds(2);
-			setarray(i);
+			applyStateAt(i);
 		}
 	}
 
@@ -142,7 +142,7 @@ public class GamePlayScene : MonoBehaviour
 		cardDealing.doCardDealing(0, new List<PlayerView>(playerViews));
 	}
 
-	public void setarray(int index)
+	public void applyStateAt(int index)
 	{
 		// Each state is logged, and the winner, loser and side-show states also load dummy cards.
 		// setState is then applied to all players below.
@@ -245,7 +245,7 @@ public class GamePlayScene : MonoBehaviour
 		Vector3 start = new Vector3(p1.transform.position.x, p1.transform.position.y, 0.0f);
 		Vector3 end = new Vector3(p2.transform.position.x, p2.transform.position.y, 0.0f);
 		// The duration scales with distance at 400 units per second, so 800 units take 2s.
-		float speedSec = Vector3.Distance(start, end) / speedPxSec;
+		float durationSec = Vector3.Distance(start, end) / speedPxSec;
 		showTextGrp.rectTransform.localScale = new Vector3(0.70f, 0.70f, 0.0f);
 		showTextGrp.gameObject.SetActive(true);
 		CanvasGroup sideshowTextCanvasGrp = showTextGrp.GetComponent<CanvasGroup>();
@@ -253,11 +253,11 @@ public class GamePlayScene : MonoBehaviour
 		// Start and end come from the player1inShow and player2inShow fields, not from p1 and p2.
 		// Only the duration uses p1 and p2, so sideShowRequestAnimation must have set those fields
 		// first.
-		Vector3 star = new Vector3(player1inShow.transform.position.x, player1inShow.transform.position.y, 0.0f);
-		showTextGrp.rectTransform.position = star;
+		Vector3 startPosition = new Vector3(player1inShow.transform.position.x, player1inShow.transform.position.y, 0.0f);
+		showTextGrp.rectTransform.position = startPosition;
 		Vector3 endpoint = new Vector3(player2inShow.transform.position.x, player2inShow.transform.position.y, 0.0f);
 		showTextGrp.transform.
-			DOMove(endpoint, speedSec).
+			DOMove(endpoint, durationSec).
 			OnComplete(() =>
 			{
 				showTextGrp.transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), .7f);

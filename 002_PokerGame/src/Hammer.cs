@@ -25,7 +25,7 @@ public class Hammer : MonoBehaviour
 			Vector3 location = p1.transform.position;
 			location.x += 40.0f;
 			transform.gameObject.transform.position = location;
-			ImageFixes(p1, p2);
+			faceTarget(p1, p2);
 			// Times are offsets from the moment placement happens: the flight starts at 0.15s, the
 			// yellow strike at 2s, the settle at 2.4s, the blue glow at 2.9s and cleanup at 4.4s.
 			glowAnimation(p1, p2, false, 2, 0);
@@ -38,7 +38,7 @@ public class Hammer : MonoBehaviour
 		});
 	}
 
-	private void ImageFixes(PlayerView p1, PlayerView p2)
+	private void faceTarget(PlayerView p1, PlayerView p2)
 	{
 		Vector3 location = p1.transform.position;
 		location.x += 40.0f;
@@ -57,7 +57,7 @@ public class Hammer : MonoBehaviour
 
 	private void translateAndRotate(PlayerView p1, PlayerView p2, float delay)
 	{
-		float speedSec = 2;
+		float durationSec = 2;
 		Vector3 location = p1.transform.position;
 		Vector3 destination = p2.handCards.cardFront[1].transform.position;
 		Vector3[] path = new Vector3[2];
@@ -67,10 +67,10 @@ public class Hammer : MonoBehaviour
 		path[1] = destination;
 		var seq = DOTween.Sequence();
 		var tween1 =
-			this.gameObject.transform.DOPath(path, speedSec, PathType.CatmullRom, PathMode.Ignore, 10);
+			this.gameObject.transform.DOPath(path, durationSec, PathType.CatmullRom, PathMode.Ignore, 10);
 		seq.Append(tween1);
 		var tween2 =
-			this.gameObject.transform.DORotate(new Vector3(0, rotationfix, -1130), speedSec, RotateMode.FastBeyond360);
+			this.gameObject.transform.DORotate(new Vector3(0, rotationfix, -1130), durationSec, RotateMode.FastBeyond360);
 		seq.Insert(0, tween2);
 		seq.SetDelay(delay);
 		seq.SetEase(Ease.InCubic);
@@ -135,7 +135,7 @@ public class Hammer : MonoBehaviour
 
 	private void postRotationTranslate(PlayerView p1, PlayerView p2, float delay)
 	{
-		float speedSec = .5f;
+		float durationSec = .5f;
 		Vector3 endpoint;
 		// Chairs 2 and up get the hammer placed to the left of the player; lower chairs get it to
 		// the right.
@@ -151,17 +151,17 @@ public class Hammer : MonoBehaviour
 
 		var seq2 = DOTween.Sequence();
 		var tween1 =
-			this.gameObject.transform.DOMove(endpoint, speedSec);
+			this.gameObject.transform.DOMove(endpoint, durationSec);
 		seq2.Append(tween1);
 		var tween2 =
-			this.gameObject.transform.DORotate(new Vector3(0, rotationfix, angle), speedSec, RotateMode.Fast);
+			this.gameObject.transform.DORotate(new Vector3(0, rotationfix, angle), durationSec, RotateMode.Fast);
 		seq2.Insert(0, tween2);
 		seq2.SetDelay(delay);
 	}
 
 	private void glowAnimation(PlayerView p1, PlayerView p2, bool isYellow, int count, float delay)
 	{
-		Color green;
+		Color glowOnColor;
 		float glowDuration = .2f;
 		if (isYellow)
 		{
@@ -175,22 +175,22 @@ public class Hammer : MonoBehaviour
 		}
 		hammerImage.gameObject.SetActive(true);
 		imageToGlow.gameObject.SetActive(true);
-		green = new Color();
-		green.r = 1.0f;
-		green.g = 1.0f;
-		green.b = 1.0f;
-		green.a = 1.0f;
-		Color color2 = new Color();
-		color2.r = 1.0f;
-		color2.g = 1.0f;
-		color2.b = 1.0f;
-		color2.a = 0.0f;
-		imageToGlow.color = color2;
+		glowOnColor = new Color();
+		glowOnColor.r = 1.0f;
+		glowOnColor.g = 1.0f;
+		glowOnColor.b = 1.0f;
+		glowOnColor.a = 1.0f;
+		Color glowOffColor = new Color();
+		glowOffColor.r = 1.0f;
+		glowOffColor.g = 1.0f;
+		glowOffColor.b = 1.0f;
+		glowOffColor.a = 0.0f;
+		imageToGlow.color = glowOffColor;
 		hammerImage.transform.DOLocalMoveX(hammerImage.transform.localPosition.x, delay).OnComplete(() =>
 		{
 			var seq1 = DOTween.Sequence();
 			var tween1 =
-				DOTween.To(() => imageToGlow.color, x => imageToGlow.color = x, green, glowDuration);
+				DOTween.To(() => imageToGlow.color, x => imageToGlow.color = x, glowOnColor, glowDuration);
 			seq1.Append(tween1);
 			var tween2 =
 				this.gameObject.transform.DOScale(new Vector3(1.2f, 1.2f, 1f), glowDuration);

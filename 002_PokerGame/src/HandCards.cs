@@ -300,7 +300,7 @@ public class HandCards : MonoBehaviour
         + " : jokerCards = " + ConversionUtility.stringListToString(jokerCards) + " : jokersInHandCards = " + ConversionUtility.stringListToString(jokersInHandCards));
         this.cardList = cardList;
 
-        string[] orignalCards = cardList.ToArray();
+        string[] originalCards = cardList.ToArray();
         string[] jokerFaceCards = null;
         if (jokerCards != null && jokerCards.Count > 0)
         {
@@ -310,25 +310,25 @@ public class HandCards : MonoBehaviour
         }
         bool isJoker = false;
 
-        for (int i = 0; i < orignalCards.Length; i++)
+        for (int i = 0; i < originalCards.Length; i++)
         {
             string desiredFace = string.Empty;
             isJoker = false;
             if (jokerFaceCards != null)
             {
-                if (!jokerFaceCards[i].Equals(orignalCards[i]))
+                if (!jokerFaceCards[i].Equals(originalCards[i]))
                 {
                     desiredFace = jokerFaceCards[i];
                     isJoker = true;
                 }
                 else
                 {
-                    isJoker = Variation.instance.isThisAJokerCard(jokersInHandCards, orignalCards[i]);
+                    isJoker = Variation.instance.isThisAJokerCard(jokersInHandCards, originalCards[i]);
                 }
             }
             else
             {
-                isJoker = Variation.instance.isThisAJokerCard(jokersInHandCards, orignalCards[i]);
+                isJoker = Variation.instance.isThisAJokerCard(jokersInHandCards, originalCards[i]);
             }
             CardView myCardView = getCardViewScript(cardFront[i]);
             if (myCardView != null)
@@ -337,11 +337,11 @@ public class HandCards : MonoBehaviour
                 // that the dealt card stays the main drawable.
                 if (desiredFace != string.Empty && !myCardView.isJokerCardsConverted())
                 {
-                    myCardView.setMyDrawable(chairNumber, desiredFace, orignalCards[i], isJoker);
+                    myCardView.setMyDrawable(chairNumber, desiredFace, originalCards[i], isJoker);
                 }
                 else
                 {
-                    myCardView.setMyDrawable(chairNumber, orignalCards[i], desiredFace, isJoker);
+                    myCardView.setMyDrawable(chairNumber, originalCards[i], desiredFace, isJoker);
                 }
             }
 
@@ -414,7 +414,7 @@ public class HandCards : MonoBehaviour
         return 0.8f;
     }
 
-    private float jokerRevealAnimation(Image cardView, float delay, int testIndex, bool toAnimate)
+    private float jokerRevealAnimation(Image cardView, float delay, int index, bool toAnimate)
     {
         CardView myCardView = getCardViewScript(cardView);
 

@@ -73,12 +73,12 @@ public class LobbyPlayerProfile : MonoBehaviour
 	void Start ()
 	{
 		RectTransform tempRect = (RectTransform)transform;
-		Vector2 worldPos = new Vector2 ();
+		Vector2 localPos = new Vector2 ();
 		// Mirrors the header: the profile's left edge sits on GameData.LEFT_END and its top edge
 		// on GameData.TOP_END.
-		worldPos.x = GameData.LEFT_END + tempRect.rect.width * 0.5f;
-		worldPos.y = GameData.TOP_END - tempRect.rect.height * 0.5f;
-		transform.localPosition = worldPos;
+		localPos.x = GameData.LEFT_END + tempRect.rect.width * 0.5f;
+		localPos.y = GameData.TOP_END - tempRect.rect.height * 0.5f;
+		transform.localPosition = localPos;
 		
 		string name = string.Empty;
 		// Names of 16 or more characters are cut to 14 plus "...", so a 20-character name shows 17
@@ -101,7 +101,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 		CommonMessage.AccountDetailResponse CurrentChipsData = GameData.Instance.getSocketMessage<CommonMessage.AccountDetailResponse>();
 		// Scene index 3 has only the token counter, so the account's chip stack is ticked on
 		// tokenCount there instead of chipCount.
-		if (BaseController.Instance.currentSceneIndex == 3) {
+		if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
 			if (CurrentChipsData != null) {
 				// Ticking starts from the last stored amount so the counter animates from the old
 				// balance to the new one.
@@ -116,15 +116,15 @@ public class LobbyPlayerProfile : MonoBehaviour
 			chipCount.setInitialValue(this.oldChipsAmt, true);
 			hammerCount.setInitialValue(this.oldHammerCount, true);
 			
-			var data = CurrentChipsData.chipsStck;
-			this.chipCount.setTick(data, true, false);
-			this.oldChipsAmt = data;
+			var chipStack = CurrentChipsData.chipsStck;
+			this.chipCount.setTick(chipStack, true, false);
+			this.oldChipsAmt = chipStack;
 			
 			this.chipCount.startTicking();
 			
-			var data1 = CurrentChipsData.forceToken;
-			this.hammerCount.setTick(data1, true, false);
-			this.oldHammerCount = data1;
+			var forceTokens = CurrentChipsData.forceToken;
+			this.hammerCount.setTick(forceTokens, true, false);
+			this.oldHammerCount = forceTokens;
 			this.hammerCount.startTicking();
 			
 			
@@ -148,7 +148,7 @@ public class LobbyPlayerProfile : MonoBehaviour
             RummyMessage.URUpgradeNUJ urUpgradeObj = GameData.Instance.getSocketMessage<RummyMessage.URUpgradeNUJ>();
             // The back button is only hidden or shown again when the last lobby change was to gid
             // 2; with no upgrade message it stays hidden.
-            if (changeLobbyNUJObj != null && changeLobbyNUJObj.gid == 2)
+            if (changeLobbyNUJObj != null && changeLobbyNUJObj.gid == GameConstants.GAME_NAME_RUMMY)
             {
                 if (urUpgradeObj == null)
                 {
@@ -156,7 +156,7 @@ public class LobbyPlayerProfile : MonoBehaviour
                 }
                 else
                 {
-                    this.backToLobby.gameObject.SetActive(BaseController.Instance.currentSceneIndex == 3 ? false : true);
+                    this.backToLobby.gameObject.SetActive(BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX ? false : true);
                 }
             }
         }
@@ -166,11 +166,11 @@ public class LobbyPlayerProfile : MonoBehaviour
 	{
         // Set first, then possibly overridden by URtoUCupgrade on the next line, so the order of
         // these two calls matters.
-        this.backToLobby.gameObject.SetActive(BaseController.Instance.currentSceneIndex == 3 ? false : true);
+        this.backToLobby.gameObject.SetActive(BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX ? false : true);
 
         URtoUCupgrade();
 
-		if(BaseController.Instance.currentSceneIndex == 3){
+		if(BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX){
 
 			tokens.SetActive(true);
 			hammers.SetActive(false);
@@ -199,7 +199,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 
             if (Application.identifier.Equals("com.evsanor.ultimaterummy.playstore") && changeLobbyNUJObj != null)
 			{
-            if (changeLobbyNUJObj.gid == 2)
+            if (changeLobbyNUJObj.gid == GameConstants.GAME_NAME_RUMMY)
 				{
 					notUrDirect = false;
 				}
@@ -209,7 +209,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 			bool tokensShown = false;
             // Scenes 4, 6 and 8 each have their own stored flag; until that flag is set, the
             // balance is shown as tokens in place of chips.
-            if (((BaseController.Instance.currentSceneIndex == 4 && !LocalStorageUtility.getBooleanValue("ConversionNUJUTP")) || (BaseController.Instance.currentSceneIndex == 6 && !LocalStorageUtility.getBooleanValue("ConversionNUJUR")) || (BaseController.Instance.currentSceneIndex == 8 && !LocalStorageUtility.getBooleanValue("ConversionNUJUP"))))
+            if (((BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUTP")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUR")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUP"))))
 				{
                
 				if(notUrDirect){
@@ -248,14 +248,14 @@ public class LobbyPlayerProfile : MonoBehaviour
 
 				Debug.LogError("notUrDirect 22");
 			}
-            bool isRummyLobby = BaseController.Instance.currentSceneIndex == 4;
+            bool isTeenpattiLobby = BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX;
             
             chipImage.sprite = UtilLayer.Instance.getChip(GameData.Instance.gameId);
             // Chips sit 10 units above centre in scene 4, where hammers are also shown, and 10
             // below elsewhere.
-            chips.transform.localPosition = new Vector2(0, (isRummyLobby ? 1 : -1) * 10);
+            chips.transform.localPosition = new Vector2(0, (isTeenpattiLobby ? 1 : -1) * 10);
 			
-			hammers.SetActive(isRummyLobby);
+			hammers.SetActive(isTeenpattiLobby);
 			
 			CommonMessage.AccountDetailResponse accData = GameData.Instance.getSocketMessage<CommonMessage.AccountDetailResponse>();
 			if (accData != null)
@@ -272,13 +272,13 @@ public class LobbyPlayerProfile : MonoBehaviour
         if (!this.backToLobby.gameObject.activeSelf)
             return;
 
-        if (BaseController.Instance.currentSceneIndex == 4 ||
-            BaseController.Instance.currentSceneIndex == 6 ||
-            BaseController.Instance.currentSceneIndex == 8)
+        if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX ||
+            BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX ||
+            BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
         {
             if (!LocalStorageUtility.getBooleanValue("BackToLobby_tooltip"))
             {
-                this.backToLobby_tooltip.gameObject.SetActive(BaseController.Instance.currentSceneIndex == 3 ? false : true);
+                this.backToLobby_tooltip.gameObject.SetActive(BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX ? false : true);
                 // Stored at once so the tooltip is shown only the first time.
                 LocalStorageUtility.storeLocally("BackToLobby_tooltip", true);
             }
@@ -311,14 +311,14 @@ public class LobbyPlayerProfile : MonoBehaviour
 		int GID = 0;
 		switch (GameData.Instance.gameId)
 		{
-		case 1:
-			GID = 1;
+		case GameConstants.GAME_NAME_TEENPATTI:
+			GID = GameConstants.GAME_NAME_TEENPATTI;
 			break;
-		case 2:
-			GID = 2;
+		case GameConstants.GAME_NAME_RUMMY:
+			GID = GameConstants.GAME_NAME_RUMMY;
 			break;
-		case 3:
-			GID = 3;
+		case GameConstants.GAME_NAME_POKER:
+			GID = GameConstants.GAME_NAME_POKER;
 			break;
 		}
 		
@@ -346,7 +346,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 	
 	public void animateToken()
 	{
-		if (BaseController.Instance.currentSceneIndex == 3) {
+		if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
 			return;
 		}
 		resetChipsPosition(false);
@@ -367,7 +367,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 				tokenVal = accData.chipsStck / abfeatures.exchangeRate;
 				tokenCount.setInitialValue((long) tokenVal, true);
 				tokens.SetActive(true);
-				if (BaseController.Instance.currentSceneIndex == 4) {
+				if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX) {
 					// Nudged up 25 in scene 4 to match the raised chip row there.
 					tokens.transform.localPosition = new Vector2(tokens.transform.localPosition.x,tokens.transform.localPosition.y + 25);
 				}
@@ -393,7 +393,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 	
 	public void animateChip()
 	{
-		if (BaseController.Instance.currentSceneIndex == 3) {
+		if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
 			return;
 		}
 		chips.SetActive(true);

@@ -124,7 +124,7 @@ public sealed class LoginFlowUtil{
 					TrackingData td = TrackingData.Instance;
 					td.setSt1 ("ClientNotifications");
 					td.setSt2 ("C_ReminderNoPlayMB");
-					td.setSt3 ("" + DateTime.Now.ToString().Replace(" ", "_"));
+					td.setSt3 (DateTime.Now.ToString().Replace(" ", "_"));
 					td.setName ("NotificationCancelled");
 					TrackingUtility.getInstance ().trackAction (td);
 					MegaBonusNotification.Instance.CancelMegaBonusStartNotif ();
@@ -240,24 +240,24 @@ public sealed class LoginFlowUtil{
 			switch (currentTable.gid) {
 			case (short)GameConstants.GameID.POKER:
 				GameLoader.Instance.loadGameAssetsAsync ((short)GameConstants.GameID.POKER,
-					(x, y) => {
-					if (y == GameLoaderConstants.LoadStatus.k_eLoaded) {
+					(category, status) => {
+					if (status == GameLoaderConstants.LoadStatus.k_eLoaded) {
 						BaseController.SwitchScene (GameSceneConstants.POKERGAMEPLAYSCENE, data);
 					}
 				});
 				break;
 			case (short)GameConstants.GameID.TEENPATTI:
 				GameLoader.Instance.loadGameAssetsAsync ((short)GameConstants.GameID.TEENPATTI,
-					(x, y) => {
-					if (y == GameLoaderConstants.LoadStatus.k_eLoaded) {
+					(category, status) => {
+					if (status == GameLoaderConstants.LoadStatus.k_eLoaded) {
 						BaseController.SwitchScene (GameSceneConstants.TEENPATTIGAMEPLAYSCENE, data);
 					}
 				});
 				break;
 			case (short)GameConstants.GameID.TRUNCHUNOR:
 				GameLoader.Instance.loadGameAssetsAsync ((short)GameConstants.GameID.TRUNCHUNOR,
-					(x, y) => {
-					if (y == GameLoaderConstants.LoadStatus.k_eLoaded) {
+					(category, status) => {
+					if (status == GameLoaderConstants.LoadStatus.k_eLoaded) {
 						BaseController.SwitchScene (GameSceneConstants.RUMMYGAMEPLAYSCENE, data);
 					}
 				});
@@ -273,8 +273,8 @@ public sealed class LoginFlowUtil{
 			short gameID = (short)GameConstants.GameID.UC_LIGHT;
 			short gameSceneID = (short)GameSceneConstants.UCMAINLOBBYSCENE_TP;
 			GameLoader.Instance.loadGameAssetsAsync (gameID, 
-				(x, y) => {
-				if (y == GameLoaderConstants.LoadStatus.k_eLoaded) {
+				(category, status) => {
+				if (status == GameLoaderConstants.LoadStatus.k_eLoaded) {
 					PopupLayer.Instance.enableBusyCursor = true;
 					BaseController.SwitchScene (gameSceneID); 
 					GamePlayUtils.Instance.sendAccountDetails (gameID);
@@ -362,11 +362,11 @@ public sealed class LoginFlowUtil{
 				deviceIDType = 12;
 			}
 			
-			string ifDidNull = "000000000000000000000000000000000000";
-			if(dID.Length >= ifDidNull.Length) {
-				dID = dID.Substring(0, ifDidNull.Length);
+			string zeroPadding = "000000000000000000000000000000000000";
+			if(dID.Length >= zeroPadding.Length) {
+				dID = dID.Substring(0, zeroPadding.Length);
 			} else {
-				dID = ifDidNull.Substring(0, ifDidNull.Length - dID.Length) + dID;
+				dID = zeroPadding.Substring(0, zeroPadding.Length - dID.Length) + dID;
 			}
 		}
 
@@ -441,11 +441,11 @@ public sealed class LoginFlowUtil{
 
 	private void sendHandShake () {
 		PopupLayer.Instance.enableBusyCursor = true;
-		UserData userData1 = UserData.Instance;
+		UserData userData = UserData.Instance;
 		CommonMessage.HandShake handshake = new CommonMessage.HandShake ();
 		
 		handshake.serviceID = 1;
-		handshake.fbUid = userData1.appScopedFbUserID;
+		handshake.fbUid = userData.appScopedFbUserID;
 		handshake.recon = false;
 		handshake.gameId = 1;
 		handshake.sessionId = GameData.Instance.sessionId;

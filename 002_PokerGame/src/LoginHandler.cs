@@ -151,7 +151,7 @@ public sealed class LoginHandler : CommonLibrary.FacebookConnection.FacebookLogi
                 userDataObj.playerID = -1;
                 if (userData.ContainsKey("id"))
                 {
-                    userDataObj.appScopedFbUserID = (long)Convert.ToInt64(userData["id"]);
+                    userDataObj.appScopedFbUserID = Convert.ToInt64(userData["id"]);
                 }
 
                 // Channel 2 on Android and 4 elsewhere; guest login uses 1.

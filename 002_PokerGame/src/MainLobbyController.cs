@@ -42,11 +42,11 @@ public class MainLobbyController : LobbyParentController
         GameData.Instance.removeSocketMessage<CommonMessage.NLBootResponse>();
         GameData.Instance.removeSocketMessage<CommonMessage.GetAllTemplateResponse>();
         LobbyPlayerProfile.Instance.updateChips();
-        CommonMessage.AdhocMessageResponse dataVal = GameData.Instance.getSocketMessage<CommonMessage.AdhocMessageResponse>();
+        CommonMessage.AdhocMessageResponse adhocResponse = GameData.Instance.getSocketMessage<CommonMessage.AdhocMessageResponse>();
 
-        if (dataVal != null)
+        if (adhocResponse != null)
         {
-            AdhocIconScript adhocPopup = PrefabInstantiator.Instance.getLoadedPrefab<AdhocIconScript>(layer1.transform, true);
+            PrefabInstantiator.Instance.getLoadedPrefab<AdhocIconScript>(layer1.transform, true);
 
             showAdhocPopup();
 
@@ -56,12 +56,12 @@ public class MainLobbyController : LobbyParentController
         short fromScene = (short)sceneLoadData["PrevSceneIndex"];
 		// The bonus claim is skipped when arriving from scene 4, 6 or 8, the scene ids that
 		// playNowButtonClicked switches to for the three games.
-		if(fromScene != 4 && fromScene != 6 && fromScene != 8)
+		if(fromScene != BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && fromScene != BaseController.GAME_POINTRUMMYLOBBY_INDEX && fromScene != BaseController.GAME_POOKERLOBBY_INDEX)
 		{
-        CommonMessage.UCMainLobbyResponse ml1 = GameData.Instance.getSocketMessage<CommonMessage.UCMainLobbyResponse>();
+        CommonMessage.UCMainLobbyResponse mainLobbyResponse = GameData.Instance.getSocketMessage<CommonMessage.UCMainLobbyResponse>();
         // DateTime.Ticks are 100 ns units, so dividing by 10000 gives milliseconds; lastbonustime
         // is compared as a millisecond timestamp on the same local-clock scale.
-        long timeLeft = ml1.lastbonustime - System.DateTime.Now.Ticks / 10000;
+        long timeLeft = mainLobbyResponse.lastbonustime - System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
         // Zero or negative means the timed bonus is already due, so a Claim is sent right away
         // instead of waiting.
         if (timeLeft <= 0)
@@ -102,7 +102,7 @@ public class MainLobbyController : LobbyParentController
             // gid 2 matches the game id the lobby uses for RUMMY; after reporting it as seen, gid
             // is reset to 0 and stored back so the message is not sent again on the next lobby
             // load.
-            if (lobbyMsg.gid == 2 && urupgradeNujInfo != null)
+            if (lobbyMsg.gid == GameConstants.GAME_NAME_RUMMY && urupgradeNujInfo != null)
             {
                 CommonMessage.URUpgradeNUJSeen urNujSeenInfo = new CommonMessage.URUpgradeNUJSeen();
                 MessageHandler.Instance.sendMessage(urNujSeenInfo);
@@ -138,8 +138,8 @@ public class MainLobbyController : LobbyParentController
 		// timeduration arrives as a remaining duration in milliseconds and is turned into an
 		// absolute millisecond timestamp; the next line subtracts the current time again, so the
 		// bonus timer receives roughly the original duration.
-		acr.timeduration = acr.timeduration + System.DateTime.Now.Ticks / 10000;
-		lobbyBonusScript.setBonusTime(acr.timeduration - System.DateTime.Now.Ticks / 10000);
+		acr.timeduration = acr.timeduration + System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+		lobbyBonusScript.setBonusTime(acr.timeduration - System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
         AppsFlyer_init.instance.trackReturningPlayer(acr.dayReturnCount);
 
         addBonusWindow();
@@ -191,15 +191,15 @@ public class MainLobbyController : LobbyParentController
 
                 switch (lbList[i])
                 {
-                    case 1:
+                    case GameConstants.GAME_NAME_TEENPATTI:
                         pbd.buttonName = "TEEN PATTI";
                         break;
 
-                    case 2:
+                    case GameConstants.GAME_NAME_RUMMY:
                         pbd.buttonName = "RUMMY";
                         break;
 
-                    case 3:
+                    case GameConstants.GAME_NAME_POKER:
                         pbd.buttonName = "POKER";
                         break;
 
@@ -228,8 +228,8 @@ public class MainLobbyController : LobbyParentController
         {
             case "TEEN PATTI":
                 {
-                    gameID = 1;
-                    gameSceneID = 4;
+                    gameID = GameConstants.GAME_NAME_TEENPATTI;
+                    gameSceneID = BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX;
 
                     // The scene switch waits until the game's asset bundle reports loaded; any
                     // other status leaves the lobby where it is.
@@ -247,8 +247,8 @@ public class MainLobbyController : LobbyParentController
                 }
             case "RUMMY":
                 {
-                    gameID = 2;
-                    gameSceneID = 6;
+                    gameID = GameConstants.GAME_NAME_RUMMY;
+                    gameSceneID = BaseController.GAME_POINTRUMMYLOBBY_INDEX;
 
                     GameLoader.Instance.loadGameAssetsAsync(gameID, (category, status) =>
                     {
@@ -262,8 +262,8 @@ public class MainLobbyController : LobbyParentController
                 }
             case "POKER":
                 {
-                    gameID = 3;
-                    gameSceneID = 8;
+                    gameID = GameConstants.GAME_NAME_POKER;
+                    gameSceneID = BaseController.GAME_POOKERLOBBY_INDEX;
                     GameLoader.Instance.loadGameAssetsAsync(gameID, (category, status) =>
                     {
                         if (status == GameLoaderConstants.LoadStatus.k_eLoaded)
@@ -306,11 +306,11 @@ public class MainLobbyController : LobbyParentController
 
     public void showAdhocPopup()
     {
-        CommonMessage.AdhocMessageResponse dataVal = GameData.Instance.getSocketMessage<CommonMessage.AdhocMessageResponse>();
+        CommonMessage.AdhocMessageResponse adhocResponse = GameData.Instance.getSocketMessage<CommonMessage.AdhocMessageResponse>();
 
-        if (dataVal != null)
+        if (adhocResponse != null)
         {
-            AdhocIconScript adhocPopup = PrefabInstantiator.Instance.getLoadedPrefab<AdhocIconScript>(layer1.transform, true);
+            PrefabInstantiator.Instance.getLoadedPrefab<AdhocIconScript>(layer1.transform, true);
         }
 
         AdhocBasePopup adhocBasePopupInstance = PrefabInstantiator.Instance.getLoadedPrefab<AdhocBasePopup>(PopupLayer.Instance.layer2);
@@ -327,11 +327,11 @@ public class MainLobbyController : LobbyParentController
 
     public void showReturningBonusPopup(CommonMessage.ReturningBonusResponse rbResponse)
     {
-        ReturningBonusPopup rbInfo = PrefabInstantiator.Instance.getLoadedPrefab<ReturningBonusPopup>(PopupLayer.Instance.layer3);
+        ReturningBonusPopup rbPopup = PrefabInstantiator.Instance.getLoadedPrefab<ReturningBonusPopup>(PopupLayer.Instance.layer3);
         // Putting it first among siblings draws it beneath any other popup already on layer3.
-        rbInfo.transform.SetAsFirstSibling();
-        rbInfo.setData(rbResponse);
-        rbInfo.showPopup();
+        rbPopup.transform.SetAsFirstSibling();
+        rbPopup.setData(rbResponse);
+        rbPopup.showPopup();
     }
 
     void killConversionRelatedAnimation()
@@ -349,11 +349,11 @@ public class MainLobbyController : LobbyParentController
         // day 3 gets 300003.
         for (int i = 1; i < 8; i++)
         {
-            CommonMessage.ReturningBonusInfo temp = new CommonMessage.ReturningBonusInfo();
-            temp.dayCounter = i;
-            temp.bonusChips = (i * 100001);
-            temp.bonusHammers = 0;
-            rbInfoList.Add(temp);
+            CommonMessage.ReturningBonusInfo bonusInfo = new CommonMessage.ReturningBonusInfo();
+            bonusInfo.dayCounter = i;
+            bonusInfo.bonusChips = (i * 100001);
+            bonusInfo.bonusHammers = 0;
+            rbInfoList.Add(bonusInfo);
         }
 
         returningMsgRes.returningBonusInfo = rbInfoList;
@@ -367,7 +367,7 @@ public class MainLobbyController : LobbyParentController
         CommonMessage.ReturningBonusResponse returningMsgRes = GameData.Instance.getSocketMessage<CommonMessage.ReturningBonusResponse>();
         if (returningMsgRes != null)
         {
-            bool isReturningBonusPopupShown = LocalStorageUtility.getBooleanValue("returningBonusPopupShown");
+            bool isReturningBonusPopupShown = LocalStorageUtility.getBooleanValue(GamePlayConstants.RETURNING_BONUS_POPUP_SHOWN);
             bool isNewUser = GameData.Instance.isNewUser;
             bool isComingFromGS = GameData.Instance.isComingFromGS;
 
@@ -379,7 +379,7 @@ public class MainLobbyController : LobbyParentController
                 if (isComingFromGS && !isReturningBonusPopupShown)
                 {
                     showReturningBonusPopup(returningMsgRes);
-                    LocalStorageUtility.storeLocally("returningBonusPopupShown", true);
+                    LocalStorageUtility.storeLocally(GamePlayConstants.RETURNING_BONUS_POPUP_SHOWN, true);
                 }
             }
             else
@@ -387,7 +387,7 @@ public class MainLobbyController : LobbyParentController
                 if (!isReturningBonusPopupShown)
                 {
                     showReturningBonusPopup(returningMsgRes);
-                    LocalStorageUtility.storeLocally("returningBonusPopupShown", true);
+                    LocalStorageUtility.storeLocally(GamePlayConstants.RETURNING_BONUS_POPUP_SHOWN, true);
                 }
             }
         }

@@ -88,7 +88,7 @@ public class MegaBonusGotBonus : BasePopup
         // in-game seat of the matching controller.
         if (BaseController.Instance.currentSceneIndex == 4 || BaseController.Instance.currentSceneIndex == 6 || BaseController.Instance.currentSceneIndex == 8)
         {
-            chip_fly.GetComponent<ChipsFlying>().animate(chip.gameObject, LobbyPlayerProfile.Instance.getChipIcon(), 1f);
+            chip_fly.animate(chip.gameObject, LobbyPlayerProfile.Instance.getChipIcon(), 1f);
         }
         // The collect sound plays 0.6s later so it lands as the chips arrive; scene 3 gets no
         // sound.
@@ -102,7 +102,7 @@ public class MegaBonusGotBonus : BasePopup
             chip_fly.GetComponent<ChipsFlying>().animate(chip.gameObject, TeenpattiGameController.Instance.teenpattiPlayerViews.playerviews[2].chip.gameObject, 1f);
         } else if(BaseController.Instance.currentSceneIndex == 7)
         {
-            chip_fly.GetComponent<ChipsFlying>().animate(chip.gameObject, RummyGameController.Instance.getRummyPlayerProfiles().playerViewList[0].chip.gameObject, 1f);
+            chip_fly.animate(chip.gameObject, RummyGameController.Instance.getRummyPlayerProfiles().playerViewList[0].chip.gameObject, 1f);
         }
     }
 

@@ -54,26 +54,26 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
         alertTime = megaBonusDetails.animationTimer;
         // timeLeft is compared with now in epoch-free DateTime milliseconds; zero or less means
         // expired.
-        long expiredTime = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
-        mIsExpired = expiredTime > 0 ? false : true;
+        long timeLeftMs = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        mIsExpired = timeLeftMs <= 0;
         if (!mIsExpired)
         {
-            setMegaBonusTime(expiredTime);
+            setMegaBonusTime(timeLeftMs);
         }
         int targetGCount = megaBonusDetails.targetedGCount;
         int currentGCount = megaBonusDetails.currentGCount;
         long bonusAmount = megaBonusDetails.bonusAmount;
         string megaBonusType = "Mega Bonus";
         
-        if (megaBonusDetails.gid == 1)
+        if (megaBonusDetails.gid == GameConstants.GAME_NAME_TEENPATTI)
         {
             megaBonusType = "Teenpatti Mega Bonus";
         }
-        else if (megaBonusDetails.gid == 2)
+        else if (megaBonusDetails.gid == GameConstants.GAME_NAME_RUMMY)
         {
             megaBonusType = "Rummy Mega Bonus";
         }
-        else if (megaBonusDetails.gid == 3)
+        else if (megaBonusDetails.gid == GameConstants.GAME_NAME_POKER)
         {
             megaBonusType = "Poker Mega Bonus";
         }
@@ -91,7 +91,7 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
         btnText.text = "Okay";
         // "Play Now" shows only in scene 3 or on the lobby matching the bonus game (gid 1 with 4,
         // 2 with 6, 3 with 8).
-        if((megaBonusDetails.gid == 1 && BaseController.Instance.currentSceneIndex == 4) || (megaBonusDetails.gid == 2 && BaseController.Instance.currentSceneIndex == 6) || (megaBonusDetails.gid == 3 && BaseController.Instance.currentSceneIndex == 8) || BaseController.Instance.currentSceneIndex == 3) {
+        if((megaBonusDetails.gid == GameConstants.GAME_NAME_TEENPATTI && BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_RUMMY && BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_POKER && BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX) || BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
             btnText.text = "Play Now";
             isPlayNow = true;
         }
@@ -109,7 +109,7 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
             megaBonusExpiredAnim.SetBool("IsExpired",true);
 
             // Inside a table scene the in-game bonus view is hidden once the bonus has expired.
-            if(BaseController.Instance.currentSceneIndex == 5 || BaseController.Instance.currentSceneIndex == 7 || BaseController.Instance.currentSceneIndex == 9)
+            if(BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTI_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_RUMMY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POKER_INDEX)
             {
                 if(GameParentController.Instance.megaBonusView != null)
                 {
@@ -168,7 +168,7 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
             string bootAmtText = (bootAmount > 999999) ? ConversionUtility.getNormalizedNumber(bootAmount) : ConversionUtility.getLocalizedNumber(bootAmount, true);
             megaBonusTextHandler.bootAmtText.text = bootAmtText + " <color=white>or</color> <color=yellow>Higher</color>";
 
-            if (megaBonusDetails.gid == 2) {
+            if (megaBonusDetails.gid == GameConstants.GAME_NAME_RUMMY) {
                 CommonMessage.LobbyItemList lobbyItemList = GameData.Instance.getSocketMessage<CommonMessage.LobbyItemList>();
                 switch ((RummyGameData.RummyLobbyItemList)megaBonusDetails.lobbyId) {
                     case RummyGameData.RummyLobbyItemList.LOW_STAKES_TABLE:
@@ -195,35 +195,35 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
         GamePlayUtils.playButtonClickSound();
         hidePopup();
         // Expiry is rechecked on tap, since the popup may have stayed open past the deadline.
-        long expiredTime = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
-        mIsExpired = expiredTime > 0 ? false : true;
+        long timeLeftMs = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        mIsExpired = timeLeftMs <= 0;
         // Inside table scenes 5, 7 and 9 the button only closes the popup.
-        if (BaseController.Instance.currentSceneIndex != 5 && BaseController.Instance.currentSceneIndex != 7 && BaseController.Instance.currentSceneIndex != 9) {
+        if (BaseController.Instance.currentSceneIndex != BaseController.GAME_TEENPATTI_INDEX && BaseController.Instance.currentSceneIndex != BaseController.GAME_RUMMY_INDEX && BaseController.Instance.currentSceneIndex != BaseController.GAME_POKER_INDEX) {
             if (!mIsExpired && isPlayNow)
             {
-                string[] sceneNames = {"TEEN PATTI","RUMMY","POKER"};
-                if (BaseController.Instance.currentSceneIndex == 3)
+                string[] gameNames = {"TEEN PATTI","RUMMY","POKER"};
+                if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX)
                 {
                     PopupLayer.Instance.switchGameObj.SetActive(true);
                     GameData.Instance.isMegaBonus = true;
                     // gid 1 to 3 indexes the scene name array; another gid would go out of range
                     // here.
-                    ParentController.Instance.playNowButtonClicked(sceneNames[megaBonusDetails.gid - 1]);
+                    ParentController.Instance.playNowButtonClicked(gameNames[megaBonusDetails.gid - 1]);
                 } else
                 {
-                    short sceneIndex = 5;
+                    short sceneIndex = BaseController.GAME_TEENPATTI_INDEX;
                     switch (BaseController.Instance.currentSceneIndex)
                     {
                         // Each lobby scene switches to the table scene one above it; 5 is the
                         // default.
                         case 4:
-                            sceneIndex = 5;
+                            sceneIndex = BaseController.GAME_TEENPATTI_INDEX;
                             break;
                         case 6:
-                            sceneIndex = 7;
+                            sceneIndex = BaseController.GAME_RUMMY_INDEX;
                             break;
                         case 8:
-                            sceneIndex = 9;
+                            sceneIndex = BaseController.GAME_POKER_INDEX;
                             break;
                     }
                     GameData.Instance.isMegaBonus = true;
@@ -279,10 +279,10 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
     public void intermediateTime(long value)
     {
         megaBonusExpiredAnim.enabled = true;
-        long expiredTime = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
-        Debug.LogError("intermediateTime" + expiredTime);
+        long timeLeftMs = megaBonusDetails.timeLeft - DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        Debug.LogError("intermediateTime" + timeLeftMs);
         // The alert can fire at or after the deadline; then only the expired flag is set.
-        if (expiredTime > 0)
+        if (timeLeftMs > 0)
         {
             megaBonusExpiredAnim.SetBool("IsExpired", false);
             megaBonusExpiredAnim.Play("ExpiryAnim", 0, 0);

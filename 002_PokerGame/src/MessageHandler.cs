@@ -616,14 +616,14 @@ public class MessageHandler
 
             case MessageServices.CMD_ACCOUNT_DETAILS_RES:
                 AccountDetailResponse accDetailRes = getMessage<AccountDetailResponse>(frame);
-                GameData.Instance.setSocketMessage((AbstractMessage)accDetailRes);
+                GameData.Instance.setSocketMessage(accDetailRes);
                 parentController.handleAccDetResponce(accDetailRes);
                 AppsFlyer_init.instance.trackReturningPlayer(accDetailRes.dayReturnCount);
                 break;
 
             case MessageServices.CMD_LOBBY_LIST_RES:
                 LobbyItemList lobbyItemList = getMessage<LobbyItemList>(frame);
-                GameData.Instance.setSocketMessage((AbstractMessage)lobbyItemList);
+                GameData.Instance.setSocketMessage(lobbyItemList);
                 parentController.onLobbyList(lobbyItemList);
                 break;
 
@@ -654,7 +654,7 @@ public class MessageHandler
 
             case MessageServices.CMD_ADHOC_MSG_RES:
                 AdhocMessageResponse adhocMessageRes = getMessage<AdhocMessageResponse>(frame);
-                GameData.Instance.setSocketMessage((AbstractMessage)adhocMessageRes);
+                GameData.Instance.setSocketMessage(adhocMessageRes);
                 parentController.handleAdhocRes();
                 break;
 
@@ -664,14 +664,14 @@ public class MessageHandler
                 // ticks / 10000) makes it absolute on this clock. For example 60000 becomes now +
                 // 60000.
                 response.dealExpiryTime = response.dealExpiryTime + (System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
-                GameData.Instance.setSocketMessage((AbstractMessage)response);
+                GameData.Instance.setSocketMessage(response);
                 parentController.handleTargetDeal();
                 break;
 
             case MessageServices.CMD_MULTI_LOGIN_REQ:
-                Dictionary<string, object> m_logOutData = new Dictionary<string, object>();
-                m_logOutData.Add(GamePlayConstants.ISMULTIPLELOGIN, true);
-                LoginHandler.Instance.logoutUser(m_logOutData);
+                Dictionary<string, object> multiLoginLogoutData = new Dictionary<string, object>();
+                multiLoginLogoutData.Add(GamePlayConstants.ISMULTIPLELOGIN, true);
+                LoginHandler.Instance.logoutUser(multiLoginLogoutData);
                 break;
 
             case MessageServices.CMD_ERROR:
@@ -679,19 +679,19 @@ public class MessageHandler
                 // Only error code 1 logs the user out; other error codes are ignored here.
                 if(error.errorCode == 1)
                 {
-                    Dictionary<string, object> _logOutData = new Dictionary<string, object>();
+                    Dictionary<string, object> errorLogoutData = new Dictionary<string, object>();
                     // The keys are turned into strings by concatenation, and the Facebook ID and
                     // name go along with the error.
-                    _logOutData.Add(MessageServices.CMD_ERROR + string.Empty, error);
-                    _logOutData.Add(GamePlayConstants.NFBID + string.Empty, CommonLibrary.UserData.Instance.appScopedFbUserID);
-                    _logOutData.Add(GamePlayConstants.NFBNAME + string.Empty, CommonLibrary.UserData.Instance.firstName);
-                    LoginHandler.Instance.logoutUser(_logOutData, true);
+                    errorLogoutData.Add(MessageServices.CMD_ERROR + string.Empty, error);
+                    errorLogoutData.Add(GamePlayConstants.NFBID + string.Empty, CommonLibrary.UserData.Instance.appScopedFbUserID);
+                    errorLogoutData.Add(GamePlayConstants.NFBNAME + string.Empty, CommonLibrary.UserData.Instance.firstName);
+                    LoginHandler.Instance.logoutUser(errorLogoutData, true);
                 }
                 break;
 
             case MessageServices.CMD_CLAIM_BONUS_NO_LIMIT_RES:
                 ClaimNoLimitBonusResponse claimResponse = getMessage<ClaimNoLimitBonusResponse>(frame);
-                GameData.Instance.setSocketMessage((AbstractMessage)claimResponse);
+                GameData.Instance.setSocketMessage(claimResponse);
                 parentController.handleClaimNoLimitBonusResponse();
                 break;
 
@@ -726,7 +726,7 @@ public class MessageHandler
                 // deadline in the same way as the deal expiry.
                 GameData.Instance.megaBonusOriginalTimeLeft = megaBonusDetails.timeLeft;
                 megaBonusDetails.timeLeft = megaBonusDetails.timeLeft + (System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond);
-                GameData.Instance.setSocketMessage((AbstractMessage)megaBonusDetails);
+                GameData.Instance.setSocketMessage(megaBonusDetails);
                 ParentController.Instance.megaBonusDetailsHandler(megaBonusDetails);
                 // A new mega bonus resets all of its notification flags; an existing one only
                 // resets the info-shown flag.
@@ -759,7 +759,7 @@ public class MessageHandler
 
             case MessageServices.CMD_MEGA_BONUS_NOTIF_DETAILS_RES:
                 MegaBonusNotifDetails megaBonusNotifDetails = getMessage<MegaBonusNotifDetails>(frame);
-                GameData.Instance.setSocketMessage((AbstractMessage)megaBonusNotifDetails);
+                GameData.Instance.setSocketMessage(megaBonusNotifDetails);
                 ParentController.Instance.setMegaBonusNotifications(megaBonusNotifDetails);
                 break;
 
@@ -952,7 +952,6 @@ public class MessageHandler
     /// <summary>all the messages in main lobby scene</summary>
     private void processMainLobbyMessages(Frame frame)
     {
-        MainLobbyController mainLobbyInfo = MainLobbyController.Instance;
         // The main lobby has no handlers of its own here, so every frame that reaches it is only
         // logged.
         showLog("Unprocessed Message in Main Lobby : " + frame.classID + " : " + frame.message);

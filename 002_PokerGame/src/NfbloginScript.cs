@@ -57,7 +57,6 @@ public class NfbloginScript : BasePopup
             yield return www;
             if (String.IsNullOrEmpty(www.error))
             {
-                Byte[] myBytes = www.bytes;
                 // The sprite's pivot is the bottom-left corner, and it covers the whole downloaded
                 // texture.
                 Texture2D texture = www.texture;

@@ -8,7 +8,7 @@ using DG.Tweening;
 /// </summary>
 public class NoLimitBonusBtn : MonoBehaviour
 {
-    private string CLASSNAME = "BoLimitBonusBtn";
+    private string CLASSNAME = "NoLimitBonusBtn";
     public Button button;
     public Image glow;
     public Text text;
@@ -32,8 +32,8 @@ public class NoLimitBonusBtn : MonoBehaviour
         {
             // A table counts as no-limit only when its chaal limit or pot limit is not above zero.
             // With no TableInfo, noLimit stays false and the button is hidden.
-            bool isLastTable = (tableInfo.chaalLimit > 0 && tableInfo.potLimit > 0);
-            if (!isLastTable)
+            bool hasLimits = (tableInfo.chaalLimit > 0 && tableInfo.potLimit > 0);
+            if (!hasLimits)
             {
                 noLimit = true;
             }
@@ -96,18 +96,18 @@ public class NoLimitBonusBtn : MonoBehaviour
         // glow.color.
         if (tween != null)
             tween.Kill();
-        Color col = new Color();
-        col.r = 1f;
-        col.g = 1f;
-        col.b = 1f;
-        col.a = 1f;
+        Color opaqueWhite = new Color();
+        opaqueWhite.r = 1f;
+        opaqueWhite.g = 1f;
+        opaqueWhite.b = 1f;
+        opaqueWhite.a = 1f;
 
-        glow.color = col;
-        Color col1 = new Color();
-        col1.r = 1f;
-        col1.g = 1f;
-        col1.b = 1f;
-        col1.a = 0f;
+        glow.color = opaqueWhite;
+        Color clearWhite = new Color();
+        clearWhite.r = 1f;
+        clearWhite.g = 1f;
+        clearWhite.b = 1f;
+        clearWhite.a = 0f;
 
         text.text = string.Empty + count;
         if (bonusEnable)
@@ -115,7 +115,7 @@ public class NoLimitBonusBtn : MonoBehaviour
             glow.enabled = true;
             // The glow loops forever between opaque white and transparent white, 0.5 seconds each
             // way.
-            tween = DOTween.To(() => glow.color, x => glow.color = x, col1, 0.5f).SetLoops(-1, LoopType.Yoyo);
+            tween = DOTween.To(() => glow.color, x => glow.color = x, clearWhite, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
         else
         {

@@ -213,7 +213,7 @@ public class SigninController : ParentController
             showIMEIPermissionPopUp();
         }
 			
-        tracksigninLoad();
+        trackAppOpened();
     }
 
      public override void relaunchApp(long pauseTime)
@@ -227,7 +227,7 @@ public class SigninController : ParentController
         enableButton(BUT_TYPE_FB, false);
         PopupLayer.Instance.enableBusyCursor = true;
         trackingSignInClicked();
-        trackingSignInClicked_2("Facebook");
+        trackingSignInButtonClicked("Facebook");
         Invoke("fbLogin", 0.5f);
 
     }
@@ -245,7 +245,7 @@ public class SigninController : ParentController
         enableButton(BUT_TYPE_GUEST, false);
         PopupLayer.Instance.enableBusyCursor = true;
         LoginHandler.Instance.guestLogin();
-        trackingSignInClicked_2("Guest");
+        trackingSignInButtonClicked("Guest");
     }
 
     private void enableButton(string butId, bool isEnabled)
@@ -299,7 +299,7 @@ public class SigninController : ParentController
         TrackingUtility.getInstance().trackAction(tData);
     }
 
-    void trackingSignInClicked_2(string btnName)
+    void trackingSignInButtonClicked(string btnName)
     {
         TrackingData tData = TrackingData.Instance;
         tData.setSt1(btnName);
@@ -308,7 +308,7 @@ public class SigninController : ParentController
         TrackingUtility.getInstance().trackAction(tData);
     }
 
-    void tracksigninLoad()
+    void trackAppOpened()
     {
         TrackingData tData = TrackingData.Instance;
         tData.setSt1("" + DeviceData.Instance.deviceID);

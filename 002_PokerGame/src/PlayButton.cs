@@ -226,11 +226,11 @@ public class PlayButton : MonoBehaviour
 	/// A stake of zero or less falls back to the first listed ante, so the list must not be empty
 	/// in that case.
 	/// </summary>
-	private void updateMinBuyIn(int chipStack) {
-		if (chipStack <= 0) {
-			chipStack = buttonData.playStakes[0].ante;
+	private void updateMinBuyIn(int ante) {
+		if (ante <= 0) {
+			ante = buttonData.playStakes[0].ante;
 		}
-		stakeValue.setInitialValue (chipStack, true);
+		stakeValue.setInitialValue (ante, true);
 		
 		// stake value is filled at this point, actual pref size, not tweened.
 		
@@ -253,7 +253,7 @@ public class PlayButton : MonoBehaviour
 		stakeValue.text.transform.localPosition = valuePosition;
 
 		// store chip to pref for faster callbacks
-		LocalStorageUtility.storeLocally (buttonName + "lastPlayedAnte", chipStack);
+		LocalStorageUtility.storeLocally (buttonName + "lastPlayedAnte", ante);
 	}
 	
 	public string buttonName {

@@ -115,7 +115,7 @@ public class PlayNowButtons : MonoBehaviour {
 		if (prefabResource == null) {
 			prefabResource = GameLoader.Instance.GetLoadedGameObject ("Prefabs/Common/Lobby/PlayButton",false);
 		}
-		GameObject obj = Instantiate(prefabResource) as GameObject;
+		GameObject obj = Instantiate(prefabResource);
 		PlayButton button = obj.GetComponent<PlayButton>();
 		button.transform.SetParent(scrollContent.transform,false);
 		button.gameObject.SetActive(false);
@@ -134,16 +134,16 @@ public class PlayNowButtons : MonoBehaviour {
 		sheenSequence.Kill();
 		Sequence mSequence = DOTween.Sequence();
 		sheenSequence = mSequence;
-		int buttonAnim = 0;
+		int sheenButtonIndex = 0;
 		// Each pass waits sheenTime and then turns on the next pooled button's shine, wrapping
 		// back to the first button.
-		mSequence.Append(buttonPool[buttonAnim].shineGameObj.transform.DOLocalMove(new Vector3(1f, 1f, 1f), sheenTime, false));
+		mSequence.Append(buttonPool[sheenButtonIndex].shineGameObj.transform.DOLocalMove(new Vector3(1f, 1f, 1f), sheenTime, false));
 		mSequence.AppendCallback(() =>
 			{
-				buttonPool[buttonAnim].shineGameObj.gameObject.SetActive(true);
-				buttonAnim++;
-				if(buttonAnim == buttonPool.Count){
-					buttonAnim = 0;
+				buttonPool[sheenButtonIndex].shineGameObj.gameObject.SetActive(true);
+				sheenButtonIndex++;
+				if(sheenButtonIndex == buttonPool.Count){
+					sheenButtonIndex = 0;
 				}
 			});
 		mSequence.SetLoops(-1, LoopType.Restart);

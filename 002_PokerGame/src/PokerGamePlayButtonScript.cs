@@ -121,11 +121,11 @@ public class PokerGamePlayButtonScript : MonoBehaviour {
 		}	
 	}
 
-    void onUserAction(string buttonId)
+    void onUserAction(string buttonName)
     {
-        showLog("onUserAction : buttonId = " + buttonId+"My Turn"+isMyTurn);
+        showLog("onUserAction : buttonId = " + buttonName+"My Turn"+isMyTurn);
 
-        string butName = getButtonId(buttonId);
+        string buttonId = getButtonId(buttonName);
 
         // On the player's turn a click is an action. The spinner appears only if no response
         // clears the wait within WAIT_TIME_FOR_LOAD_ANIM, which is 2 seconds. Off turn, the click
@@ -142,7 +142,7 @@ public class PokerGamePlayButtonScript : MonoBehaviour {
         
         // Subscribers must be attached before any click, because the event is raised without a
         // null check.
-        OnPlayButClicked(butName, buttonId, isCheckBoxSelected);
+        OnPlayButClicked(buttonId, buttonName, isCheckBoxSelected);
     }
 
     void showLoadingAnimationAfterDelay()
@@ -192,17 +192,17 @@ public class PokerGamePlayButtonScript : MonoBehaviour {
 	{
 		Text butLabel = gameObject.transform.Find ("Text").GetComponent<Text> ();
 
-		Vector3 initalLabelPosition = butLabel.transform.localPosition;
+		Vector3 initialLabelPosition = butLabel.transform.localPosition;
 		
-		Vector3 labelsWhileMyTurn = new Vector3 (22, initalLabelPosition.y, initalLabelPosition.z);
-		Vector3 labelsWhileNotMyTurn = new Vector3 (labelsWhileMyTurn.x - 20, initalLabelPosition.y, initalLabelPosition.z);
+		Vector3 positionWithCheckBox = new Vector3 (22, initialLabelPosition.y, initialLabelPosition.z);
+		Vector3 positionWithoutCheckBox = new Vector3 (positionWithCheckBox.x - 20, initialLabelPosition.y, initialLabelPosition.z);
 		
 		if (butLabel != null) 
 		{
 			if (isMyTurn) {
-				butLabel.transform.localPosition = labelsWhileNotMyTurn;
+				butLabel.transform.localPosition = positionWithoutCheckBox;
 			} else {
-				butLabel.transform.localPosition = labelsWhileMyTurn;
+				butLabel.transform.localPosition = positionWithCheckBox;
 			}
 
 			if (butIdStr == "sideShowButton") {

@@ -32,10 +32,10 @@ public class PokerStakeButton : MonoBehaviour {
         unlockedState.gameObject.SetActive(isEnabled);
         // Only values above 999 use the normalized short form. Smaller values are shown as
         // localized whole numbers, e.g. "50/100".
-        var stake1 = (smallBlind > 999) ? ConversionUtility.getNormalizedNumber(smallBlind, 2, 4) : ConversionUtility.getLocalizedNumber(smallBlind);
-        var stake2 = (bigBlind > 999) ? ConversionUtility.getNormalizedNumber(bigBlind, 2, 4) : ConversionUtility.getLocalizedNumber(bigBlind);
-        chipAmount.text = (stake1 + '/' + stake2);
-        BuyInText.text = ConversionUtility.getNormalizedNumber((long)template.minBuyin, 2, 4) + " - " + ConversionUtility.getNormalizedNumber((long)template.maxBuyin, 2, 4);
+        var smallBlindText = (smallBlind > 999) ? ConversionUtility.getNormalizedNumber(smallBlind, 2, 4) : ConversionUtility.getLocalizedNumber(smallBlind);
+        var bigBlindText = (bigBlind > 999) ? ConversionUtility.getNormalizedNumber(bigBlind, 2, 4) : ConversionUtility.getLocalizedNumber(bigBlind);
+        chipAmount.text = (smallBlindText + '/' + bigBlindText);
+        BuyInText.text = ConversionUtility.getNormalizedNumber(template.minBuyin, 2, 4) + " - " + ConversionUtility.getNormalizedNumber(template.maxBuyin, 2, 4);
     }
 
     public float getWidth {

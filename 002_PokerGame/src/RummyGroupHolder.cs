@@ -13,7 +13,7 @@ public class RummyGroupHolder : MonoBehaviour {
 		GameObject rummyGroupHolder = GameLoader.Instance.GetLoadedGameObject("Prefabs/Rummy/RummyGroupHolder", false);
 		for(int i=0; i<8; i++)
 		{
-			GameObject go = Instantiate(rummyGroupHolder) as GameObject;
+			GameObject go = Instantiate(rummyGroupHolder);
 			go.transform.SetParent(transform, false);
 			go.name = "RummyGroupHolder" + i;
 		}
@@ -37,23 +37,23 @@ public class RummyGroupHolder : MonoBehaviour {
 			// below by 1.01 times their height so no edge stays visible.
 			float moveTime = GamePlayUtils.Instance.hasChildren(gameObject)?0.1f:1f;
 			float openDuration = 0.2f;
-			Sequence mySequence = DOTween.Sequence();
+			Sequence retractSequence = DOTween.Sequence();
 			foreach (RectTransform t in gameObject.transform)
 			{
-				mySequence.Join(t.DOLocalMoveY(-t.rect.height*1.01f, moveTime, true).SetEase(Ease.OutQuad));
+				retractSequence.Join(t.DOLocalMoveY(-t.rect.height*1.01f, moveTime, true).SetEase(Ease.OutQuad));
 			}
-			mySequence.OnComplete(() =>
+			retractSequence.OnComplete(() =>
 				{
 					createCardGroupViews();
-					Sequence mySequence1 = DOTween.Sequence();
+					Sequence openSequence = DOTween.Sequence();
 					foreach (Transform t in gameObject.transform)
 					{
 						if(t!=null)
-							mySequence1.Append(t.DOLocalMoveY(0, openDuration, true).SetEase(Ease.OutQuad));
+							openSequence.Append(t.DOLocalMoveY(0, openDuration, true).SetEase(Ease.OutQuad));
 					}
 					// Card touches are turned back on only after every bar has finished sliding
 					// up.
-					mySequence1.AppendCallback(()=>
+					openSequence.AppendCallback(()=>
 						{ 
 							RummyHandCards.Instance.cardsTouchEnabled = true; 
 							blinkHolders();
@@ -83,7 +83,6 @@ public class RummyGroupHolder : MonoBehaviour {
 		// left by half a card, so a bar covers card edges rather than card centres.
 		float offset = RummyGameData.CARD_START_X + RummyGameData.Instance.cardWidth * 0.04f;
         RummyGroupHolderPrefab.deactiveAll();
-        int count = 1;
 		foreach(List<RummySingleCard> cardSet in model.getHandCards())
 		{
 			bool isValidSet = model.isValidSet(handGroupCounter);
@@ -103,7 +102,6 @@ public class RummyGroupHolder : MonoBehaviour {
 			{
 				handGroupCounter++;
 				totalCardCounter += cardSet.Count;
-                count++;
 			}
 		}
 	}
@@ -116,8 +114,7 @@ public class RummyGroupHolder : MonoBehaviour {
 	{
 		Vector3 startPos = new Vector3(startX, 0f);
 		float width = (endX - startX);
-		RummyGroupHolderPrefab rgh = RummyGroupHolderPrefab.spawn(isValidSet, startPos, width, leftScreenEdge, rightScreenEdge);
-		return !(rgh == null);
+		return !(RummyGroupHolderPrefab.spawn(isValidSet, startPos, width, leftScreenEdge, rightScreenEdge) == null);
 	}
 
 	public void clearEverything()

@@ -45,7 +45,7 @@ public class RummySingleCard : MonoBehaviour
 	private CardCategory flipCardCategory;
 	public bool touchAllowedForAutomation;
 
-	public void ActDeactGreyoutImag(bool status)
+	public void ActDeactGreyoutImage(bool status)
 	{
 		if(!status && GreyoutImage != null)
 			GreyoutImage.GetComponent<Image>().color=new Color(0.16f,0.16f,0.16f,0.7f);
@@ -335,7 +335,7 @@ public class RummySingleCard : MonoBehaviour
 	/// The callback is stored in a field, so a second flip started before the first one ends
 	/// replaces the first one's callback.
 	/// </summary>
-	public void flipCard(bool toOpenCard, float startDelay, int zIndex,bool isSoundPlay,AudioClip soundFileName,FlipCompleteCallback callback = null, bool showAnim = true, CardCategory category = CardCategory.HANDCARD)
+	public void flipCard(bool toOpenCard, float startDelay, int zIndex,bool isSoundPlay,AudioClip sound,FlipCompleteCallback callback = null, bool showAnim = true, CardCategory category = CardCategory.HANDCARD)
 	{
 		flipCompleteCallback = callback;
 		if(!showAnim)
@@ -382,8 +382,8 @@ public class RummySingleCard : MonoBehaviour
 			break;
 		}
 		GamePlayUtils.Instance.executeAfterTime(startDelay, () => { 
-            if (isSoundPlay && soundFileName != null) {
-                AudioPlayer.instance.playSound(soundFileName, 0);
+            if (isSoundPlay && sound != null) {
+                AudioPlayer.instance.playSound(sound, 0);
             }
             Sequence mySequence = DOTween.Sequence();
 			mySequence.SetEase(easeValue);
@@ -468,7 +468,7 @@ public class RummySingleCard : MonoBehaviour
 		}
 	}
 
-	public string getCardData()
+	public string getCardValue()
 	{
 		return cardData.cardValue;
 	}

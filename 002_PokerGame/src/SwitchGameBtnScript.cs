@@ -9,7 +9,7 @@ public class SwitchGameBtnScript : MonoBehaviour
     /// <summary>By 1-based game id less 1, as SwitchLobbyBtnScript names them.</summary>
     private static readonly string[] GAME_NAMES = { "TEEN PATTI", "RUMMY", "POKER" };
 
-    private int itemCount;
+    private int itemIndex;
 
     public Button buttonBgImg;
 
@@ -30,7 +30,7 @@ public class SwitchGameBtnScript : MonoBehaviour
     /// <summary>index is the row's option in SwitchPopUpResponseCommon, set each time the popup is filled.</summary>
     public void SetData(int index)
     {
-        itemCount = index;
+        itemIndex = index;
     }
 
     /// <summary>
@@ -39,10 +39,10 @@ public class SwitchGameBtnScript : MonoBehaviour
     /// </summary>
     public void btnClicked()
     {
-        SwitchTableDetailCommon option = SwitchPopUpResponseCommon.Instance.availableSwitchOPtion[itemCount];
+        SwitchTableDetailCommon option = SwitchPopUpResponseCommon.Instance.availableSwitchOPtion[itemIndex];
         PopupLayer.Instance.switchGameObj.SetActive(true);
         GameData.Instance.isSwitchGame = true;
-        GameData.Instance.switchGameItem = itemCount;
+        GameData.Instance.switchGameItem = itemIndex;
         ParentController.Instance.sendSwitchHandlerReq(GameData.Instance.currTemplateID, option.targetGid, 0);
         ParentController.Instance.playNowButtonClicked(GAME_NAMES[option.targetGid - 1]);
         GetComponentInParent<SwitchPopupScript>().hidePopup();

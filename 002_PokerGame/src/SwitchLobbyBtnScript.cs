@@ -16,7 +16,7 @@ public class SwitchLobbyBtnScript : MonoBehaviour {
 	public Text bonusText;
 
 	public Image gameChips;
-	int itemCount;
+	int itemIndex;
 	public Image gameImg;
 	public Text gameText;
 	public SwithLobbyPopupScript switchLobbyScript;
@@ -24,11 +24,11 @@ public class SwitchLobbyBtnScript : MonoBehaviour {
 	void Start () {
 	}
 	/// <summary>
-	/// itemcount is the button's index into availableSwitchOPtion, set each time the popup is
+	/// index is the button's index into availableSwitchOPtion, set each time the popup is
 	/// filled.
 	/// </summary>
-	public void SetData(int itemcount){
-		itemCount = itemcount;
+	public void SetData(int index){
+		itemIndex = index;
 	}
 	/// <summary>
 	/// The option is read again from the game-specific socket response chosen by the current
@@ -37,7 +37,7 @@ public class SwitchLobbyBtnScript : MonoBehaviour {
 	public void btnClicked(){
 		PopupLayer.Instance.switchGameObj.SetActive (true);
 		GameData.Instance.isSwitchGame = true;
-		GameData.Instance.switchGameItem=itemCount;
+		GameData.Instance.switchGameItem=itemIndex;
 
 		// For any gameId other than these three, nothing is tracked and no game starts, yet the
 		// popups below are still hidden.
@@ -45,21 +45,21 @@ public class SwitchLobbyBtnScript : MonoBehaviour {
 			case GameConstants.GAME_NAME_TEENPATTI:
 
 			TeenpattiMessage.SwitchPopUpResponse switchTpPopupResponse = GameData.Instance.getSocketMessage<TeenpattiMessage.SwitchPopUpResponse> ();
-			trackSwitchBtnClick (switchTpPopupResponse.availableSwitchOPtion [itemCount].target);
+			trackSwitchBtnClick (switchTpPopupResponse.availableSwitchOPtion [itemIndex].target);
 			// targetGid is 1-based; subtracting 1 picks the name that playNowButtonClicked
 			// receives.
-			ParentController.Instance.playNowButtonClicked (gameNameVal [(switchTpPopupResponse.availableSwitchOPtion[itemCount].targetGid-1)]);
+			ParentController.Instance.playNowButtonClicked (gameNameVal [(switchTpPopupResponse.availableSwitchOPtion[itemIndex].targetGid-1)]);
 			break;
 			case GameConstants.GAME_NAME_RUMMY:
 			RummyMessage.SwitchPopUpResponse switchRummyPopupResponse = GameData.Instance.getSocketMessage<RummyMessage.SwitchPopUpResponse> ();
-			trackSwitchBtnClick (switchRummyPopupResponse.availableSwitchOPtion [itemCount].target);
-			ParentController.Instance.playNowButtonClicked (gameNameVal [(switchRummyPopupResponse.availableSwitchOPtion[itemCount].targetGid-1)]);
+			trackSwitchBtnClick (switchRummyPopupResponse.availableSwitchOPtion [itemIndex].target);
+			ParentController.Instance.playNowButtonClicked (gameNameVal [(switchRummyPopupResponse.availableSwitchOPtion[itemIndex].targetGid-1)]);
 			break;
 
 			case GameConstants.GAME_NAME_POKER:
 			PokerMessage.SwitchPopUpResponse switchPokerPopupResponse = GameData.Instance.getSocketMessage<PokerMessage.SwitchPopUpResponse> ();
-			trackSwitchBtnClick (switchPokerPopupResponse.availableSwitchOPtion [itemCount].target);
-			ParentController.Instance.playNowButtonClicked (gameNameVal[(switchPokerPopupResponse.availableSwitchOPtion[itemCount].targetGid-1)]);
+			trackSwitchBtnClick (switchPokerPopupResponse.availableSwitchOPtion [itemIndex].target);
+			ParentController.Instance.playNowButtonClicked (gameNameVal[(switchPokerPopupResponse.availableSwitchOPtion[itemIndex].targetGid-1)]);
 			break;
 		}
 

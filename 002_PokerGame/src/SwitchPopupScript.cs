@@ -34,7 +34,7 @@ public class SwitchPopupScript : BasePopup {
 		// More than three options would index past switchGameObj, which holds three buttons.
 		for(int ii=0;ii<switchPopupResponse.availableSwitchOPtion.Count; ii++) {
 			// targetGid is sent 1-based; subtracting 1 gives the index into the sprite arrays.
-			methSwitchPopRes (ii,switchPopupResponse.availableSwitchOPtion[ii].targetGid-1,switchPopupResponse.availableSwitchOPtion[ii].target,
+			showSwitchOption (ii,switchPopupResponse.availableSwitchOPtion[ii].targetGid-1,switchPopupResponse.availableSwitchOPtion[ii].target,
 				switchPopupResponse.availableSwitchOPtion[ii].targetGameLimit,switchPopupResponse.availableSwitchOPtion[ii].reward);
 		}
 
@@ -42,10 +42,10 @@ public class SwitchPopupScript : BasePopup {
 	/// <summary>
 	/// targetGid here is 0-based; getChip takes it back as 1-based by adding 1.
 	/// </summary>
-	private void methSwitchPopRes(int i,int targetGid,string target, long targetGameLim, long reward){
+	private void showSwitchOption(int i,int targetGid,string target, long targetGameLim, long reward){
 		switchGameObj[i].gameObject.SetActive(true);
-		switchGameObj[i].buttonBgImg.image.overrideSprite=bgImgSprite[(int)targetGid];
-		switchGameObj[i].buttonTextImg.sprite=bgSpriteTxt[(int)targetGid];
+		switchGameObj[i].buttonBgImg.image.overrideSprite=bgImgSprite[targetGid];
+		switchGameObj[i].buttonTextImg.sprite=bgSpriteTxt[targetGid];
 		switchGameObj[i].buttonTextImg.SetNativeSize();
 		// The x position is reset to 20 before the Teen Patti shift, so reusing a button never
 		// adds the 25 twice.

@@ -34,17 +34,17 @@ public class SwithLobbyPopupScript : BasePopup {
 		// Each option becomes the button at the same index; more than three options would run past
 		// switchLobbyObj.
 		for(int ii=0;ii<switchPopupResponse.availableSwitchOPtion.Count; ii++) {
-			methSwitchPopRes (ii,switchPopupResponse.availableSwitchOPtion[ii].targetGid-1,switchPopupResponse.availableSwitchOPtion[ii].target,
+			showSwitchOption (ii,switchPopupResponse.availableSwitchOPtion[ii].targetGid-1,switchPopupResponse.availableSwitchOPtion[ii].target,
 			                  switchPopupResponse.availableSwitchOPtion[ii].targetGameLimit,switchPopupResponse.availableSwitchOPtion[ii].reward);
 
 		}
 	
 	}
-	private void methSwitchPopRes(int i,int targetGid,string target, long targetGameLim, long reward){
+	private void showSwitchOption(int i,int targetGid,string target, long targetGameLim, long reward){
 		switchLobbyObj[i].gameObject.SetActive(true);
-		switchLobbyObj[i].bgBtn.image.overrideSprite=bgImgSprite[(int)targetGid];
+		switchLobbyObj[i].bgBtn.image.overrideSprite=bgImgSprite[targetGid];
 		// A targetGid outside 1 to 3 would index past gameName and bgImgSprite.
-		switchLobbyObj[i].gameName.text = gameName[(int)targetGid];
+		switchLobbyObj[i].gameName.text = gameName[targetGid];
 		switchLobbyObj[i].batchText.text=target;
 		switchLobbyObj[i].bonusText.text = reward>99999? ConversionUtility.getNormalizedNumber (reward,2,4):ConversionUtility.getLocalizedNumber (reward,true);
 		switchLobbyObj[i].SetData(i);

@@ -52,15 +52,15 @@ public class TableAnnouncementView : MonoBehaviour {
 	/**
 	 * This is used for show the announcements view. And also used to show the announcement messages
 	 * */
-	public void show(bool isVisisble, string msg, float closeInterval){
-		show (isVisisble, msg, closeInterval, defaultPositionVector);
+	public void show(bool isVisible, string msg, float closeInterval){
+		show (isVisible, msg, closeInterval, defaultPositionVector);
 	}
 
 
 	/**
 	 * This is used for show the Table control views on perticular position
 	 * */
-	public void show(bool isVisisble, string msg, float closeInterval, Vector2 positionVector)
+	public void show(bool isVisible, string msg, float closeInterval, Vector2 positionVector)
 	{
 		timeLeft = closeInterval;
 		// A closeInterval of zero or less keeps the announcement up until show(false, ...) is
@@ -70,10 +70,10 @@ public class TableAnnouncementView : MonoBehaviour {
 		if (announcementsView != null) {
 
 			// An empty msg, or a hide call, leaves the previous text in place.
-			if (announceMsg != null && msg != string.Empty && isVisisble)
+			if (announceMsg != null && msg != string.Empty && isVisible)
 				announceMsg.text = msg;
 				
-			announcementsView.SetActive (isVisisble);
+			announcementsView.SetActive (isVisible);
 
 			// GameParentController is notified on hide as well as on show.
 			GameParentController.Instance.showingTableAnnouncement();

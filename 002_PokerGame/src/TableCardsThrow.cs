@@ -45,7 +45,7 @@ public class TableCardsThrow : MonoBehaviour {
 #endif
     }
 
-    public void ThrowAllCards_Dummy(bool ShouldANimate)
+    public void ThrowAllCards_Dummy(bool shouldAnimate)
     {
 
         Dummylist.Add("7h");
@@ -53,7 +53,7 @@ public class TableCardsThrow : MonoBehaviour {
         Dummylist.Add("3c");
         Dummylist.Add("3c");
         Dummylist.Add("3c");
-        ThrowCards(Dummylist,ShouldANimate);
+        ThrowCards(Dummylist,shouldAnimate);
     }
     /// <summary>
     /// Moves cards whose value appears in Cards to their highlight slots and dims the rest. An
@@ -67,14 +67,14 @@ public class TableCardsThrow : MonoBehaviour {
             return;
         }
         bool ishighlighted = false;
-        bool[] BalckoutArray = new bool[TableCards.Length];
+        bool[] isMatched = new bool[TableCards.Length];
         for (int i = 0; i < Cards.Count; i++)
         {
             for (int j = 0; j < TableCards.Length; j++)
             {
                 if (Cards[i] == TableCards[j].cardValue)
                 {
-                    BalckoutArray[j] = true;
+                    isMatched[j] = true;
                     // Only the first matched card gets the completion callback, so
                     // OnCardHighLightFinish and the win trigger fire once.
                     if (ishighlighted == false)
@@ -96,7 +96,7 @@ public class TableCardsThrow : MonoBehaviour {
         }
         for (int k = 0; k < TableCards.Length; k++)
         {
-          if(BalckoutArray[k] == false)
+          if(isMatched[k] == false)
             {
                 TableCards[k].DimUndimthisCard(true);
             }

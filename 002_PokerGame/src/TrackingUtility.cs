@@ -100,8 +100,7 @@ public class TrackingData{
 		// For example,
 		// "st1=ClientNotifications&st2=C_ReminderNoPlayMB&st3=...&n=NotificationCancelled&v=".
 		// Values are inserted without URL encoding.
-		string data = getSt1() + "&" + getSt2() + "&" + getSt3() + "&" + getName() + "&" + getValue();
-		return data;
+		return getSt1() + "&" + getSt2() + "&" + getSt3() + "&" + getName() + "&" + getValue();
 		
 	}
 	

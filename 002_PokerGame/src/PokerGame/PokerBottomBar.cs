@@ -151,7 +151,6 @@ namespace PokerGame
 		public void startPlayerTurn(GamePlayNotif gpn, long totalTime)
 		{
 			long playingUserID = gpn.playingUser;
-			long playTimeout = gpn.playTimeout;
 
 			long betAmount = _betAmount;
 			long turnBetAmount = gpn.betAmount;
@@ -219,7 +218,7 @@ namespace PokerGame
 				{
 					// Check-or-fold checks when the bet is 0 and folds on any positive bet, always
 					// sending 0.
-					bool isValidCheck = turnBetAmount > 0 ? false : true;
+					bool isValidCheck = turnBetAmount <= 0;
 					betAmount = 0;
 
 					if (isValidCheck)
@@ -330,7 +329,7 @@ namespace PokerGame
 				{
 					// Flag combinations not listed above are treated as a protocol error and
 					// thrown rather than shown as an empty bar.
-					throw new Exception("Error ! Unknown state encountered" + gt.toJSON().ToString());
+					throw new Exception("Error ! Unknown state encountered" + gt.toJSON());
 				}
 			}
 			else
@@ -384,9 +383,8 @@ namespace PokerGame
 		/// </summary>
 		public void setState(PokerGameData.GamePlayState playOptionsState, GamePlayTurn gpt)
 		{
-			// Despite its name this holds the new call value; lastCallValue holds the one from the
-			// previous turn, or -1 when none exists.
-			long prevCallValue = gpt.callValue;
+			// lastCallValue holds the call value from the previous turn, or -1 when none exists.
+			long newCallValue = gpt.callValue;
 			long lastCallValue = -1;
 			if (_gamePlayTurn != null)
 			{
@@ -395,18 +393,18 @@ namespace PokerGame
 
 			_gamePlayTurn = gpt;
 
-			bool resetGamePlayOptions = true;
+			bool skipRebuild = true;
 			// A repeated state is rebuilt only when the new call value is non-zero and differs
 			// from the last one, so the amount on the call button stays current. Example:
 			// FoldCallRaise at 100 and then at 300 rebuilds; a second notice at 300 returns here.
 			if ((int)playOptionsState == _currentPlayOptionsState)
 			{
-				if (prevCallValue != 0 && prevCallValue != lastCallValue)
+				if (newCallValue != 0 && newCallValue != lastCallValue)
 				{
-					resetGamePlayOptions = false;
+					skipRebuild = false;
 				}
 
-				if (resetGamePlayOptions)
+				if (skipRebuild)
 				{
 					return;
 				}
@@ -580,9 +578,6 @@ namespace PokerGame
 
 			if (_bottomBarGameObjects != null)
 			{
-				// count is not used here; the loop below runs to Length.
-				int count = _bottomBarGameObjects.GetLength(0);
-
 				for (int ctr = 0; ctr < _bottomBarGameObjects.Length; ctr++)
 				{
 					GameObject buttonObj = _bottomBarGameObjects[ctr];
@@ -824,7 +819,7 @@ namespace PokerGame
 
 				// betAmounts is read at indexes 0 to 2, so it must hold at least three entries
 				// whenever bet or raise is offered.
-				long chatupval = _gamePlayTurn.betAmounts[0];
+				long chipUpValue = _gamePlayTurn.betAmounts[0];
 
 				long mediumval = _gamePlayTurn.betAmounts[1];
 
@@ -904,7 +899,7 @@ namespace PokerGame
 				// A call with amount 0 is logged but still sent.
 				if (betAmount == 0)
 				{
-					Debug.LogError("####Bet Amount is Null in Call. Needs to be fixed##" + _gamePlayTurn.toJSON().ToString());
+					Debug.LogError("####Bet Amount is Null in Call. Needs to be fixed##" + _gamePlayTurn.toJSON());
 				}
 
 				if (raiseSlider.activeSelf)
@@ -920,8 +915,8 @@ namespace PokerGame
 			else if (buttonClicked == "allInRaise")
 			{
 				// All-in-raise sends the second preset bet amount rather than allInValue.
-				long allInValue = _gamePlayTurn.betAmounts[1];
-				sendGamePlayMessage(actionType, allInValue);
+				long allInRaiseAmount = _gamePlayTurn.betAmounts[1];
+				sendGamePlayMessage(actionType, allInRaiseAmount);
 			}
 		}
 
@@ -929,8 +924,6 @@ namespace PokerGame
 		{
 			if (_bottomBarGameObjects != null)
 			{
-				int count = _bottomBarGameObjects.GetLength(0);
-
 				for (int ctr = 0; ctr < _bottomBarGameObjects.Length; ctr++)
 				{
 					GameObject buttonObj = _bottomBarGameObjects[ctr];
@@ -1060,7 +1053,6 @@ namespace PokerGame
 		#region TRACK
 		private void trackRaiseButtonClick(long callAmount)
 		{
-			UCMainLobbyResponse ucMainLobbyResponse = GameData.Instance.getSocketMessage<UCMainLobbyResponse>();
 			AccountDetailResponse ucChipResponse = GameData.Instance.getSocketMessage<AccountDetailResponse>();
 			TrackingData trkData = TrackingData.Instance;
 			// The first tracking field joins the table id and game id with an underscore, for

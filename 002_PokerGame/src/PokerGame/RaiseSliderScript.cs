@@ -77,9 +77,9 @@ namespace PokerGame
 
                 // The two middle labels mark one third and two thirds of the range. For 100..1000
                 // they show 400 and 700.
-                long tempBet = _minBetValue + (long)((_maxBetValue - _minBetValue) / 3);
+                long tempBet = _minBetValue + ((_maxBetValue - _minBetValue) / 3);
                 stepOneText.text = PokerGameData.getFormattedAmountString(tempBet, 999);
-                tempBet = _minBetValue + (long)((_maxBetValue - _minBetValue) * 2 / 3);
+                tempBet = _minBetValue + ((_maxBetValue - _minBetValue) * 2 / 3);
                 stepTwoText.text = PokerGameData.getFormattedAmountString(tempBet, 999);
 
                 // Labels of three characters or fewer sit at x 67, and longer ones at x 60, to
