@@ -25,7 +25,7 @@ public class BackMenu : BasePopup
         base.startPopupOpen();
 
         // The two buttons always show the two games other than the current one, in id order.
-        if (GameData.Instance.gameId == 1) {
+        if (GameData.Instance.gameId == GameConstants.GAME_NAME_TEENPATTI) {
             gameIcon1 = 1;
             gameIcon2 = 2;
             // A game already played swaps its label to the alternate play-text sprite.
@@ -33,7 +33,7 @@ public class BackMenu : BasePopup
                 playTextImg [0].sprite = playTexts [1];
             if (LocalStorageUtility.getBooleanValue ("isPokerPlayed"))
                 playTextImg [1].sprite = playTexts [1];
-        } else if (GameData.Instance.gameId == 2) {
+        } else if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY) {
             gameIcon1 = 0;
             gameIcon2 = 2;
             if (LocalStorageUtility.getBooleanValue ("isTeenpattiPlayed"))
@@ -87,7 +87,7 @@ public class BackMenu : BasePopup
             TrackingData track = TrackingData.Instance;
             track.setSt1(GameData.Instance.currTableID + "_" + gameNumber);
             track.setSt2("BackMenu");
-			if (GameData.Instance.gameId == 3) {
+			if (GameData.Instance.gameId == GameConstants.GAME_NAME_POKER) {
 				track.setName ("Poker_MenuBtnSwitch");
 				AccountDetailResponse accountDetailResponse = GameData.Instance.getSocketMessage<AccountDetailResponse> ();
 				if (accountDetailResponse != null)

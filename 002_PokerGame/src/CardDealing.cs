@@ -59,7 +59,7 @@ public class CardDealing : MonoBehaviour {
 
                     // The final scale matches HandCards: full size for chair 2 and 72 percent for
                     // everyone else.
-                    if(playerView.chairNumber == 2)
+                    if(playerView.chairNumber == GamePlayConstants.MY_SEAT_POS)
                     {
                         scale = new Vector3(1, 1);
                     }
@@ -113,7 +113,7 @@ public class CardDealing : MonoBehaviour {
         for(int i = 0; i < playerSequence.Count; i++) {
 
             // Chair 2 is taken to be the local player throughout these scripts.
-            if(playerSequence[i].chairNumber == 2) {
+            if(playerSequence[i].chairNumber == GamePlayConstants.MY_SEAT_POS) {
 
                 return playerSequence[i];
             }
@@ -157,7 +157,7 @@ public class CardDealing : MonoBehaviour {
 
         cardBackList.Add(g);
 
-        if(chairNo == 2) {
+        if(chairNo == GamePlayConstants.MY_SEAT_POS) {
             myCards.Add(g);
         }
 

@@ -150,21 +150,21 @@ public class ChatWindowScript : BasePopup {
 		// Game ids 1, 2 and 3 select the setup message type. Any other id leaves tableId at 0.
 		switch(GameData.Instance.gameId)
 			{
-			case 1:
+			case GameConstants.GAME_NAME_TEENPATTI:
 				TeenpattiMessage.GameSetup teenPattiGameSetup = GameData.Instance.getSocketMessage<TeenpattiMessage.GameSetup>();
 				if (teenPattiGameSetup != null)
 				{
 					tableId = teenPattiGameSetup.gameId;
 				}
 			break;
-			case 2:
+			case GameConstants.GAME_NAME_RUMMY:
 				RummyMessage.GameSetup rummyGameSetup = GameData.Instance.getSocketMessage<RummyMessage.GameSetup>();
 				if (rummyGameSetup != null)
 				{
 					tableId = rummyGameSetup.gameId;
 				}
 			break;
-			case 3:
+			case GameConstants.GAME_NAME_POKER:
 				PokerMessage.GameSetup pokerGameSetup = GameData.Instance.getSocketMessage<PokerMessage.GameSetup>();
 				if (pokerGameSetup != null)
 				{
@@ -175,18 +175,18 @@ public class ChatWindowScript : BasePopup {
 		trackingObj.setSt1(string.Empty + GameData.Instance.currTableID + "_" + tableId);
 		switch(GameData.Instance.gameId)
 		{
-		case 1:
+		case GameConstants.GAME_NAME_TEENPATTI:
 			trackingObj.setSt2("TeenPatti");
 			break;
-		case 2:
+		case GameConstants.GAME_NAME_RUMMY:
 			trackingObj.setSt2("Rummy");
 			break;
-		case 3:
+		case GameConstants.GAME_NAME_POKER:
 			trackingObj.setSt2("Poker");
 			break;
 		}
 		trackingObj.setSt3(msgType);
-		if (GameData.Instance.gameId == 3)
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_POKER)
 		{
 			trackingObj.setName("Poker_ChatSend");
 		}
@@ -257,13 +257,13 @@ public class ChatWindowScript : BasePopup {
 						string chatMsg; 
 						switch(GameData.Instance.gameId)
 						{
-						case 2:
+						case GameConstants.GAME_NAME_RUMMY:
 							chatMsg = RummyGameData.Instance.getChatTemplateData(md.msgName);
 							break;
-						case 1:
+						case GameConstants.GAME_NAME_TEENPATTI:
 							chatMsg = TeenPattiGameData.Instance.getChatTemplateData(md.msgName);
 							break;
-						case 3:
+						case GameConstants.GAME_NAME_POKER:
 							chatMsg = PokerGameData.Instance.getChatTemplateData(md.msgName);
 							break;
 						default:
@@ -367,7 +367,7 @@ public class ChatWindowScript : BasePopup {
 	/// games mirror this.
 	/// </summary>
 	public override void showPopup (float autoCloseInSeconds = 0) {
-		if (GameData.Instance.gameId == 2) {
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY) {
 			setCloseBtnPlace = PopupPrefab.CloseButtonPlace.LEFT;
 			setPopupPlace = PopupPrefab.PopupPlace.RIGHT;
 		} else {

@@ -37,12 +37,12 @@ public class ContextualDealScript : MonoBehaviour
 		this.dealContextmsg = dealContextmsg;
 		// Scene 6 loads artwork with an "L_" prefix and scene 7 with "GT_"; every other scene uses
 		// the bare name. The full URL is base + prefix + name + "_en.png".
-		if (BaseController.Instance.currentSceneIndex == 6)
+		if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX)
 		{
 			downloadAndSetImage(GamePlayConstants.CONTEXTUALDEAL_IMAGE_URL + "L_" + dealContextmsg.header + getImagePostFix(), this.popup.header);
 			downloadAndSetImage(GamePlayConstants.CONTEXTUALDEAL_IMAGE_URL + "L_" + dealContextmsg.message + getImagePostFix(), this.popup.topline);
 		}
-		else if (BaseController.Instance.currentSceneIndex == 7)
+		else if (BaseController.Instance.currentSceneIndex == BaseController.GAME_RUMMY_INDEX)
 		{
 			downloadAndSetImage(GamePlayConstants.CONTEXTUALDEAL_IMAGE_URL + "GT_" + dealContextmsg.header + getImagePostFix(), this.popup.header);
 			downloadAndSetImage(GamePlayConstants.CONTEXTUALDEAL_IMAGE_URL + "GT_" + dealContextmsg.message + getImagePostFix(), this.popup.topline);
@@ -67,7 +67,7 @@ public class ContextualDealScript : MonoBehaviour
 		this.popup.totalchipstext.text = ConversionUtility.getLocalizedNumber(chips);
 		// Game 2 shows offerPrice and the other games show price, so the two fields must both be
 		// filled for the matching game.
-		if (GameData.Instance.gameId == 2)
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY)
 		{
 			this.popup.amounttext.text = "Rs." + ConversionUtility.getLocalizedNumber(dealContextmsg.offerPrice);
 		}
@@ -76,11 +76,11 @@ public class ContextualDealScript : MonoBehaviour
 			this.popup.amounttext.text = "Rs." + ConversionUtility.getLocalizedNumber(dealContextmsg.price);
 		}
 		openTracking(false);
-		if (GameData.Instance.gameId == 2)
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY)
 		{
 			Vector2 pos = new Vector2();
 
-			if (BaseController.Instance.currentSceneIndex == 6)
+			if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX)
 			{
 				pos.x = 280;
 				// In scene 6 the button sits 15 units above the bottom edge. Elsewhere it sits 15
@@ -123,16 +123,16 @@ public class ContextualDealScript : MonoBehaviour
 	void openTracking(bool isBtnClick)
 	{
 		TrackingData trackingData = TrackingData.Instance;
-		if (GameData.Instance.gameId == 2)
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY)
 		{
             trackingData.setSt1(LocalStorageUtility.getIntValue("contextDealNumber") + string.Empty);
             trackingData.setSt2(RummyGameUtils.Instance.getLastPlayedStake() + string.Empty);
 		}
-		else if (GameData.Instance.gameId == 1)
+		else if (GameData.Instance.gameId == GameConstants.GAME_NAME_TEENPATTI)
 		{
 			trackingData.setSt2(TeenPattiGameData.Instance.TemplateId + string.Empty);
 		}
-		else if (GameData.Instance.gameId == 3)
+		else if (GameData.Instance.gameId == GameConstants.GAME_NAME_POKER)
 		{
 			trackingData.setSt2(PokerGameData.Instance.TemplateId + string.Empty);
 		}
@@ -146,11 +146,11 @@ public class ContextualDealScript : MonoBehaviour
 			{
 				trackingData.setSt3(dealContextmsg.prodId + string.Empty);
 			}
-			if (BaseController.Instance.currentSceneIndex == 6 || BaseController.Instance.currentSceneIndex == 4 || BaseController.Instance.currentSceneIndex == 8)
+			if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
 			{
 				trackingData.setName("DealLobby");
 			}
-			if (BaseController.Instance.currentSceneIndex == 7 || BaseController.Instance.currentSceneIndex == 5 || BaseController.Instance.currentSceneIndex == 9)
+			if (BaseController.Instance.currentSceneIndex == BaseController.GAME_RUMMY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTI_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POKER_INDEX)
 			{
 				trackingData.setName("DealGame");
 			}
@@ -165,16 +165,16 @@ public class ContextualDealScript : MonoBehaviour
 	public void closeTracking(string closeType)
 	{
 		TrackingData trackingData = TrackingData.Instance;
-		if (GameData.Instance.gameId == 2)
+		if (GameData.Instance.gameId == GameConstants.GAME_NAME_RUMMY)
 		{
             trackingData.setSt1(LocalStorageUtility.getIntValue("contextDealNumber") + string.Empty);
             trackingData.setSt2(RummyGameUtils.Instance.getLastPlayedStake() + string.Empty);
 		}
-		else if (GameData.Instance.gameId == 1)
+		else if (GameData.Instance.gameId == GameConstants.GAME_NAME_TEENPATTI)
 		{
 			trackingData.setSt2(TeenPattiGameData.Instance.TemplateId + string.Empty);
 		}
-		else if (GameData.Instance.gameId == 3)
+		else if (GameData.Instance.gameId == GameConstants.GAME_NAME_POKER)
 		{
 			trackingData.setSt2(PokerGameData.Instance.TemplateId + string.Empty);
 		}

@@ -63,7 +63,7 @@ public class DealsRummyTournamentResultPopup : BasePopup
     {
         // No badge is shown when status is 0 or rank is above 3. Ranks 1 to 3 each enable one
         // image, and any other rank enables none.
-        if (trnPlayerDet.status == 0 || trnPlayerDet.rank > 3)
+        if (trnPlayerDet.status == (int)TrnPlayerDet.PlayerTostatus.ACTIVE || trnPlayerDet.rank > 3)
         {
             return;
         }

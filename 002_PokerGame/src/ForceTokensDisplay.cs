@@ -211,8 +211,7 @@ public class ForceTokensDisplay : MonoBehaviour  {
 		} else {
 
 			// Action type 6 is the value this class sends for a force side show.
-			int actionTypeVal = 6;
-			sendGamePlayMessage(actionTypeVal);
+			sendGamePlayMessage(TeenPattiGameData.ACTION_FORCE_SIDESHOW);
 
 			setForceShowAttempt (getForceShowAttempt () + 1);
 		}

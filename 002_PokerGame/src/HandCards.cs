@@ -41,7 +41,7 @@ public class HandCards : MonoBehaviour
         for (int i = 0; i < cardFront.Length; i++)
         {
             CardView myCardView = getCardViewScript(cardFront[i]);
-            if (chairNumber != 2)
+            if (chairNumber != GamePlayConstants.MY_SEAT_POS)
             {
                 Vector2 sizeDelta = cardFront[i].GetComponent<RectTransform>().sizeDelta;
 
@@ -70,7 +70,7 @@ public class HandCards : MonoBehaviour
     {
         for (int i = 0; i < cardFront.Length; i++)
         {
-            if (chairNumber != 2)
+            if (chairNumber != GamePlayConstants.MY_SEAT_POS)
             {
                 Vector3 localPosition = cardFront[i].GetComponent<RectTransform>().localPosition;
                 // Cards are laid out leftwards from index 2, which stays at x = 0. With a width of

@@ -210,7 +210,7 @@ public sealed class LoginFlowUtil{
 			CommonMessage.ReturningBonusResponse returningBonus = MessageHandler.getMessage<CommonMessage.ReturningBonusResponse> (frame);
 			showLog ("RETURNINGBONUSRESPONSE : Login Flow Utils @@@@@@@@@@@ ~~~~~~~~~~ "+returningBonus);
 			GameData.Instance.setSocketMessage (returningBonus);
-			LocalStorageUtility.storeLocally ("returningBonusPopupShown", false);
+			LocalStorageUtility.storeLocally (GamePlayConstants.RETURNING_BONUS_POPUP_SHOWN, false);
 			break;
 		}
 	}

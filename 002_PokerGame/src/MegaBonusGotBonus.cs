@@ -22,15 +22,15 @@ public class MegaBonusGotBonus : BasePopup
 
         // Game ids 1, 2 and 3 map to Teenpatti, Rummy and Poker; any other id keeps the generic
         // title.
-        if(gameid == 1)
+        if(gameid == GameConstants.GAME_NAME_TEENPATTI)
         {
             megaBonusType = "Teenpatti Mega Bonus";
         }
-        else if (gameid == 2)
+        else if (gameid == GameConstants.GAME_NAME_RUMMY)
         {
             megaBonusType = "Rummy Mega Bonus";
         }
-        else if (gameid == 3)
+        else if (gameid == GameConstants.GAME_NAME_POKER)
         {
             megaBonusType = "Poker Mega Bonus";
         }
@@ -86,21 +86,21 @@ public class MegaBonusGotBonus : BasePopup
         ChipsFlying chip_fly = PrefabInstantiator.Instance.getLoadedPrefab<ChipsFlying>(PopupLayer.Instance.layer2);
         // Scenes 4, 6 and 8 fly chips to the lobby profile chip icon; scenes 5, 7 and 9 fly to the
         // in-game seat of the matching controller.
-        if (BaseController.Instance.currentSceneIndex == 4 || BaseController.Instance.currentSceneIndex == 6 || BaseController.Instance.currentSceneIndex == 8)
+        if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
         {
             chip_fly.animate(chip.gameObject, LobbyPlayerProfile.Instance.getChipIcon(), 1f);
         }
         // The collect sound plays 0.6s later so it lands as the chips arrive; scene 3 gets no
         // sound.
-        if(BaseController.Instance.currentSceneIndex != 3)
+        if(BaseController.Instance.currentSceneIndex != BaseController.GAME_MAINLOBBY_INDEX)
             Invoke("delayChipColideSound",0.6f);
-        if (BaseController.Instance.currentSceneIndex == 9)
+        if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POKER_INDEX)
         {
-            chip_fly.GetComponent<ChipsFlying>().animate(chip.gameObject, PokerGameController.Instance.mainChipContainer.chipIcon, 1f);
-        } else if (BaseController.Instance.currentSceneIndex == 5)
+            chip_fly.animate(chip.gameObject, PokerGameController.Instance.mainChipContainer.chipIcon, 1f);
+        } else if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTI_INDEX)
         {
-            chip_fly.GetComponent<ChipsFlying>().animate(chip.gameObject, TeenpattiGameController.Instance.teenpattiPlayerViews.playerviews[2].chip.gameObject, 1f);
-        } else if(BaseController.Instance.currentSceneIndex == 7)
+            chip_fly.animate(chip.gameObject, TeenpattiGameController.Instance.teenpattiPlayerViews.playerviews[GamePlayConstants.MY_SEAT_POS].chip.gameObject, 1f);
+        } else if(BaseController.Instance.currentSceneIndex == BaseController.GAME_RUMMY_INDEX)
         {
             chip_fly.animate(chip.gameObject, RummyGameController.Instance.getRummyPlayerProfiles().playerViewList[0].chip.gameObject, 1f);
         }
@@ -132,7 +132,7 @@ public class MegaBonusGotBonus : BasePopup
             string value = "1";
             
             // Value is 0 in scene 3, 2 inside a game parent controller, otherwise 1.
-            if (BaseController.Instance.currentSceneIndex == 3)
+            if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX)
             {
                 value = "0";
             } else if(ParentController.Instance as GameParentController != null)

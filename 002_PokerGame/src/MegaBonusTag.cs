@@ -35,7 +35,7 @@ public class MegaBonusTag : MonoBehaviour, TimeTicker.MyTimerCallback, TimeTicke
         bottomTag = GetComponent<PlayButtonBottomTag>();
         bottomTagBtn.enabled = true;
 
-        if(BaseController.Instance.currentSceneIndex == 6)
+        if(BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX)
         {
             // Rummy lobby raises the tag to y 300 and uses its own background sprite.
             bottomTag.transform.localPosition = new Vector2(bottomTag.transform.localPosition.x,300);
@@ -115,7 +115,7 @@ public class MegaBonusTag : MonoBehaviour, TimeTicker.MyTimerCallback, TimeTicke
 
             TrackingData trackingData = TrackingData.Instance;
             string value = "1";
-            if (BaseController.Instance.currentSceneIndex == 3)
+            if (BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX)
             {
                 value = "0";
             }

@@ -2,9 +2,9 @@
 /// Frame class IDs of the messages MessageHandler dispatches, and of the messages the client sends.
 /// The ids are chosen here, one per message (request and reply of one exchange differ), in the
 /// server's 0x200000 (2097152) range. Where MessageTypes names the same message, both constants
-/// hold the same id. Fixed by the first commit: CMD_ERROR (SigninController reads ""+2097379) and
-/// the mega-bonus ids of CommonMessage.cs (2097397, 2097398, 2097401). CMD_UR_UPGRADE_NUJ is the
-/// 6291513 that LobbyPlayerProfile logs next to that message.
+/// hold the same id. CMD_ERROR is 2097379 (SigninController's key), the mega-bonus ids of
+/// CommonMessage.cs are 2097397, 2097398 and 2097401, and CMD_UR_UPGRADE_NUJ is the 6291513 that
+/// LobbyPlayerProfile logs next to that message.
 /// </summary>
 public static class MessageServices
 {

@@ -2,7 +2,7 @@
 /// Frame class IDs of the login flow (LoginFlowUtil). The ids are chosen here, one per message
 /// (request and reply differ), in the same 0x200000 range as MessageServices; a message that
 /// MessageServices also names uses its id, so both classes always agree. ERROR_MESSAGE is 2097379
-/// (SigninController reads ""+2097379) and MEGA_BONUS_DETAILS is MegaBonusDetails' 2097397.
+/// (SigninController's scene-data key) and MEGA_BONUS_DETAILS is MegaBonusDetails' 2097397.
 /// </summary>
 public static class MessageTypes
 {

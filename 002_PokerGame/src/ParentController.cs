@@ -190,9 +190,9 @@ public class SigninController : ParentController
             {
                 multiplelogin.SetActive (true);
             }
-            else if (sceneLoadData.ContainsKey(("" + 2097379)))
+            else if (sceneLoadData.ContainsKey((MessageServices.CMD_ERROR + "")))
             {
-                ErrorDet errorDetInfo = (ErrorDet)sceneLoadData[("" + 2097379)];
+                ErrorDet errorDetInfo = (ErrorDet)sceneLoadData[(MessageServices.CMD_ERROR + "")];
                 // Any failure while parsing the error details or reading the NFB id and name is
                 // swallowed, and the screen stays on plain sign-in.
                 try

@@ -69,7 +69,7 @@ public class TurnTimer : MonoBehaviour {
 	{
 		// Every seat except 2 is drawn at 90% size and shifted by (7, 8). The shift is relative,
 		// so each call moves the timer again.
-		if(seatId != 2)
+		if(seatId != GamePlayConstants.MY_SEAT_POS)
 		{
 
 			gameObject.transform.localScale = new Vector3(0.9f , 0.9f, 1);

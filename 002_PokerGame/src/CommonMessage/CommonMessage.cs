@@ -9,7 +9,7 @@ namespace CommonMessage
 		/// Numbers passed to the base constructor identify the message; request and response use
 		/// different ones.
 		/// </summary>
-		public MegaBonusClaimRequest () : base (2097398, 0, 0)
+		public MegaBonusClaimRequest () : base (MessageServices.CMD_MEGA_BONUS_CS, 0, 0)
 		{
 		}
 	}
@@ -27,7 +27,7 @@ namespace CommonMessage
 		[JsonProperty (PropertyName = "rewardAmt", Required = Required.Default)]
 		public long rewardAmt { get; set; }
 		
-		public MegaBonusClaimResponse () : base (2097401, 0, 0)
+		public MegaBonusClaimResponse () : base (MessageServices.CMD_MEGA_BONUS_CS_RES, 0, 0)
 		{
 			
 			
@@ -63,7 +63,7 @@ namespace CommonMessage
 		/// This details message uses its own message number, different from both the claim request
 		/// and the claim response.
 		/// </summary>
-		public MegaBonusDetails () : base (2097397, 0, 0)
+		public MegaBonusDetails () : base (MessageServices.CMD_MEGA_BONUS_DETAILS_RES, 0, 0)
 		{
 		}
 		

@@ -1004,31 +1004,31 @@ namespace PokerGame
 			switch (buttonName)
 			{
 				case "fold":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[0]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.FOLD]);
 					break;
 				case "call":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[1]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.CALL]);
 					break;
 				case "raise":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[2]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.RAISE]);
 					break;
 				case "check":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[3]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.CHECK]);
 					break;
 				case "bet":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[4]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.BET]);
 					break;
 				case "allIn":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[5]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.ALLIN]);
 					break;
 				case "allInRaise":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[5]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.ALLIN]);
 					break;
 				case "checkFold":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[7]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.CHECK_FOLD]);
 					break;
 				case "callAny":
-					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[10]);
+					buttonObjScript = getGamePlayButtonScriptObject(_bottomBarGameObjects[(int)GamePlayButtons.CALL_ANY]);
 					break;
 				default:
 					break;
