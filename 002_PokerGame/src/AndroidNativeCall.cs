@@ -14,7 +14,7 @@ public class AndroidNativeCall : NativeCall
 
     /// <summary>
     /// Static because the nested EngineCallback has no reference to this instance. It is set when
-    /// the multi-permission result arrives and cleared by trackMultiPermision.
+    /// the multi-permission result arrives and cleared by trackMultiPermission.
     /// </summary>
     private static bool isMultiPermissionAsked = false;
     /// <summary>
@@ -139,7 +139,7 @@ public class AndroidNativeCall : NativeCall
         localNotification.CallStatic("ScheduleLocalNotification", Title, Content, ScheduleTimMilliSeconds, NotiID, NotifTrackingStr);
     }
 
-    public override void trackAppLuch(string url)
+    public override void trackAppLaunch(string url)
     {
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -354,7 +354,7 @@ public class AndroidNativeCall : NativeCall
             {
                 // Device data is refreshed after the multi-permission result, because newly
                 // granted permissions can expose more details. The flag is set last so
-                // trackMultiPermision reports only after the refresh.
+                // trackMultiPermission reports only after the refresh.
                 InfoFromDevice.setDeviceDetails();
                 NativeCall.Instance.getDeviceDetails();
                 isMultiPermissionAsked = true;
@@ -488,7 +488,7 @@ public class AndroidNativeCall : NativeCall
     /// Reports once per completed multi-permission request. Resetting the flag keeps repeated calls
     /// from tracking again until the next result arrives.
     /// </summary>
-    public override void trackMultiPermision()
+    public override void trackMultiPermission()
     {
         if (isMultiPermissionAsked)
         {

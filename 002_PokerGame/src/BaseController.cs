@@ -14,7 +14,7 @@ public class BaseController : MonoBehaviour
     public const short GAME_TEENPATTI_INDEX = 5;
     public const short GAME_POINTRUMMYLOBBY_INDEX = 6;
     public const short GAME_RUMMY_INDEX = 7;
-    public const short GAME_POOKERLOBBY_INDEX = 8;
+    public const short GAME_POKERLOBBY_INDEX = 8;
     public const short GAME_POKER_INDEX = 9;
 
     private static BaseController instance;
@@ -87,7 +87,7 @@ public class BaseController : MonoBehaviour
         ParentController.showLog("Toast : " + message);
     }
 
-    public void showCustomPermissinWindow()
+    public void showCustomPermissionWindow()
     {
     }
 }

@@ -146,7 +146,7 @@ public class ContextualDealScript : MonoBehaviour
 			{
 				trackingData.setSt3(dealContextmsg.prodId + string.Empty);
 			}
-			if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
+			if (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POKERLOBBY_INDEX)
 			{
 				trackingData.setName("DealLobby");
 			}

@@ -35,7 +35,7 @@ public sealed class DesktopNativeCall : NativeCall
 
     }
 
-    public override void trackAppLuch(string url)
+    public override void trackAppLaunch(string url)
     {
     }
 

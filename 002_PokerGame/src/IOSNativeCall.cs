@@ -53,7 +53,7 @@ public sealed class IOSNativeCall : NativeCall
         }
     }
 
-    public override void trackAppLuch(string url)
+    public override void trackAppLaunch(string url)
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -209,7 +209,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 			bool tokensShown = false;
             // Scenes 4, 6 and 8 each have their own stored flag; until that flag is set, the
             // balance is shown as tokens in place of chips.
-            if (((BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUTP")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUR")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUP"))))
+            if (((BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUTP")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUR")) || (BaseController.Instance.currentSceneIndex == BaseController.GAME_POKERLOBBY_INDEX && !LocalStorageUtility.getBooleanValue("ConversionNUJUP"))))
 				{
                
 				if(notUrDirect){
@@ -274,7 +274,7 @@ public class LobbyPlayerProfile : MonoBehaviour
 
         if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX ||
             BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX ||
-            BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
+            BaseController.Instance.currentSceneIndex == BaseController.GAME_POKERLOBBY_INDEX)
         {
             if (!LocalStorageUtility.getBooleanValue("BackToLobby_tooltip"))
             {

@@ -155,7 +155,7 @@ public sealed class LoginFlowUtil{
 			ucmainlobbyresponse.lastbonustime += DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			GameData.Instance.isDropDownEnabled = ucmainlobbyresponse.storedropdown;
 			GameData.Instance.isNewStoreSkin = ucmainlobbyresponse.storeSkin;
-			// This must be set before processUCMainLobbyResponse, because cancleAllMegaBonusNotif
+			// This must be set before processUCMainLobbyResponse, because cancelAllMegaBonusNotif
 			// reads it.
 			GameData.Instance.isMegaBonusEnabled = ucmainlobbyresponse.megaBonusEnabled;
 			processUCMainLobbyResponse (ucmainlobbyresponse);
@@ -288,10 +288,10 @@ public sealed class LoginFlowUtil{
 		runningLoginFlow = false;
 
 		initPurchase ();
-		cancleAllMegaBonusNotif ();
+		cancelAllMegaBonusNotif ();
 	}
 
-	private void cancleAllMegaBonusNotif () {
+	private void cancelAllMegaBonusNotif () {
 		if (!GameData.Instance.isMegaBonusEnabled) {
 			MegaBonusNotification.Instance.CancelAllLocalNotifs ();
 		}

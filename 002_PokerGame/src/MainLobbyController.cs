@@ -56,7 +56,7 @@ public class MainLobbyController : LobbyParentController
         short fromScene = (short)sceneLoadData["PrevSceneIndex"];
 		// The bonus claim is skipped when arriving from scene 4, 6 or 8, the scene ids that
 		// playNowButtonClicked switches to for the three games.
-		if(fromScene != BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && fromScene != BaseController.GAME_POINTRUMMYLOBBY_INDEX && fromScene != BaseController.GAME_POOKERLOBBY_INDEX)
+		if(fromScene != BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX && fromScene != BaseController.GAME_POINTRUMMYLOBBY_INDEX && fromScene != BaseController.GAME_POKERLOBBY_INDEX)
 		{
         CommonMessage.UCMainLobbyResponse mainLobbyResponse = GameData.Instance.getSocketMessage<CommonMessage.UCMainLobbyResponse>();
         // DateTime.Ticks are 100 ns units, so dividing by 10000 gives milliseconds; lastbonustime
@@ -83,7 +83,7 @@ public class MainLobbyController : LobbyParentController
         }
         if(fromScene == 2 || fromScene == 1)
         {
-            NativeCall.Instance.trackMultiPermision();
+            NativeCall.Instance.trackMultiPermission();
         }
         clearPredefinedChatData();
         // The Play Now buttons start at alpha 0 (set above) and fade in after a short delay so
@@ -130,10 +130,10 @@ public class MainLobbyController : LobbyParentController
         // does nothing here
     }
 
-    public override void handleAccDetResponce(CommonMessage.AccountDetailResponse acr)
+    public override void handleAccDetResponse(CommonMessage.AccountDetailResponse acr)
     {
 
-        base.handleAccDetResponce(acr);
+        base.handleAccDetResponse(acr);
 
 		// timeduration arrives as a remaining duration in milliseconds and is turned into an
 		// absolute millisecond timestamp; the next line subtracts the current time again, so the
@@ -263,7 +263,7 @@ public class MainLobbyController : LobbyParentController
             case "POKER":
                 {
                     gameID = GameConstants.GAME_NAME_POKER;
-                    gameSceneID = BaseController.GAME_POOKERLOBBY_INDEX;
+                    gameSceneID = BaseController.GAME_POKERLOBBY_INDEX;
                     GameLoader.Instance.loadGameAssetsAsync(gameID, (category, status) =>
                     {
                         if (status == GameLoaderConstants.LoadStatus.k_eLoaded)
@@ -319,7 +319,7 @@ public class MainLobbyController : LobbyParentController
         if (!GameData.Instance.isAdhocShow)
         {
             adhocBasePopupInstance.openAnimation();
-            BaseController.Instance.showCustomPermissinWindow();
+            BaseController.Instance.showCustomPermissionWindow();
             GameData.Instance.isAdhocShow = true;
         }
     }

@@ -86,7 +86,7 @@ public class MegaBonusGotBonus : BasePopup
         ChipsFlying chip_fly = PrefabInstantiator.Instance.getLoadedPrefab<ChipsFlying>(PopupLayer.Instance.layer2);
         // Scenes 4, 6 and 8 fly chips to the lobby profile chip icon; scenes 5, 7 and 9 fly to the
         // in-game seat of the matching controller.
-        if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX)
+        if (BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX || BaseController.Instance.currentSceneIndex == BaseController.GAME_POKERLOBBY_INDEX)
         {
             chip_fly.animate(chip.gameObject, LobbyPlayerProfile.Instance.getChipIcon(), 1f);
         }

@@ -91,7 +91,7 @@ public class MegaBonusPopUp : BasePopup, TimeTicker.MyTimerCallback,TimeTicker.I
         btnText.text = "Okay";
         // "Play Now" shows only in scene 3 or on the lobby matching the bonus game (gid 1 with 4,
         // 2 with 6, 3 with 8).
-        if((megaBonusDetails.gid == GameConstants.GAME_NAME_TEENPATTI && BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_RUMMY && BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_POKER && BaseController.Instance.currentSceneIndex == BaseController.GAME_POOKERLOBBY_INDEX) || BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
+        if((megaBonusDetails.gid == GameConstants.GAME_NAME_TEENPATTI && BaseController.Instance.currentSceneIndex == BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_RUMMY && BaseController.Instance.currentSceneIndex == BaseController.GAME_POINTRUMMYLOBBY_INDEX) || (megaBonusDetails.gid == GameConstants.GAME_NAME_POKER && BaseController.Instance.currentSceneIndex == BaseController.GAME_POKERLOBBY_INDEX) || BaseController.Instance.currentSceneIndex == BaseController.GAME_MAINLOBBY_INDEX) {
             btnText.text = "Play Now";
             isPlayNow = true;
         }

@@ -617,7 +617,7 @@ public class MessageHandler
             case MessageServices.CMD_ACCOUNT_DETAILS_RES:
                 AccountDetailResponse accDetailRes = getMessage<AccountDetailResponse>(frame);
                 GameData.Instance.setSocketMessage(accDetailRes);
-                parentController.handleAccDetResponce(accDetailRes);
+                parentController.handleAccDetResponse(accDetailRes);
                 AppsFlyer_init.instance.trackReturningPlayer(accDetailRes.dayReturnCount);
                 break;
 
@@ -799,7 +799,7 @@ public class MessageHandler
             case BaseController.GAME_MAINLOBBY_INDEX:
             case BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX:
             case BaseController.GAME_POINTRUMMYLOBBY_INDEX:
-            case BaseController.GAME_POOKERLOBBY_INDEX:
+            case BaseController.GAME_POKERLOBBY_INDEX:
                 processLobbyMessages(frame);
                 break;
             case BaseController.GAME_TEENPATTI_INDEX:
@@ -943,7 +943,7 @@ public class MessageHandler
             case BaseController.GAME_POINTRUMMYLOBBY_INDEX:
                 RummyMessageHandler.processLobbyMessages(frame);
                 break;
-            case BaseController.GAME_POOKERLOBBY_INDEX:
+            case BaseController.GAME_POKERLOBBY_INDEX:
 				PokerMessageHandler.processLobbyMessages(frame);
                 break;
         }

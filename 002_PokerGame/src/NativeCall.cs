@@ -58,7 +58,7 @@ public class NativeCall
     public virtual void showToast(string message)
     {}
 
-    public virtual void trackAppLuch(string url)
+    public virtual void trackAppLaunch(string url)
     { }
 
     public virtual void trackEvent(string eventType)
@@ -70,7 +70,7 @@ public class NativeCall
     public virtual void askMultipleAndroidPermission()
     { }
 
-    public virtual void trackMultiPermision()
+    public virtual void trackMultiPermission()
     { }
 
     /// <summary>

@@ -81,7 +81,7 @@ public class NoLimitBonusBtn : MonoBehaviour
         // games is shown.
         if (claimNoLimitBonusResponse.chips > 0)
         {
-            tpontroller.showLobbyBonosWindow(BonusWindow.WindowType.NL_BONUS_TITLE_NAME, "Next bonus is available after " + claimNoLimitBonusResponse.gcount + " games", claimNoLimitBonusResponse.chips);
+            tpontroller.showLobbyBonusWindow(BonusWindow.WindowType.NL_BONUS_TITLE_NAME, "Next bonus is available after " + claimNoLimitBonusResponse.gcount + " games", claimNoLimitBonusResponse.chips);
         }
         else
         {

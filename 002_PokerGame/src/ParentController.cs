@@ -415,7 +415,7 @@ public class ParentController : MonoBehaviour
     public virtual void playNowButtonClicked(string btnName)
     {
         string[] gameNames = { "TEEN PATTI", "RUMMY", "POKER" };
-        short[] lobbyScenes = { BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX, BaseController.GAME_POINTRUMMYLOBBY_INDEX, BaseController.GAME_POOKERLOBBY_INDEX };
+        short[] lobbyScenes = { BaseController.GAME_TEENPATTISELECTIONTABLE_INDEX, BaseController.GAME_POINTRUMMYLOBBY_INDEX, BaseController.GAME_POKERLOBBY_INDEX };
         short gameID = (short)(Array.IndexOf(gameNames, btnName) + 1);
         GameLoader.Instance.loadGameAssetsAsync(gameID, (category, status) =>
         {
@@ -442,7 +442,7 @@ public class ParentController : MonoBehaviour
     }
 
     /// <summary>The lobby's profile counts up to the new balance.</summary>
-    public virtual void handleAccDetResponce(AccountDetailResponse acr)
+    public virtual void handleAccDetResponse(AccountDetailResponse acr)
     {
         if (LobbyPlayerProfile.Instance != null)
         {

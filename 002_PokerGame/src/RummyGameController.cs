@@ -52,7 +52,7 @@ public class RummyGameController : GameParentController
         }
     }
 
-    public override void handleAccDetResponce(AccountDetailResponse acr)
+    public override void handleAccDetResponse(AccountDetailResponse acr)
     {
         showMyChips();
     }

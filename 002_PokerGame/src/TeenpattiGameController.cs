@@ -137,9 +137,9 @@ public class TeenpattiGameController : GameParentController
         forceTokensDisplay.showForceSideShowButton(turn.sideShow);
     }
 
-    public override void handleAccDetResponce(AccountDetailResponse acr)
+    public override void handleAccDetResponse(AccountDetailResponse acr)
     {
-        base.handleAccDetResponce(acr);
+        base.handleAccDetResponse(acr);
         updateForceTokens();
     }
 
@@ -148,7 +148,7 @@ public class TeenpattiGameController : GameParentController
         noLimitBonusBtn.onMessage(true, GameData.Instance.getSocketMessage<ClaimNoLimitBonusResponse>(), this);
     }
 
-    public void showLobbyBonosWindow(BonusWindow.WindowType type, string text, long chips)
+    public void showLobbyBonusWindow(BonusWindow.WindowType type, string text, long chips)
     {
         BonusWindow bonusWindow = PrefabInstantiator.Instance.getLoadedPrefab<BonusWindow>(PopupLayer.Instance.layer1);
         bonusWindow.setData(type, text, chips);
